@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CBoardname : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start () 
+    { 
+        // Scales a base size of 30 by the factor from InitGUI.
+        this.gameObject.guiText.fontSize = (int)(CGameMain.iy.InitGUI() * 30);
+        this.gameObject.guiText.text = CGameMain.iy.PlayerName;
+	}
+}
