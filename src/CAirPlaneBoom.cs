@@ -14,7 +14,7 @@ public class CAirPlaneBoom : MonoBehaviour {
     {
         // Flies straight up at 8 units per second.
         rigidbody2D.velocity = new Vector2(0, 8);
-        m_screenrpt = CGameMain.iy.GetScreenRpt();
+        m_screenrpt = CGameMain.Instance.GetScreenRpt();
         // The enemy list is taken once at spawn, so enemies created later are never hit.
         m_enemies = GameObject.FindGameObjectsWithTag("EnemyTag");
     }
@@ -95,10 +95,10 @@ public class CAirPlaneBoom : MonoBehaviour {
                         Instantiate(eff[1], g.transform.position, Quaternion.identity);
 
                         //杀死note怪
-                        if (--CGameMain.iy.CurrentNum <= 0)
+                        if (--CGameMain.Instance.CurrentNum <= 0)
                         {
                             // Clamps the remaining-enemy counter so it never goes below zero.
-                            CGameMain.iy.CurrentNum = 0;
+                            CGameMain.Instance.CurrentNum = 0;
                         }
                         break;
                 }   

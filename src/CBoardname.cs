@@ -7,7 +7,7 @@ public class CBoardname : MonoBehaviour
 	void Start () 
     { 
         // Scales a base size of 30 by the factor from InitGUI.
-        this.gameObject.guiText.fontSize = (int)(CGameMain.iy.InitGUI() * 30);
-        this.gameObject.guiText.text = CGameMain.iy.PlayerName;
+        this.gameObject.guiText.fontSize = (int)(CGameMain.Instance.InitGUI() * 30);
+        this.gameObject.guiText.text = CGameMain.Instance.PlayerName;
 	}
 }

@@ -12,10 +12,10 @@ public class CBoardtile : MonoBehaviour
     {
         m_spRender = GetComponent<SpriteRenderer>();
         // Any modevelu other than 1 or 2 keeps the sprite already set on the renderer.
-        if (CGameMain.iy.modevelu == 1)
+        if (CGameMain.Instance.modevelu == 1)
         {
             m_spRender.sprite = sprites[1];
-        }else if(CGameMain.iy.modevelu == 2)
+        }else if(CGameMain.Instance.modevelu == 2)
         {
             m_spRender.sprite = sprites[2];
         }

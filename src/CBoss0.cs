@@ -44,12 +44,12 @@ public class CBoss0 : MonoBehaviour
     void Start()
     {
         // Marks slot 24 in showId and faceLevId when this boss appears.
-        if (CGameMain.iy.showId[24] == 0)
+        if (CGameMain.Instance.showId[24] == 0)
         {
-            CGameMain.iy.showId[24] = 1;
+            CGameMain.Instance.showId[24] = 1;
         }
 
-        CGameMain.iy.faceLevId[24] = 1;
+        CGameMain.Instance.faceLevId[24] = 1;
 
         m_Transform = transform;
 
@@ -57,8 +57,8 @@ public class CBoss0 : MonoBehaviour
         
         enemylife = GetComponent<CEnemyLife>();
         stoptime = Random.Range(3.1f, 10.5f);
-        m_screenlpt = CGameMain.iy.GetScreenLpt();
-        m_screenrpt = CGameMain.iy.GetScreenRpt();
+        m_screenlpt = CGameMain.Instance.GetScreenLpt();
+        m_screenrpt = CGameMain.Instance.GetScreenRpt();
 
         mBoss0Ani = GetComponent<Animator>();
 
@@ -142,8 +142,8 @@ public class CBoss0 : MonoBehaviour
                     {
                         currframe = 0;
                         tempaction = 100;
-                        CGameMain.iy.enemyId[enemylife.Imageid]++;
-                        CGameMain.iy.Scroe += enemylife.score;
+                        CGameMain.Instance.enemyId[enemylife.Imageid]++;
+                        CGameMain.Instance.Scroe += enemylife.score;
                         Destroy(gameObject);
 
                     }

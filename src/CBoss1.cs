@@ -26,12 +26,12 @@ public class CBoss1 : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (CGameMain.iy.showId[ShowId] == 0)
+        if (CGameMain.Instance.showId[ShowId] == 0)
         {
-            CGameMain.iy.showId[ShowId] = 1;
+            CGameMain.Instance.showId[ShowId] = 1;
         }
 
-        CGameMain.iy.faceLevId[ShowId] = 1;
+        CGameMain.Instance.faceLevId[ShowId] = 1;
         m_Transform = transform;
         tempani = GetComponent<Animator>();
         if (ShowId == 25)
@@ -96,7 +96,7 @@ public class CBoss1 : MonoBehaviour
                         deadcount = 0;
                         tempaction = 100;
                         // Unlike CBoss0, no score is added here.
-                        CGameMain.iy.enemyId[ShowId]++;
+                        CGameMain.Instance.enemyId[ShowId]++;
                         Destroy(gameObject);
                     } 
                 }

@@ -200,7 +200,7 @@ public class CBossTower : MonoBehaviour
 		elife.Life -- ;
 		if(elife.Life <= 0)
 		{
-			CGameMain.iy.CurrentNum --;
+			CGameMain.Instance.CurrentNum --;
 			dead = true;
 			InitExpoled();
 			timer = 0f;
@@ -230,7 +230,7 @@ public class CBossTower : MonoBehaviour
 		AudioSource.PlayClipAtPoint(m_audio[idx],m_transform.position);
 		Transform boom =  Instantiate(Eff[2],m_transform.position,Quaternion.identity) as Transform;
 		boom.parent = m_transform.parent;
-		CGameMain.iy.Scroe += elife.score;
+		CGameMain.Instance.Scroe += elife.score;
 		transform.parent.GetComponent <CBoss1>().CheckDead();
 		Destroy(gameObject);
 	}

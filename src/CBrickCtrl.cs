@@ -18,7 +18,7 @@ public class CBrickCtrl : MonoBehaviour
 	{
 		if(Homebrick)
 		{
-			if(CGameMain.iy.Option[7] == 0)
+			if(CGameMain.Instance.Option[7] == 0)
 			{
 				Hp = 5;
 			}
@@ -34,7 +34,7 @@ public class CBrickCtrl : MonoBehaviour
 		{
 			if(Homebrick)
 			{
-				if(CGameMain.iy.Option[6] == 1)
+				if(CGameMain.Instance.Option[6] == 1)
 				{
 					if(other.gameObject.name == "Bullet000(Clone)")
 					{
@@ -67,7 +67,7 @@ public class CBrickCtrl : MonoBehaviour
 		{
 			if(Homebrick)
 			{
-				if(CGameMain.iy.Option[6] == 1)
+				if(CGameMain.Instance.Option[6] == 1)
 				{
 					if(other.name == "Bullet000(Clone)")
 					{

@@ -17,7 +17,7 @@ public class CCoinNumEvt : MonoBehaviour
 	
 	void Start () 
 	{
-		num = CGameMain.iy.Icons;
+		num = CGameMain.Instance.Icons;
 		if(num >= 9999)
 		{
 			num = 9999;

@@ -18,7 +18,7 @@ public class CEndLoadingScene : MonoBehaviour
 	IEnumerator Loaded() {
 		CShareddate tdate = CGameMain.Instance.tdate;
 		if (tdate != null) {
-			if(tdate.activiBan.Get())
+			if(tdate.gopenappAds.Get())
 			{
 				CMads.loadAds();		
 			} else {

@@ -66,7 +66,7 @@ public class CEndlessTower : MonoBehaviour
                 }
                 else
                 {
-                    if (CGameMain.iScript.PlayerNum >= 0)
+                    if (CGameMain.Instance.PlayerNum >= 0)
                     {
                         target = GameObject.FindGameObjectWithTag("Player");
                     }
@@ -170,7 +170,7 @@ public class CEndlessTower : MonoBehaviour
         AudioSource.PlayClipAtPoint(m_audio[i], trans.position);
         Instantiate(Eff[2], trans.position, Quaternion.identity);
         CreatItem();
-		CGameMain.iScript.Scroe+=enelife.score;
+		CGameMain.Instance.Scroe+=enelife.score;
 
     }
 

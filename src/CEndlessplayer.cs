@@ -44,7 +44,7 @@ public class CEndlessplayer : MonoBehaviour
 		thisTransform = transform;	
 		tower = thisTransform.FindChild("Tower");
 		selectObj = GameObject.Find("SelectObj").transform;
-		moveSpeed = CGameMain.iy.MoveSpeed;
+		moveSpeed = CGameMain.Instance.MoveSpeed;
 	}
 	
 	void Update()
@@ -191,13 +191,13 @@ public class CEndlessplayer : MonoBehaviour
 			break;
 		case 1:
 			// Mines ignore the burst count and use their own 0.8 s cooldown.
-			if (CGameMain.iy.MineNum > 0 && fireCooldown <= 0.0f) 
+			if (CGameMain.Instance.MineNum > 0 && fireCooldown <= 0.0f) 
 			{  
 				AudioSource.PlayClipAtPoint(m_audio[1], thisTransform.position);
 				float fx = UnityEngine.Random.Range(-0.3f, 0.3f);
 				float fy = UnityEngine.Random.Range(-0.2f, -1.1f);
-				CGameMain.iy.MineNum --;	
-				CGameMain.iy.SetGuiText(3, CGameMain.iy.MineNum);
+				CGameMain.Instance.MineNum --;	
+				CGameMain.Instance.SetGuiText(3, CGameMain.Instance.MineNum);
 				Rigidbody2D clone = (Instantiate(m_Bullet[bulletId],thisTransform.TransformPoint(fx,fy,0.0f), Quaternion.identity)) as Rigidbody2D;	
 				clone.GetComponent<CPlayerBullet>().SetId(bulletId);
 				fireCooldown = 0.8f;		
@@ -206,39 +206,39 @@ public class CEndlessplayer : MonoBehaviour
 		case 2:
 			// DoSuperShoot runs only when ammo remains, and ammo is spent only if it actually
 			// fired.
-			if (CGameMain.iy.TurnNum >0  && DoSuperShoot() )
+			if (CGameMain.Instance.TurnNum >0  && DoSuperShoot() )
 			{			
 				AudioSource.PlayClipAtPoint(m_audio[2], thisTransform.position);
-				CGameMain.iy.TurnNum--;	
-				CGameMain.iy.SetGuiText(6, CGameMain.iy.TurnNum);
+				CGameMain.Instance.TurnNum--;	
+				CGameMain.Instance.SetGuiText(6, CGameMain.Instance.TurnNum);
 			}
 			break;
 		case 3:
-			if (CGameMain.iy.SplashNum > 0 && DoSuperShoot(2) )
+			if (CGameMain.Instance.SplashNum > 0 && DoSuperShoot(2) )
 			{				
 				AudioSource.PlayClipAtPoint(m_audio[3], thisTransform.position);
-				CGameMain.iy.SplashNum--;
-				CGameMain.iy.SetGuiText(4, CGameMain.iy.SplashNum);
+				CGameMain.Instance.SplashNum--;
+				CGameMain.Instance.SetGuiText(4, CGameMain.Instance.SplashNum);
 			}
 			break;
 		case 4:
-			if (CGameMain.iy.FlyNum > 0)
+			if (CGameMain.Instance.FlyNum > 0)
 			{
 				// A burst is up to PlayerAp shots 0.2 s apart, then 1.4 s of cooldown. With
 				// PlayerAp 3, shots come at 0, 0.2 and 0.4 s, and the next at 1.8 s.
-				if (fireCooldown <= 0.0f && fireCount < CGameMain.iy.PlayerAp && fireInterval <= 0.0f)
+				if (fireCooldown <= 0.0f && fireCount < CGameMain.Instance.PlayerAp && fireInterval <= 0.0f)
 				{					
 					AudioSource.PlayClipAtPoint(m_audio[4], thisTransform.position);
 				
-					CGameMain.iy.FlyNum --;
-					CGameMain.iy.SetGuiText(5, CGameMain.iy.FlyNum);
+					CGameMain.Instance.FlyNum --;
+					CGameMain.Instance.SetGuiText(5, CGameMain.Instance.FlyNum);
 				
 					Rigidbody2D clone = (Instantiate(m_Bullet[bulletId],thisTransform.TransformPoint(0.0f,0.7f,0.0f), thisTransform.rotation)) as Rigidbody2D;	
-					clone.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.iy.ShootDist * 1.5f,bulletId);
+					clone.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist * 1.5f,bulletId);
 					
 					Instantiate(Eff[2], clone.transform.position, Quaternion.identity);	
 				
-					if ((++fireCount) >= CGameMain.iy.PlayerAp)
+					if ((++fireCount) >= CGameMain.Instance.PlayerAp)
 					{
 						fireCount = 0;
 						fireCooldown = 1.4f;		
@@ -250,22 +250,22 @@ public class CEndlessplayer : MonoBehaviour
 			}
 			break;
 		case 5:
-			if (CGameMain.iy.LaseNum > 0)
+			if (CGameMain.Instance.LaseNum > 0)
 			{
-				if (fireCooldown <= 0.0f && fireCount < CGameMain.iy.PlayerAp && fireInterval <= 0.0f)
+				if (fireCooldown <= 0.0f && fireCount < CGameMain.Instance.PlayerAp && fireInterval <= 0.0f)
 				{
 				
 					AudioSource.PlayClipAtPoint(m_audio[5], thisTransform.position);
 				
-					CGameMain.iy.LaseNum --;
-					CGameMain.iy.SetGuiText(7, CGameMain.iy.LaseNum);
+					CGameMain.Instance.LaseNum --;
+					CGameMain.Instance.SetGuiText(7, CGameMain.Instance.LaseNum);
 				
 					Rigidbody2D clone = (Instantiate(m_Bullet[bulletId],thisTransform.TransformPoint(0.0f,0.5f,0.0f), thisTransform.rotation)) as Rigidbody2D;	
-					clone.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.iy.ShootDist, bulletId);
+					clone.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist, bulletId);
 					
 					Instantiate(Eff[1], clone.transform.position, Quaternion.identity);	
 				
-					if ((++fireCount) >= CGameMain.iy.PlayerAp)
+					if ((++fireCount) >= CGameMain.Instance.PlayerAp)
 					{
 						fireCount = 0;
 						fireCooldown = 1.4f;	
@@ -284,13 +284,13 @@ public class CEndlessplayer : MonoBehaviour
 	/// </summary>
 	void DoShoot()
 	{		
-		if (fireCooldown <= 0.0f && fireCount < CGameMain.iy.PlayerAp && fireInterval <= 0.0f)
+		if (fireCooldown <= 0.0f && fireCount < CGameMain.Instance.PlayerAp && fireInterval <= 0.0f)
 		{
 			AudioSource.PlayClipAtPoint(m_audio[0], thisTransform.position);
 			
 			
-			DoFire(CGameMain.iy.ShootDist);
-			if ((++fireCount) >= CGameMain.iy.PlayerAp)
+			DoFire(CGameMain.Instance.ShootDist);
+			if ((++fireCount) >= CGameMain.Instance.PlayerAp)
 			{
 				fireCount = 0;
 				fireCooldown = 1.4f;		
@@ -308,12 +308,12 @@ public class CEndlessplayer : MonoBehaviour
 	bool DoSuperShoot(int id = 0)
 	{
 		bool fired = false;
-		if (fireCooldown <= 0.0f && fireCount < CGameMain.iy.PlayerAp && fireInterval <= 0.0f)
+		if (fireCooldown <= 0.0f && fireCount < CGameMain.Instance.PlayerAp && fireInterval <= 0.0f)
 		{
-			DoFire(CGameMain.iy.ShootDist * 1.5f,id);
+			DoFire(CGameMain.Instance.ShootDist * 1.5f,id);
 			fired = true;	
 			
-			if ((++fireCount) >= CGameMain.iy.PlayerAp)
+			if ((++fireCount) >= CGameMain.Instance.PlayerAp)
 			{
 				fireCount = 0;
 				fireCooldown = 1.4f;		
@@ -378,7 +378,7 @@ public class CEndlessplayer : MonoBehaviour
 	/// </summary>
 	void AireHelp()
 	{
-		if (switchCooldown <= 0.0f && CGameMain.iy.AirBoomNum > 0)
+		if (switchCooldown <= 0.0f && CGameMain.Instance.AirBoomNum > 0)
 		{
 			Vector3 pt = Camera.main.transform.position;
 			float tx = 0.0f;
@@ -395,8 +395,8 @@ public class CEndlessplayer : MonoBehaviour
 			AudioSource.PlayClipAtPoint(m_audio[9],Vector3.zero);
 			AudioSource.PlayClipAtPoint(m_audio[10],Vector3.zero);
 			
-			CGameMain.iy.AirBoomNum --;
-			CGameMain.iy.SetGuiText(9, CGameMain.iy.AirBoomNum);
+			CGameMain.Instance.AirBoomNum --;
+			CGameMain.Instance.SetGuiText(9, CGameMain.Instance.AirBoomNum);
 			
 			// This blocks weapon switching for the same 1 s.
 			switchCooldown = 1.0f;		
@@ -419,7 +419,7 @@ public class CEndlessplayer : MonoBehaviour
 
 	public void SetSpeed()
 	{
-		moveSpeed = CGameMain.iy.MoveSpeed;
+		moveSpeed = CGameMain.Instance.MoveSpeed;
 	}
 	
 	void OnEnable()
@@ -442,8 +442,8 @@ public class CEndlessplayer : MonoBehaviour
 	{
 		// The value is scaled by the deltaTime of the event frame and reapplied by DoMove until
 		// the move ends.
-		moveX = move.Joystick.x * moveSpeed * Time.deltaTime;
-		moveY = move.Joystick.y * moveSpeed * Time.deltaTime;
+		moveX = move.joystickAxis.x * moveSpeed * Time.deltaTime;
+		moveY = move.joystickAxis.y * moveSpeed * Time.deltaTime;
 	}
 	
 	void OnDisable()

@@ -21,17 +21,17 @@ public class CEnemyBullet : MonoBehaviour {
 	void Start () 
 	{
 		thisTransform = transform;
-		screenLeft = CGameMain.iy.GetScreenLpt();
-		screenRight = CGameMain.iy.GetScreenRpt();
+		screenLeft = CGameMain.Instance.GetScreenLpt();
+		screenRight = CGameMain.Instance.GetScreenRpt();
 		
 		// In mode 2 the bounds check is skipped and the shot removes itself after 20 s.
-		if (CGameMain.iy.modevelu == 2)
+		if (CGameMain.Instance.modevelu == 2)
 			Destroy(gameObject, 20f);
 	}
 
 	void FixedUpdate()
 	{
-		if (CGameMain.iy.modevelu != 2)
+		if (CGameMain.Instance.modevelu != 2)
 			CheckFrameBound();
 	}
 	

@@ -18,10 +18,10 @@ public class CEnemyBullet1 : MonoBehaviour {
 	void Start () 
 	{
 		thisTransform = transform;
-		screenLeft = CGameMain.iy.GetScreenLpt();
-		screenRight = CGameMain.iy.GetScreenRpt();
+		screenLeft = CGameMain.Instance.GetScreenLpt();
+		screenRight = CGameMain.Instance.GetScreenRpt();
 		
-		if (CGameMain.iy.modevelu == 2)
+		if (CGameMain.Instance.modevelu == 2)
 			Destroy(gameObject, 20f);
 	}
 	
@@ -32,7 +32,7 @@ public class CEnemyBullet1 : MonoBehaviour {
 		transform.Translate(Vector3.up * Time.deltaTime * 2.0f);
 		
 		
-		if (CGameMain.iy.modevelu != 2)
+		if (CGameMain.Instance.modevelu != 2)
 			CheckFrameBound();
 	}
 

@@ -39,8 +39,8 @@ public class CEnemyPlane : MonoBehaviour {
     void Awake() {
         anim = GetComponent<Animator>();
         m_transform = transform;
-        hv = CGameMain.iy.GetScreenLpt();
-        dv = CGameMain.iy.GetScreenRpt();
+        hv = CGameMain.Instance.GetScreenLpt();
+        dv = CGameMain.Instance.GetScreenRpt();
         enemylife = GetComponent<CEnemyLife>();
     }
 
@@ -114,7 +114,7 @@ public class CEnemyPlane : MonoBehaviour {
                     else {
                         // Searches again only while PlayerNum is non-negative, so a missing player
                         // is not searched for every frame.
-                        if(CGameMain.iy.PlayerNum>=0) 
+                        if(CGameMain.Instance.PlayerNum>=0) 
                            player = GameObject.FindGameObjectWithTag("Player");
                     }
                 
@@ -449,7 +449,7 @@ public class CEnemyPlane : MonoBehaviour {
         // ignored and CurrentNum drops once.
         if ((m_enemylife.Life-=1) <= 0)
         {
-            CGameMain.iy.CurrentNum-- ;
+            CGameMain.Instance.CurrentNum-- ;
             ishit = true;
             InitExpoled();
             // State 2 does nothing in Update or FixedUpdate, freezing the AI while it dies.
@@ -473,8 +473,8 @@ public class CEnemyPlane : MonoBehaviour {
         if (istrue)
         {
             // Imageid must be a valid index into enemyId.
-            CGameMain.iy.enemyId[enemylife.Imageid] += 1;
-            CGameMain.iy.Scroe += enemylife.score;
+            CGameMain.Instance.enemyId[enemylife.Imageid] += 1;
+            CGameMain.Instance.Scroe += enemylife.score;
         }
     
     }

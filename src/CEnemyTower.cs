@@ -26,7 +26,7 @@ public class CEnemyTower : MonoBehaviour
     {
         // With this option at zero the whole parent object is removed, so no other field is ever
         // set and Update must not rely on them.
-        if (CGameMain.iy.Option[10] == 0)
+        if (CGameMain.Instance.Option[10] == 0)
             Destroy(transform.parent.gameObject);
         else
         {
@@ -244,7 +244,7 @@ public class CEnemyTower : MonoBehaviour
         int r = Random.Range(1, 5);
         AudioSource.PlayClipAtPoint(m_audio[r], myT.position);
         Instantiate(Eff[2], myT.position, Quaternion.identity);
-        CGameMain.iy.Scroe += DI.score;
+        CGameMain.Instance.Scroe += DI.score;
         Destroy(this.gameObject);
 
     }

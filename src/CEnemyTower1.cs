@@ -25,7 +25,7 @@ public class CEnemyTower1 : MonoBehaviour
 
     void Start()
     {
-        if (CGameMain.iy.Option[10] == 0)
+        if (CGameMain.Instance.Option[10] == 0)
             Destroy(transform.parent.gameObject);
         else
         {
@@ -89,7 +89,7 @@ public class CEnemyTower1 : MonoBehaviour
                 else
                 {
                     // The player is searched for again only while PlayerNum is not negative.
-                    if (CGameMain.iy.PlayerNum >= 0)
+                    if (CGameMain.Instance.PlayerNum >= 0)
                         Player = GameObject.FindGameObjectWithTag("Player");
                 }
                 break;
@@ -299,7 +299,7 @@ public class CEnemyTower1 : MonoBehaviour
         int r = Random.Range(1, 5);
         AudioSource.PlayClipAtPoint(m_audio[r], myT.position);
         Instantiate(Eff[2], myT.position, Quaternion.identity);
-        CGameMain.iy.Scroe += DI.score;
+        CGameMain.Instance.Scroe += DI.score;
         Destroy(this.gameObject);
 
     }

@@ -37,7 +37,7 @@ public class CFlyBullet : MonoBehaviour {
                 continue;
             // Homing range is twice PlayerAp; only the first enemy in the list that is in range is
             // followed.
-            if (Vector3.Distance(myT.position, item.transform.position) < CGameMain.iy.PlayerAp * 2)
+            if (Vector3.Distance(myT.position, item.transform.position) < CGameMain.Instance.PlayerAp * 2)
             {
 
                 float angle = 180 / Mathf.PI * Mathf.Atan((item.transform.position.y - myT.position.y) / (item.transform.position.x - myT.position.x));

@@ -12,8 +12,8 @@ public class CFrindBullet : MonoBehaviour {
     void Start()
     {
         myT = transform;
-        LPt = CGameMain.iy.GetScreenLpt();
-        RPt = CGameMain.iy.GetScreenRpt();
+        LPt = CGameMain.Instance.GetScreenLpt();
+        RPt = CGameMain.Instance.GetScreenRpt();
 
     }
 	// Update is called once per frame

@@ -18,8 +18,8 @@ public class CGameExit : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        CGameMain.iy.playsound();
-        fr = CGameMain.iy.InitGUI();
+        CGameMain.Instance.playsound();
+        fr = CGameMain.Instance.InitGUI();
 
     }
 
@@ -52,7 +52,7 @@ public class CGameExit : MonoBehaviour
             // Resuming must restore timeScale to 1, since opening set it to 0.
             Time.timeScale = 1;
             Openif = false;
-            CGameMain.iy.playsound();
+            CGameMain.Instance.playsound();
 
         }
         GUI.DrawTexture(new Rect(72 * fr, 128 * fr, 48 * fr, 48 * fr), guipic[1]);
@@ -70,7 +70,7 @@ public class CGameExit : MonoBehaviour
         {
             Time.timeScale = 0;
             Openif = true;
-            CGameMain.iy.soundstop();
+            CGameMain.Instance.soundstop();
         }
 
 

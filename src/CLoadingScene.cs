@@ -29,7 +29,7 @@ public class CLoadingScene : MonoBehaviour
 	{
 		CShareddate tmpdate = CGameMain.Instance.tdate;
 		if (tmpdate != null) {
-			if (tmpdate.Italic.Get ()) {
+			if (tmpdate.gopenappAds.Get ()) {
 				CMads.loadAds ();
 			} else {
 				CMads.LoadInster ();

@@ -23,7 +23,7 @@ public class CNetBullet : MonoBehaviour
 	private void OnCollisionEnter2D(Collision2D collisionInfo)
 	{
 		if(collisionInfo.gameObject.tag == "Player"){
-			int tmpid =collisionInfo.gameObject.GetPhotonView().ack;
+			int tmpid =collisionInfo.gameObject.GetPhotonView().viewID;
 			// Hits on the shooter's own tank are ignored by comparing view ids.
 			if(mViewId != tmpid){
 				collisionInfo.gameObject.GetComponent<CNetPlayer>().SetDead();
@@ -39,7 +39,7 @@ public class CNetBullet : MonoBehaviour
 			if(hit.tag=="BuildTag"){
 				DoHitEvt();
 			}else if(hit.tag=="Player"){
-				int tmpid = hit.GetComponent<PhotonView>().ack;
+				int tmpid = hit.GetComponent<PhotonView>().viewID;
 				if(mViewId != tmpid){
 					hit.GetComponent<CNetPlayer>().SetDead();
 					DoHitEvt();
@@ -54,7 +54,7 @@ public class CNetBullet : MonoBehaviour
 			if(hit.tag=="BuildTag"){
 				DoSplash();
 			}else if(hit.tag=="Player"){
-				int tmpid = hit.GetComponent<PhotonView>().ack;
+				int tmpid = hit.GetComponent<PhotonView>().viewID;
 				if(mViewId != tmpid){
 					hit.GetComponent<CNetPlayer>().SetDead();
 					DoSplash();
@@ -65,7 +65,7 @@ public class CNetBullet : MonoBehaviour
 			if(hit.tag=="BuildTag"){
 				DoHitEvt();
 			}else if(hit.tag=="Player"){
-				int tmpid = hit.GetComponent<PhotonView>().ack;
+				int tmpid = hit.GetComponent<PhotonView>().viewID;
 				if(mViewId != tmpid){
 					hit.GetComponent<CNetPlayer>().SetDead();
 					DoHitEvt();
@@ -74,7 +74,7 @@ public class CNetBullet : MonoBehaviour
 			break;
 		case 5:
 			if(hit.tag=="Player"){
-				int tmpid =hit.GetComponent<PhotonView>().ack;
+				int tmpid =hit.GetComponent<PhotonView>().viewID;
 				if(mViewId != tmpid){
 					hit.GetComponent<CNetPlayer>().SetDead();
 				}

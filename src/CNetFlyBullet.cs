@@ -40,7 +40,7 @@ public class CNetFlyBullet : MonoBehaviour
 			if(tmpobj == null){
 				continue;
 			}
-			int tmpId =tmpobj.GetComponent<PhotonView>().ack;
+			int tmpId =tmpobj.GetComponent<PhotonView>().viewID;
 			int thisId =GetComponent<CNetBullet>().GetViewId();
 			if(thisId == tmpId){
 				continue;

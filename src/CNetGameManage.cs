@@ -38,7 +38,7 @@ public class CNetGameManage : Photon.MonoBehaviour
 
 	void Start ()
 	{
-        CGameMain.iy.soundstop();
+        CGameMain.Instance.soundstop();
         // Starts the clip for snid 0 on every machine; Setsoundid only changes which clip the loop
         // restart uses.
         audio.clip = m_audio[snid];
@@ -58,7 +58,7 @@ public class CNetGameManage : Photon.MonoBehaviour
 
     public void InitData()
     {
-        CGameMain.iy.FindNumObj(); // 查找对象 添加到数据表
+        CGameMain.Instance.FindNumObj(); // 查找对象 添加到数据表
 
         if(PhotonNetwork.isMasterClient) //主机
         {

@@ -66,7 +66,7 @@ public class CNetLife : Photon.MonoBehaviour
 
     public void DoCollision() //碰撞
     {
-        CGameMain ums = CGameMain.iy;
+        CGameMain ums = CGameMain.Instance;
 
         // Life goes down before the check, so a player with HpLife 0 still takes one hit and
         // explodes on the next.
@@ -77,7 +77,7 @@ public class CNetLife : Photon.MonoBehaviour
         else
         {
             photonView.RPC("DoHit", PhotonTargets.All);
-            CGameMain.iy.SetProgessText(11, CGameMain.iy.HpLife);
+            CGameMain.Instance.SetProgessText(11, CGameMain.Instance.HpLife);
         }
     }
 
@@ -87,7 +87,7 @@ public class CNetLife : Photon.MonoBehaviour
         yield return new WaitForSeconds(0.8f);
 
         photonView.RPC("InitExpoled", PhotonTargets.All);
-        CGameMain.iy.NetReDate();
+        CGameMain.Instance.NetReDate();
         PhotonNetwork.Destroy (this.gameObject);
 
     }

@@ -45,9 +45,9 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		speed = CGameMain.g_Instance.MoveSpeed;
-		screenLpos = CGameMain.g_Instance.GetScreenLpt();
-		screenRpos = CGameMain.g_Instance.GetScreenRpt();
+		speed = CGameMain.Instance.MoveSpeed;
+		screenLpos = CGameMain.Instance.GetScreenLpt();
+		screenRpos = CGameMain.Instance.GetScreenRpt();
 		if (photonView.isMine == true) {
 			m_arrow = GameObject.Find ("SelectObj").transform;
 			ShowArrow();
@@ -271,31 +271,31 @@ public class CNetPlayer : Photon.MonoBehaviour {
 		case 1:
 			break;
 		case 2:
-			if(CGameMain.g_Instance.TurnNum > 0){
+			if(CGameMain.Instance.TurnNum > 0){
 				if( DoSuperShoot()){
 					AudioSource.PlayClipAtPoint(m_audio[2], thistf.position);
-					CGameMain.g_Instance.TurnNum += 1;
-					CGameMain.g_Instance.SetGuiText(6, CGameMain.g_Instance.TurnNum);
+					CGameMain.Instance.TurnNum += 1;
+					CGameMain.Instance.SetGuiText(6, CGameMain.Instance.TurnNum);
 				}
 			}
 			break;
 		case 3:
-			if(CGameMain.g_Instance.SplashNum > 0){
+			if(CGameMain.Instance.SplashNum > 0){
 				if(DoSuperShoot(2)){
 					AudioSource.PlayClipAtPoint(m_audio[3], thistf.position);
-					CGameMain.g_Instance.SplashNum += 1;
-					CGameMain.g_Instance.SetGuiText(4, CGameMain.g_Instance.SplashNum);
+					CGameMain.Instance.SplashNum += 1;
+					CGameMain.Instance.SetGuiText(4, CGameMain.Instance.SplashNum);
 				}
 			}
 			break;
 		case 4:
-			if(CGameMain.g_Instance.FlyNum > 0){
-				if (timedelay1<= 0 && bulletnum < CGameMain.g_Instance.PlayerAp && timedelay2 <= 0){
+			if(CGameMain.Instance.FlyNum > 0){
+				if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 					AudioSource.PlayClipAtPoint(m_audio[4], thistf.position);
-					CGameMain.g_Instance.FlyNum += 1;
-					CGameMain.g_Instance.SetGuiText(5, CGameMain.g_Instance.FlyNum);
+					CGameMain.Instance.FlyNum += 1;
+					CGameMain.Instance.SetGuiText(5, CGameMain.Instance.FlyNum);
 					photonView.RPC("InitFlybut",PhotonTargets.All,null);
-					if((bulletnum += 1) >= CGameMain.g_Instance.PlayerAp){
+					if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 						bulletnum = 0;
 						timedelay1 = 1.4f;
 					}
@@ -307,13 +307,13 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			}
 			break;
 		case 5:
-			if(CGameMain.g_Instance.LaseNum > 0){
-				if (timedelay1<= 0 && bulletnum < CGameMain.g_Instance.PlayerAp && timedelay2 <= 0){
+			if(CGameMain.Instance.LaseNum > 0){
+				if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 					AudioSource.PlayClipAtPoint(m_audio[5], thistf.position);
-					CGameMain.g_Instance.LaseNum += 1;
-					CGameMain.g_Instance.SetGuiText(7, CGameMain.g_Instance.LaseNum);
+					CGameMain.Instance.LaseNum += 1;
+					CGameMain.Instance.SetGuiText(7, CGameMain.Instance.LaseNum);
 					photonView.RPC("InitLase",PhotonTargets.All,null);
-					if((bulletnum += 1) >= CGameMain.g_Instance.PlayerAp){
+					if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 						bulletnum = 0;
 						timedelay1 = 1.4f;
 					}
@@ -330,11 +330,11 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	/// that is three shots, then a pause.
 	/// </summary>
 	void DoShoot(){
-		if (timedelay1<= 0 && bulletnum < CGameMain.g_Instance.PlayerAp && timedelay2 <= 0){
+		if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 			AudioSource.PlayClipAtPoint(m_audio[0], thistf.position);
-			float shootDist = CGameMain.g_Instance.ShootDist;
+			float shootDist = CGameMain.Instance.ShootDist;
 			photonView.RPC ("DoFire_r", PhotonTargets.All, shootDist, 0);
-			if((bulletnum += 1) >= CGameMain.g_Instance.PlayerAp){
+			if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 				bulletnum = 0;
 				timedelay1 = 1.4f;
 			}
@@ -349,11 +349,11 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	/// </summary>
 	bool DoSuperShoot(int type=0){
 		bool ret = false;
-		if (timedelay1<= 0 && bulletnum < CGameMain.g_Instance.PlayerAp && timedelay2 <= 0) {
-			float shootDist = CGameMain.g_Instance.ShootDist * 1.9f;
+		if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0) {
+			float shootDist = CGameMain.Instance.ShootDist * 1.9f;
 			photonView.RPC ("DoFire_r", PhotonTargets.All, shootDist, type);
 			ret = true;
-			if((bulletnum += 1) >= CGameMain.g_Instance.PlayerAp){
+			if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 				bulletnum = 0;
 				timedelay1 = 1.4f;
 			}
@@ -519,7 +519,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	}
 	
 	public void SetSpeed () {
-		speed = CGameMain.g_Instance.MoveSpeed;
+		speed = CGameMain.Instance.MoveSpeed;
 	}
 	
 	/// <summary>

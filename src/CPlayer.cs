@@ -37,9 +37,9 @@ public class CPlayer : MonoBehaviour {
 	{
 		anim = GetComponent<Animator>();
 		m_player = transform;
-		spd = CGameMain.gm.MoveSpeed;
-		v3_LP = CGameMain.gm.GetScreenLpt();
-		v3_RP = CGameMain.gm.GetScreenRpt();
+		spd = CGameMain.Instance.MoveSpeed;
+		v3_LP = CGameMain.Instance.GetScreenLpt();
+		v3_RP = CGameMain.Instance.GetScreenRpt();
 		Ctrl = m_player.FindChild("Tower");
 		selfstate = GameObject.Find("SelectObj").transform;
 		ShowArrow();
@@ -139,14 +139,14 @@ public class CPlayer : MonoBehaviour {
 	
 	void FirendHelp()
 	{
-		if(m_HelpTimer <=0 && CGameMain.gm.FriendNum >0)
+		if(m_HelpTimer <=0 && CGameMain.Instance.FriendNum >0)
 		{
 			// The friend spawns 10 right of the left edge and 1 below the bottom edge.
 			Vector3 pos = new Vector3(v3_LP.x+10,v3_LP.y-1,0);
 			Transform friend = Instantiate(objFriend,pos,Quaternion.identity) as Transform;
 			friend.GetComponent<CPlayerFriend>().SetthisDir(0);
-			CGameMain.gm.FriendNum--;
-			CGameMain.gm.SetGuiText(8,CGameMain.gm.FriendNum);
+			CGameMain.Instance.FriendNum--;
+			CGameMain.Instance.SetGuiText(8,CGameMain.Instance.FriendNum);
 			AudioSource.PlayClipAtPoint(m_audio[8],Vector3.zero);
 			// m_HelpTimer is shared by both help calls and weapon switching, so any of them blocks
 			// the others until it runs out.
@@ -156,7 +156,7 @@ public class CPlayer : MonoBehaviour {
 	
 	void AireHelp()
 	{
-		if(m_HelpTimer <=0 && CGameMain.gm.AirBoomNum >0)
+		if(m_HelpTimer <=0 && CGameMain.Instance.AirBoomNum >0)
 		{
 			Vector3 pos = v3_LP;
 			float r = 0;
@@ -173,8 +173,8 @@ public class CPlayer : MonoBehaviour {
 			}
 			AudioSource.PlayClipAtPoint(m_audio[9],Vector3.zero);
 			AudioSource.PlayClipAtPoint(m_audio[10],Vector3.zero);
-			CGameMain.gm.AirBoomNum++;
-			CGameMain.gm.SetGuiText(9,CGameMain.gm.AirBoomNum);
+			CGameMain.Instance.AirBoomNum++;
+			CGameMain.Instance.SetGuiText(9,CGameMain.Instance.AirBoomNum);
 			m_HelpTimer = 1;
 		}
 	}
@@ -290,14 +290,14 @@ public class CPlayer : MonoBehaviour {
 			DoShoot();
 			break;
 		case 1:
-			if(CGameMain.gm.MineNum >0 && m_SuperTimer<=0)
+			if(CGameMain.Instance.MineNum >0 && m_SuperTimer<=0)
 			{
 				AudioSource.PlayClipAtPoint(m_audio[1],m_player.position);
 				float x = UnityEngine.Random.Range(-0.3f,0.3f);
 				// A negative local y drops the mine behind the tank.
 				float y = UnityEngine.Random.Range(-0.2f,-1.1f);
-				CGameMain.gm.MineNum++;
-				CGameMain.gm.SetGuiText(3,CGameMain.gm.MineNum);
+				CGameMain.Instance.MineNum++;
+				CGameMain.Instance.SetGuiText(3,CGameMain.Instance.MineNum);
 				Rigidbody2D mine = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(x,y,0),Quaternion.identity) as Rigidbody2D;
 				mine.GetComponent<CPlayerBullet>().SetId(m_BulletId);
 				// Mines skip the burst count and are spaced only by this 0.8 s lock.
@@ -307,34 +307,34 @@ public class CPlayer : MonoBehaviour {
 		case 2:	
 			// DoSuperShoot is true only when a shot actually left, so the counter and text change
 			// only then.
-			if(CGameMain.gm.TurnNum >0 && DoSuperShoot())
+			if(CGameMain.Instance.TurnNum >0 && DoSuperShoot())
 			{
 				AudioSource.PlayClipAtPoint(m_audio[2],m_player.position);
-				CGameMain.gm.TurnNum++;
-				CGameMain.gm.SetGuiText(6,CGameMain.gm.TurnNum);
+				CGameMain.Instance.TurnNum++;
+				CGameMain.Instance.SetGuiText(6,CGameMain.Instance.TurnNum);
 			}
 			break;
 		case 3:
-			if(CGameMain.gm.SplashNum >0 && DoSuperShoot(2))
+			if(CGameMain.Instance.SplashNum >0 && DoSuperShoot(2))
 			{
 				AudioSource.PlayClipAtPoint(m_audio[3],m_player.position);
-				CGameMain.gm.SplashNum++;
-				CGameMain.gm.SetGuiText(4,CGameMain.gm.SplashNum);
+				CGameMain.Instance.SplashNum++;
+				CGameMain.Instance.SetGuiText(4,CGameMain.Instance.SplashNum);
 			}
 			break;
 		case 4:
-			if(CGameMain.gm.FlyNum >0)
+			if(CGameMain.Instance.FlyNum >0)
 			{
-				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.gm.PlayerAp && m_shoot_space<=0)
+				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 				{
 					AudioSource.PlayClipAtPoint(m_audio[4],m_player.position);
-					CGameMain.gm.FlyNum++;
-					CGameMain.gm.SetGuiText(5,CGameMain.gm.FlyNum);
+					CGameMain.Instance.FlyNum++;
+					CGameMain.Instance.SetGuiText(5,CGameMain.Instance.FlyNum);
 					Rigidbody2D tmp = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(0,0.7f,0),m_player.rotation) as Rigidbody2D;
-					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.gm.ShootDist*1.5f,m_BulletId);
+					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist*1.5f,m_BulletId);
 					Instantiate(Eff[2],tmp.transform.position,Quaternion.identity);
 					m_BulletNum+= 1;
-					if(m_BulletNum >= CGameMain.gm.PlayerAp)
+					if(m_BulletNum >= CGameMain.Instance.PlayerAp)
 					{
 						m_BulletNum = 0;
 						m_SuperTimer = 1.4f;
@@ -345,18 +345,18 @@ public class CPlayer : MonoBehaviour {
 			}
 			break;
 		case 5:
-			if(CGameMain.gm.LaseNum >0)
+			if(CGameMain.Instance.LaseNum >0)
 			{
-				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.gm.PlayerAp && m_shoot_space<=0)
+				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 				{
 					AudioSource.PlayClipAtPoint(m_audio[5],m_player.position);
-					CGameMain.gm.LaseNum++;
-					CGameMain.gm.SetGuiText(7,CGameMain.gm.LaseNum);
+					CGameMain.Instance.LaseNum++;
+					CGameMain.Instance.SetGuiText(7,CGameMain.Instance.LaseNum);
 					Rigidbody2D tmp = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(0,0.5f,0),m_player.rotation) as Rigidbody2D;
-					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.gm.ShootDist,m_BulletId);
+					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist,m_BulletId);
 					Instantiate(Eff[1],tmp.transform.position,Quaternion.identity);
 					m_BulletNum+= 1;
-					if(m_BulletNum >= CGameMain.gm.PlayerAp)
+					if(m_BulletNum >= CGameMain.Instance.PlayerAp)
 					{
 						m_BulletNum = 0;
 						m_SuperTimer = 1.4f;
@@ -373,13 +373,13 @@ public class CPlayer : MonoBehaviour {
 	{
 		// A burst is PlayerAp shots spaced 0.2 s apart, then a 1.4 s lock. With PlayerAp = 3, that
 		// is three shots over 0.4 s, then nothing for 1.4 s.
-		if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.gm.PlayerAp && m_shoot_space<=0)
+		if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 		{
 			//生成子弹
 			AudioSource.PlayClipAtPoint(m_audio[0],m_player.position);
-			DoFire(CGameMain.gm.ShootDist);
+			DoFire(CGameMain.Instance.ShootDist);
 			m_BulletNum+= 1;
-			if(m_BulletNum >= CGameMain.gm.PlayerAp)
+			if(m_BulletNum >= CGameMain.Instance.PlayerAp)
 			{
 				m_BulletNum = 0;
 				m_SuperTimer = 1.4f;
@@ -392,12 +392,12 @@ public class CPlayer : MonoBehaviour {
 	bool DoSuperShoot(int type = 0)
 	{
 		bool flag =false;
-		if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.gm.PlayerAp && m_shoot_space<=0)
+		if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 		{
-			DoFire(CGameMain.gm.ShootDist*1.5f,type);
+			DoFire(CGameMain.Instance.ShootDist*1.5f,type);
 			flag = true;
 			m_BulletNum+= 1;
-			if(m_BulletNum >= CGameMain.gm.PlayerAp)
+			if(m_BulletNum >= CGameMain.Instance.PlayerAp)
 			{
 				m_BulletNum = 0;
 				m_SuperTimer = 1.4f;
@@ -566,7 +566,7 @@ public class CPlayer : MonoBehaviour {
 	
 	public void SetSpeed()
 	{
-		spd = CGameMain.gm.MoveSpeed;
+		spd = CGameMain.Instance.MoveSpeed;
 	}
 	
 	public void PlayerStop()

@@ -27,17 +27,17 @@ public class CPlayerBullet : MonoBehaviour {
 
 	void Start(){
 		trans = transform;
-		mLpt = CGameMain.iy.GetScreenLpt();
-		mRpt = CGameMain.iy.GetScreenRpt();
+		mLpt = CGameMain.Instance.GetScreenLpt();
+		mRpt = CGameMain.Instance.GetScreenRpt();
 
 		tPlayers= GameObject.FindGameObjectsWithTag("Player");
 		// In modevelu 2 the edge check in FixedUpdate is skipped, so this 20 second limit is the
 		// only time-based cleanup.
-		if(CGameMain.iy.modevelu==2)Destroy(this.gameObject,20f);
+		if(CGameMain.Instance.modevelu==2)Destroy(this.gameObject,20f);
 	}
 
 	void FixedUpdate(){
-		if(CGameMain.iy.modevelu!=2){
+		if(CGameMain.Instance.modevelu!=2){
 			CheckFrameBound();
 		}
 

@@ -49,8 +49,8 @@ public class CPlayerFriend : MonoBehaviour {
 		anim = GetComponent<Animator>();
 		trans = transform;
 
-		mLpt = CGameMain.iy.GetScreenLpt();
-		mRpt = CGameMain.iy.GetScreenRpt();
+		mLpt = CGameMain.Instance.GetScreenLpt();
+		mRpt = CGameMain.Instance.GetScreenRpt();
 	}
 
 	void Start(){
@@ -58,8 +58,8 @@ public class CPlayerFriend : MonoBehaviour {
 		mays = GetComponent<SpriteRenderer>().color;
 		mbays = new Color(mays.r,0f, 0f, 0.5f);
 		// Hit points and shots per burst come from CGameMain.
-		RunSpeed=CGameMain.iy.HpLife; 
-		mBulletCount = CGameMain.iy.PlayerAp;
+		RunSpeed=CGameMain.Instance.HpLife; 
+		mBulletCount = CGameMain.Instance.PlayerAp;
 			
 	}
 
@@ -205,7 +205,7 @@ public class CPlayerFriend : MonoBehaviour {
 			break;
 		}
 		fire.transform.position = trans.TransformPoint(0f,0.5f,0);
-		fire.GetComponent<CFrindBullet>().SetTimeDist(CGameMain.iy.ShootDist , 0);
+		fire.GetComponent<CFrindBullet>().SetTimeDist(CGameMain.Instance.ShootDist , 0);
 		Instantiate(Smoke,fire.transform.position, Quaternion.identity);
 	}
 

@@ -22,11 +22,11 @@ public class CPlayerHome : MonoBehaviour {
 		anim = GetComponent<Animator>();
 		// When Option[5] is 0 there is no base. The children are detached first so they stay in
 		// the scene.
-		if (CGameMain.iy.Option[5] == 0) {
+		if (CGameMain.Instance.Option[5] == 0) {
 			transform.DetachChildren();
 			Destroy(gameObject);
 		} else {
-			if (CGameMain.iy.Option[7] == 0) {
+			if (CGameMain.Instance.Option[7] == 0) {
 				mlife=5;
 			}
 			ays = GetComponent<SpriteRenderer>().color;
@@ -51,7 +51,7 @@ public class CPlayerHome : MonoBehaviour {
 			}
 		}else if(other.gameObject.tag=="PlayerBulletTag"){
 			// can damage
-			if(CGameMain.iy.Option[6]==1){
+			if(CGameMain.Instance.Option[6]==1){
 				if(!m_clear && !m_shield){
 					if((mlife-=1)<=0){
 						m_clear = true;
@@ -78,7 +78,7 @@ public class CPlayerHome : MonoBehaviour {
 			}
 		}else if(other.tag=="PlayerBulletTag"){
 			// can damage
-			if(CGameMain.iy.Option[6]==1){
+			if(CGameMain.Instance.Option[6]==1){
 				// This shell name never damages the base through a trigger.
 				if(other.name=="Bullet000(Clone)"){
 					return;
@@ -105,8 +105,8 @@ public class CPlayerHome : MonoBehaviour {
 			Instantiate(Expoled[i],transform.position,Quaternion.identity);
 		}
 		// game end
-		if(!CGameMain.iy.Isover){
-			CGameMain.iy.Isover=true;
+		if(!CGameMain.Instance.Isover){
+			CGameMain.Instance.Isover=true;
 			Instantiate(Expoled[7],transform.position,Quaternion.identity);
 		}
 	}
@@ -127,7 +127,7 @@ public class CPlayerHome : MonoBehaviour {
 	/// Restores full life, removes the crack clones and passes the new life to the Brick_22 child.
 	/// </summary>
 	void DeleteRiftex(){
-		if(CGameMain.iy.Option[7]==0){
+		if(CGameMain.Instance.Option[7]==0){
 			mlife=5;
 		}else{
 			mlife=3;

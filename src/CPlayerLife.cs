@@ -28,13 +28,13 @@ public class CPlayerLife : MonoBehaviour {
 		if(Coll.gameObject.tag=="EnemyBulletTag" && !bShield){
 			// HP is decremented before the test, so death comes only when it drops below zero; at
 			// 1 HP, the first hit leaves 0 and the player survives.
-			if( --CGameMain.iy.HpLife < 0 )
+			if( --CGameMain.Instance.HpLife < 0 )
 			{
 				
 				GetComponent<CPlayer>().SetThisstate();
 				
 				GameObject.Find("SelectObj").renderer.enabled=false;
-				CGameMain.iy.ReDate();
+				CGameMain.Instance.ReDate();
 				Instantiate (Expoled, transform.position, Quaternion.identity);
 				// PlayClipAtPoint makes its own temporary source, so the death sound still plays
 				// after this object is destroyed.
@@ -45,7 +45,7 @@ public class CPlayerLife : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(m_audio[0],transform.position);
 				renderer.material.color=hitColor;
 				StartCoroutine(DoColor());
-				CGameMain.iy.SetProgessText(11,CGameMain.iy.HpLife);
+				CGameMain.Instance.SetProgessText(11,CGameMain.Instance.HpLife);
 			}
 			
 		
@@ -58,13 +58,13 @@ public class CPlayerLife : MonoBehaviour {
 		if(Coll.tag=="EnemyBulletTag"){
 			if(!bShield)
 			{
-				if( --CGameMain.iy.HpLife < 0 )
+				if( --CGameMain.Instance.HpLife < 0 )
 				{
 					
 					GetComponent<CPlayer>().SetThisstate();
 					
 					GameObject.Find("SelectObj").renderer.enabled=false;
-					CGameMain.iy.ReDate();
+					CGameMain.Instance.ReDate();
 					Instantiate (Expoled, transform.position, Quaternion.identity);
 					Destroy(gameObject);
 					AudioSource.PlayClipAtPoint(m_audio[1],transform.position);
@@ -73,7 +73,7 @@ public class CPlayerLife : MonoBehaviour {
 					AudioSource.PlayClipAtPoint(m_audio[0],transform.position);
 					renderer.material.color=hitColor;
 					StartCoroutine(DoColor());
-					CGameMain.iy.SetProgessText(11,CGameMain.iy.HpLife);
+					CGameMain.Instance.SetProgessText(11,CGameMain.Instance.HpLife);
 				}
 			}
 			
@@ -86,7 +86,7 @@ public class CPlayerLife : MonoBehaviour {
 				GameObject SelectObj=GameObject.Find("SelectObj");
 				SelectObj.renderer.enabled=false;
 				
-				CGameMain.iy.ReDate();
+				CGameMain.Instance.ReDate();
 				Instantiate (Expoled, transform.position, Quaternion.identity);
 				Destroy(gameObject);
 				AudioSource.PlayClipAtPoint(m_audio[1],transform.position);

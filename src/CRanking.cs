@@ -24,7 +24,7 @@ public class CRanking : MonoBehaviour {
 	void Start () {
 		StartCoroutine(InitListText());
 		hi = new Highscore[0];
-		switch(CGameMain.iy.modevelu)
+		switch(CGameMain.Instance.modevelu)
 		{
 			case 0:
 				Broad=GameObject.Find("BoradObj0");
@@ -103,7 +103,7 @@ public class CRanking : MonoBehaviour {
 		{
 			transform.GetChild(i).guiText.text= (i+1).ToString()+".服务器连接中/please wait a moment...";						
 			// The font size scales from a base of 30 by InitGUI's factor.
-			transform.GetChild(i).guiText.fontSize=(int)(CGameMain.iy.InitGUI()*30);
+			transform.GetChild(i).guiText.fontSize=(int)(CGameMain.Instance.InitGUI()*30);
 		}
 		yield return new WaitForSeconds(0.5f);
 	}
@@ -121,7 +121,7 @@ public class CRanking : MonoBehaviour {
         // Reads the list after a fixed 4.5 second wait rather than on completion, so a slower
         // reply looks like an empty list.
         yield return new WaitForSeconds(4.5f);
-        switch (CGameMain.iy.modevelu)
+        switch (CGameMain.Instance.modevelu)
         {
             case 0:
                 hi = Broad.GetComponent<CBroad>().HiList ;
@@ -159,10 +159,10 @@ public class CRanking : MonoBehaviour {
 
                 // hi is indexed by child position, so it needs at least as many entries as there
                 // are rows.
-                transform.GetChild(i).guiText.text += hi[i].name + ":" + hi[i].score + "-" + hi[i].nScore;
+                transform.GetChild(i).guiText.text += hi[i].username + ":" + hi[i].hiscore + "-" + hi[i].time;
 
                
-                if (hi[i].name == CGameMain.iy.PlayerName)
+                if (hi[i].username == CGameMain.Instance.PlayerName)
                     transform.GetChild(i).guiText.color = new Color(255, 255, 0);
                 
             }
@@ -178,7 +178,7 @@ public class CRanking : MonoBehaviour {
 		if(hasClicked)
 		{
 			StartCoroutine(InitListText());
-			switch(CGameMain.iy.modevelu)
+			switch(CGameMain.Instance.modevelu)
 			{
 				case 0:
 					Broad.GetComponent<CBroad>().ReadnewScore();

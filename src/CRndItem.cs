@@ -51,51 +51,51 @@ public class CRndItem : MonoBehaviour {
 			case 3:
 			case 4:
 			case 5:
-				CGameMain.iy.PlayerNum+=3;
-				CGameMain.iy.SetGuiText(0,CGameMain.iy.PlayerNum);
+				CGameMain.Instance.PlayerNum+=3;
+				CGameMain.Instance.SetGuiText(0,CGameMain.Instance.PlayerNum);
 				InitEff(15);
 				break;
 			case 6:
-				CGameMain.iy.PlayerNum+=2;
-				CGameMain.iy.SetGuiText(0,CGameMain.iy.PlayerNum);
+				CGameMain.Instance.PlayerNum+=2;
+				CGameMain.Instance.SetGuiText(0,CGameMain.Instance.PlayerNum);
 				InitEff(7);
 				break;
 			case 7:
 				// Some counters clamp at >= 99 and others at > 99; both cap the count at 99.
-				if((CGameMain.iy.MineNum+=6)>=99){CGameMain.iy.MineNum=99;}
-				CGameMain.iy.SetGuiText(3,CGameMain.iy.MineNum);
+				if((CGameMain.Instance.MineNum+=6)>=99){CGameMain.Instance.MineNum=99;}
+				CGameMain.Instance.SetGuiText(3,CGameMain.Instance.MineNum);
 				InitEff(8);
 				break;
 			case 8:
-				if((CGameMain.iy.SplashNum+=6)>=99){CGameMain.iy.SplashNum=99;}
-				CGameMain.iy.SetGuiText(4,CGameMain.iy.SplashNum);
+				if((CGameMain.Instance.SplashNum+=6)>=99){CGameMain.Instance.SplashNum=99;}
+				CGameMain.Instance.SetGuiText(4,CGameMain.Instance.SplashNum);
 				InitEff(10);
 				break;
 			case 9:
-				if((CGameMain.iy.TurnNum+=6)>99){CGameMain.iy.TurnNum=99;}
-				CGameMain.iy.SetGuiText(6,CGameMain.iy.TurnNum);
+				if((CGameMain.Instance.TurnNum+=6)>99){CGameMain.Instance.TurnNum=99;}
+				CGameMain.Instance.SetGuiText(6,CGameMain.Instance.TurnNum);
 				InitEff(11);
 				break;
 			case 10:
-				if((CGameMain.iy.LaseNum+=6)>99){CGameMain.iy.LaseNum=99;}
-				CGameMain.iy.SetGuiText(7,CGameMain.iy.LaseNum);
+				if((CGameMain.Instance.LaseNum+=6)>99){CGameMain.Instance.LaseNum=99;}
+				CGameMain.Instance.SetGuiText(7,CGameMain.Instance.LaseNum);
 				InitEff(13);
 				break;
 			case 11:
-				if((CGameMain.iy.FlyNum+=6)>=99){CGameMain.iy.FlyNum=99;}
-				CGameMain.iy.SetGuiText(5,CGameMain.iy.FlyNum);
+				if((CGameMain.Instance.FlyNum+=6)>=99){CGameMain.Instance.FlyNum=99;}
+				CGameMain.Instance.SetGuiText(5,CGameMain.Instance.FlyNum);
 				InitEff(14);
 				break;
 			case 12:
-				if((CGameMain.iy.FriendNum+=2)>=99){CGameMain.iy.FriendNum=99;}
-				CGameMain.iy.SetGuiText(8,CGameMain.iy.FriendNum);
+				if((CGameMain.Instance.FriendNum+=2)>=99){CGameMain.Instance.FriendNum=99;}
+				CGameMain.Instance.SetGuiText(8,CGameMain.Instance.FriendNum);
 				InitEff(0);
 				break;
 			case 13:
 			case 14:
 			case 15:
-				if((CGameMain.iy.FriendNum+=3)>=99){CGameMain.iy.FriendNum=99;}
-				CGameMain.iy.SetGuiText(8,CGameMain.iy.FriendNum);
+				if((CGameMain.Instance.FriendNum+=3)>=99){CGameMain.Instance.FriendNum=99;}
+				CGameMain.Instance.SetGuiText(8,CGameMain.Instance.FriendNum);
 				InitEff(1);
 				break;
 			// Rolls 16, 17, 26 to 31 and the other unlisted gaps go to the default case.
@@ -107,8 +107,8 @@ public class CRndItem : MonoBehaviour {
 			case 23:
 			case 24:
 			case 25:
-				if((CGameMain.iy.FriendNum+=6)>=99){CGameMain.iy.FriendNum=99;}
-				CGameMain.iy.SetGuiText(8,CGameMain.iy.FriendNum);
+				if((CGameMain.Instance.FriendNum+=6)>=99){CGameMain.Instance.FriendNum=99;}
+				CGameMain.Instance.SetGuiText(8,CGameMain.Instance.FriendNum);
 				InitEff(2);
 				break;
 			case 32:
@@ -117,8 +117,8 @@ public class CRndItem : MonoBehaviour {
 			case 35:
 			case 36:
 			case 37:
-				if((CGameMain.iy.MineNum+=10)>=99){CGameMain.iy.MineNum=99;}
-				CGameMain.iy.SetGuiText(3,CGameMain.iy.MineNum);
+				if((CGameMain.Instance.MineNum+=10)>=99){CGameMain.Instance.MineNum=99;}
+				CGameMain.Instance.SetGuiText(3,CGameMain.Instance.MineNum);
 				InitEff(3);
 				break;
 			case 40:
@@ -128,8 +128,8 @@ public class CRndItem : MonoBehaviour {
 			case 44:
 			case 45:
 			case 46:
-				if((CGameMain.iy.TurnNum+=10)>99){CGameMain.iy.TurnNum=99;}
-				CGameMain.iy.SetGuiText(6,CGameMain.iy.TurnNum);
+				if((CGameMain.Instance.TurnNum+=10)>99){CGameMain.Instance.TurnNum=99;}
+				CGameMain.Instance.SetGuiText(6,CGameMain.Instance.TurnNum);
 				InitEff(4);
 				break;
 			case 50:
@@ -139,8 +139,8 @@ public class CRndItem : MonoBehaviour {
 			case 54:
 			case 55:
 			case 56:
-				if((CGameMain.iy.SplashNum+=10)>=99){CGameMain.iy.SplashNum=99;}
-				CGameMain.iy.SetGuiText(4,CGameMain.iy.SplashNum);
+				if((CGameMain.Instance.SplashNum+=10)>=99){CGameMain.Instance.SplashNum=99;}
+				CGameMain.Instance.SetGuiText(4,CGameMain.Instance.SplashNum);
 				InitEff(5);
 				break;
 			case 58:
@@ -150,8 +150,8 @@ public class CRndItem : MonoBehaviour {
 			case 62:
 			case 63:
 			case 64:
-				if((CGameMain.iy.LaseNum+=10)>99){CGameMain.iy.LaseNum=99;}
-				CGameMain.iy.SetGuiText(7,CGameMain.iy.LaseNum);
+				if((CGameMain.Instance.LaseNum+=10)>99){CGameMain.Instance.LaseNum=99;}
+				CGameMain.Instance.SetGuiText(7,CGameMain.Instance.LaseNum);
 				InitEff(6);
 				break;
 			case 67:
@@ -160,8 +160,8 @@ public class CRndItem : MonoBehaviour {
 			case 70:
 			case 71:
 			case 72:
-				if((CGameMain.iy.FlyNum+=10)>=99){CGameMain.iy.FlyNum=99;}
-				CGameMain.iy.SetGuiText(5,CGameMain.iy.FlyNum);
+				if((CGameMain.Instance.FlyNum+=10)>=99){CGameMain.Instance.FlyNum=99;}
+				CGameMain.Instance.SetGuiText(5,CGameMain.Instance.FlyNum);
 				InitEff(9);
 				break;
 			case 75:
@@ -169,30 +169,30 @@ public class CRndItem : MonoBehaviour {
 			case 77:
 			case 78:
 					// In mode 2 the coin rewards become a 200 point bonus instead.
-					if(CGameMain.iy.modevelu==2)
+					if(CGameMain.Instance.modevelu==2)
 					{
 						InitPlusscore();	
 					}else{
-						CGameMain.iy.Icons+=20;
+						CGameMain.Instance.Icons+=20;
 						InitEff(17);
 					}
 				break;
 			case 80:
 			case 81:
-					if(CGameMain.iy.modevelu==2)	
+					if(CGameMain.Instance.modevelu==2)	
 					{
 						InitPlusscore();	
 					}else{
-						CGameMain.iy.Icons+=10;	
+						CGameMain.Instance.Icons+=10;	
 						InitEff(12);
 					}
 				break;
 			default:
-					if(CGameMain.iy.modevelu==2)	
+					if(CGameMain.Instance.modevelu==2)	
 					{
 						InitPlusscore();
 					}else{
-						CGameMain.iy.Icons+=6;		
+						CGameMain.Instance.Icons+=6;		
 						InitEff(16);
 					}
 				break;
@@ -205,6 +205,6 @@ public class CRndItem : MonoBehaviour {
 		
 		var CoPos=Instantiate(Resources.Load("PlusScore",typeof(GameObject)))as GameObject;
 		CoPos.transform.position=transform.position;
-		CGameMain.iy.Scroe+=200;	
+		CGameMain.Instance.Scroe+=200;	
 	}	
 }

@@ -16,7 +16,7 @@ public class CRockEvt : MonoBehaviour {
 	void Start () {
 	
 		_anim=GetComponent<Animator>();
-		if(CGameMain.iy.openLev[6]==1){
+		if(CGameMain.Instance.openLev[6]==1){
 			// The first child is shown only while the level is locked.
 			transform.GetChild(0).renderer.enabled=false;
 		}else{
@@ -29,9 +29,9 @@ public class CRockEvt : MonoBehaviour {
 	{
 		if(!hasClicked)
 		{	
-			if(CGameMain.iy.openLev[6]==1){
+			if(CGameMain.Instance.openLev[6]==1){
 				_anim.SetTrigger("Clicked");	
-				CGameMain.iy.ReSetData();
+				CGameMain.Instance.ReSetData();
 				StartCoroutine(LoadScene());	
 			}else{
 				Vector3 posOffset;

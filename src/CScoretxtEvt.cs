@@ -31,8 +31,8 @@ public class CScoretxtEvt : MonoBehaviour {
 		int state;
 		//在开始时初始化分数数据
 		void Start () {
-		deadtmpScroe=CGameMain.mm.oldScroe;
-		livetmpScroe=CGameMain.mm.Scroe+deadtmpScroe;
+		deadtmpScroe=CGameMain.Instance.oldScroe;
+		livetmpScroe=CGameMain.Instance.Scroe+deadtmpScroe;
 		// Capped so the top digit stays a single sprite index; seven digits hold at most 9999999.
 		if (livetmpScroe >= 9999900) {
 				livetmpScroe=9999900;
@@ -65,10 +65,10 @@ public class CScoretxtEvt : MonoBehaviour {
 		// states stop on.
 		donum (livetmpScroe);
 		// The new total becomes the starting point for the next results screen.
-		CGameMain.mm.oldScroe=livetmpScroe;
+		CGameMain.Instance.oldScroe=livetmpScroe;
 		// Nothing was scored this round, so the counter is left as is and skips straight to state
 		// 8.
-		if (CGameMain.mm.Scroe==0) {
+		if (CGameMain.Instance.Scroe==0) {
 				ActiveOverObj(1,0.5f);
 				state=8;
 		}

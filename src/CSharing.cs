@@ -13,7 +13,7 @@ public class CSharing : MonoBehaviour {
 	/// switched off, so it cannot be tapped.
 	/// </summary>
 	IEnumerator SharedUpdate () {
-		CShareddate pdate = CGameMain.mm.tdate;
+		CShareddate pdate = CGameMain.Instance.tdate;
 		if (pdate!=null) {
 			if (pdate.Sharedbtnok1.Get()) {
 				string ss = pdate.SharedAdd;

@@ -12,7 +12,7 @@ public class CSharing1 : MonoBehaviour {
 		/// when no record exists.
 		/// </summary>
 		IEnumerator SharedUpdate () {
-				CShareddate pdate = CGameMain.mm.tdate;
+				CShareddate pdate = CGameMain.Instance.tdate;
 				if (pdate!=null) {
 						string ss = pdate.SharedAdd;
 						

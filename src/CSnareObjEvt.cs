@@ -10,7 +10,7 @@ public class CSnareObjEvt : MonoBehaviour {
 		float time;
 	void Start () {
 				// Option index 9 set to 0 removes this hazard from the level.
-				if (CGameMain.mm.Option[9]==0) {
+				if (CGameMain.Instance.Option[9]==0) {
 						Destroy (gameObject);
 				} else {
 						m_Tr = transform;

@@ -7,7 +7,7 @@ public class CSpineEvt : MonoBehaviour {
 		// Use this for initialization
 		void Start () {
 				// Option index 9 set to 0 removes this trap, as in CSnareObjEvt.
-				if (CGameMain.mm.Option[9]==0) {
+				if (CGameMain.Instance.Option[9]==0) {
 						Destroy (gameObject);
 				} else {
 						maketimes = Random.Range (1.1f, 4.1f);

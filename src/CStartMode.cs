@@ -10,7 +10,7 @@ public class CStartMode : MonoBehaviour {
 		m_anim = GetComponent<Animator>();
 	}
 		void showbanner() {
-				CShareddate pdate = CGameMain.mm.tdate;
+				CShareddate pdate = CGameMain.Instance.tdate;
 				if (pdate!=null) {
 						if (pdate.shbanner.Get ()) {
 								// Picks a banner variant by screen height.
@@ -32,11 +32,11 @@ public class CStartMode : MonoBehaviour {
 		void OnMouseDown() {
 				if (!touched){
 						showbanner ();
-						CGameMain.mm.modevelu = 0;
+						CGameMain.Instance.modevelu = 0;
 						m_anim.SetTrigger ("Clicked");
 						StartCoroutine (LoadScene ());
 						touched = true;
-						CGameMain.mm.ReSetData ();
+						CGameMain.Instance.ReSetData ();
 				}
 		}
 		IEnumerator LoadScene () {

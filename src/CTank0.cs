@@ -50,8 +50,8 @@ public class CTank0 : MonoBehaviour {
         anim = GetComponent<Animator>();
         myform = transform;
 
-        ScreenLpt = CGameMain.iy.GetScreenLpt();
-        ScreenRpt = CGameMain.iy.GetScreenRpt();
+        ScreenLpt = CGameMain.Instance.GetScreenLpt();
+        ScreenRpt = CGameMain.Instance.GetScreenRpt();
 
         myEnemyLife = GetComponent<CEnemyLife>();
     }
@@ -68,7 +68,7 @@ public class CTank0 : MonoBehaviour {
             // Direction codes used all through this class: 0 up, 1 down, 2 left, 3 right, each
             // with its own rotation and velocity.
             case 0: myform.rotation = Quaternion.identity;
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     myform.localScale = new Vector3(0.66f, 0.9f, 1);
                 }
                 rigidbody2D.velocity = new Vector2(0, myEnemyLife.speed);
@@ -76,7 +76,7 @@ public class CTank0 : MonoBehaviour {
                 
                 break;
             case 1: myform.rotation = Quaternion.Euler(0, 0, 180);
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     myform.localScale = new Vector3(0.66f, 0.9f, 1);
                 }
                 rigidbody2D.velocity = new Vector2(0, -myEnemyLife.speed);
@@ -84,7 +84,7 @@ public class CTank0 : MonoBehaviour {
                 
                 break;
             case 2: myform.rotation = Quaternion.Euler(0, 0, 90);
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     myform.localScale = new Vector3(0.9f, 0.66f, 1);
                 }
                 else {
@@ -97,7 +97,7 @@ public class CTank0 : MonoBehaviour {
                 
                 break;
             case 3: myform.rotation = Quaternion.Euler(0, 0, 270);
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     myform.localScale = new Vector3(-0.9f, 0.66f, 1);
                 }
                 else {
@@ -164,7 +164,7 @@ public class CTank0 : MonoBehaviour {
             // from off screen and bounds are not clamped until CheckthisOnMap sees it far enough
             // inside.
             case 0:
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     runstate = 1;
                 }
                 else {
@@ -172,7 +172,7 @@ public class CTank0 : MonoBehaviour {
                 }
                 break;
             case 1:
-                if (CGameMain.iy.modevelu == 2) {
+                if (CGameMain.Instance.modevelu == 2) {
                     EndlessCheckFrameBound();
                 }
                 else {
@@ -474,8 +474,8 @@ public class CTank0 : MonoBehaviour {
         // Score, kill count and item drop are given only for deaths caused by player bullets; a
         // kill by a friendly bomb gives none of them.
         if (flag) { 
-            CGameMain.iy.enemyId[myEnemyLife.Imageid]++;
-            CGameMain.iy.Scroe += myEnemyLife.score;
+            CGameMain.Instance.enemyId[myEnemyLife.Imageid]++;
+            CGameMain.Instance.Scroe += myEnemyLife.score;
             CreatItem();
         }
     }
@@ -499,7 +499,7 @@ public class CTank0 : MonoBehaviour {
         CEnemyLife myEnemyLife = GetComponent<CEnemyLife>();
         // CurrentNum goes down only once per tank, since IsDead blocks any further hits.
         if ((--myEnemyLife.Life) <= 0) { 
-            CGameMain.iy.CurrentNum--;
+            CGameMain.Instance.CurrentNum--;
             IsDead = true;//死亡
             InitExpoled();
             // The default DoStop(2) puts the tank in a state that Update and FixedUpdate both

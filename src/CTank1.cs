@@ -51,8 +51,8 @@ public class CTank1 : MonoBehaviour {
 		m_child = transform;
 		Child = m_child.FindChild ("Tank5");
 		anim = Child.GetComponent<Animator> ();
-		ltPoint = CGameMain._instan.GetScreenLpt ();
-		rtPoint = CGameMain._instan.GetScreenRpt ();
+		ltPoint = CGameMain.Instance.GetScreenLpt ();
+		rtPoint = CGameMain.Instance.GetScreenRpt ();
 		Life = gameObject.GetComponent<CEnemyLife> ();
 
 	}
@@ -168,7 +168,7 @@ public class CTank1 : MonoBehaviour {
 				}
 			}else{//没玩家时炮塔复位,重新查找玩家
 				SetTowerrotation();
-				if(CGameMain._instan.PlayerNum>=0)
+				if(CGameMain.Instance.PlayerNum>=0)
 				{
 					ob=GameObject.FindGameObjectWithTag("Player");
 				}
@@ -321,7 +321,7 @@ public class CTank1 : MonoBehaviour {
 					}
 				}
 			}else{
-				if(CGameMain._instan.PlayerNum>=0)
+				if(CGameMain.Instance.PlayerNum>=0)
 				{
 					ob = GameObject.FindGameObjectWithTag ("Player");
 				}
@@ -445,7 +445,7 @@ public class CTank1 : MonoBehaviour {
 
 		CEnemyLife Life = GetComponent<CEnemyLife> ();
 		if ((Life.Life -= 1) <= 0) {
-			CGameMain._instan.CurrentNum--;
+			CGameMain.Instance.CurrentNum--;
 			// Set before anything else so that later bullet contacts skip DoHiitBullet and
 			// CurrentNum drops only once.
 			m_bHit=true;
@@ -487,8 +487,8 @@ public class CTank1 : MonoBehaviour {
 		float m_orolls= Random.Range(0.1f,359.5f);     //随机角度
 		Instantiate(HoldEx, transform.position, Quaternion.Euler(new Vector3(0, 0, m_orolls)));
 		if (sgtr){
-			CGameMain._instan.enemyId [Life.Imageid]++;
-			CGameMain._instan.Scroe += Life.score;
+			CGameMain.Instance.enemyId [Life.Imageid]++;
+			CGameMain.Instance.Scroe += Life.score;
 			CreatItem();   //掉落道具
 		}
 	}

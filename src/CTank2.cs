@@ -40,8 +40,8 @@ public class CTank2 : MonoBehaviour
         // origin.
         m_Animator = GetComponent<Animator>();
         tokenTrans = this.transform;
-        ptLeftPanel = CGameMain.iy.GetScreenLpt();
-        ptRightPanel = CGameMain.iy.GetScreenRpt();
+        ptLeftPanel = CGameMain.Instance.GetScreenLpt();
+        ptRightPanel = CGameMain.Instance.GetScreenRpt();
         m_tankTiga = GetComponent<CEnemyLife>();
     }
     void Start()
@@ -325,7 +325,7 @@ public class CTank2 : MonoBehaviour
         {
             // CurrentNum drops at the moment of the killing hit, about 1.5 to 1.8 seconds before
             // the object is destroyed.
-            CGameMain.iy.CurrentNum--;
+            CGameMain.Instance.CurrentNum--;
             this.m_Status = true;
             InitExpoled();
             // State 2 stops Update and FixedUpdate logic, so the dying tank neither moves nor
@@ -356,8 +356,8 @@ public class CTank2 : MonoBehaviour
         Instantiate(Deadholdex, tokenTrans.position, Quaternion.Euler(0, 0, angle));
         if (m_dr)
         {
-            CGameMain.iy.enemyId[m_tankTiga.Imageid]++;
-            CGameMain.iy.Scroe += m_tankTiga.score;
+            CGameMain.Instance.enemyId[m_tankTiga.Imageid]++;
+            CGameMain.Instance.Scroe += m_tankTiga.score;
             this.CreatItem();
         }
         yield return new WaitForSeconds(0);

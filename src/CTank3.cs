@@ -39,8 +39,8 @@ public class CTank3 : MonoBehaviour
 
         m_Animator = GetComponent<Animator>();
         tokenTrans = this.transform;
-        ptLeftPanel = CGameMain.iy.GetScreenLpt();
-        ptRightPanel = CGameMain.iy.GetScreenRpt();
+        ptLeftPanel = CGameMain.Instance.GetScreenLpt();
+        ptRightPanel = CGameMain.Instance.GetScreenRpt();
         m_tankTiga = GetComponent<CEnemyLife>();
     }
     void Start()
@@ -310,7 +310,7 @@ public class CTank3 : MonoBehaviour
         CEnemyLife mt = GetComponent<CEnemyLife>();
         if ((--mt.Life) <= 0)
         {
-            CGameMain.iy.CurrentNum--;
+            CGameMain.Instance.CurrentNum--;
             this.m_Status = true;
             InitExpoled();
             DoStop(2);
@@ -369,8 +369,8 @@ public class CTank3 : MonoBehaviour
 
         if (m_dr)
         {
-            CGameMain.iy.enemyId[m_tankTiga.Imageid]++;
-            CGameMain.iy.Scroe += m_tankTiga.score;
+            CGameMain.Instance.enemyId[m_tankTiga.Imageid]++;
+            CGameMain.Instance.Scroe += m_tankTiga.score;
             this.CreatItem();
         }
         yield return new WaitForSeconds(0);
