@@ -177,11 +177,10 @@ public class CScoretxtEvt : MonoBehaviour {
 								UpdateNum (0,9, t0,0);
 								if (UpdateNum (1,9, t1,0)
 										&&UpdateNum (2,tmphun, t2,tmphun)) {
-										// The two lowest slots are set by stepping once more with
-										// the target as both limit and reset value, so they land
-										// on their final digit.
-										UpdateNum (1,tmpten, t1,tmpten);
-										UpdateNum (0,tmplow, t0,tmplow);
+										// The two lowest slots are set straight to their final
+										// digit.
+										t1.sprite = m_Sprite[tmpten];
+										t0.sprite = m_Sprite[tmplow];
 										state=6;
 								}
 								times = 0;

@@ -51,4 +51,72 @@ public static class Stage
 	}
 
 	public static void Run(float seconds) { Host.Run(seconds); }
+
+	/// <summary>The cloud settings row shardApp/row1 (escaped share address, the three switches), the network reachable.</summary>
+	public static void SharedRow(bool share, bool openAds, bool banner, string address = "")
+	{
+		Bmob.Tables.Put("shardApp", "row1", new System.Collections.Generic.Dictionary<string, object> {
+			{ "sharedAdd", address }, { "Sharedbtnok", share }, { "openAppAds", openAds }, { "showbanner", banner } });
+		WWW.Route("www.baidu.com", u => "ok");
+	}
+
+	/// <summary>The three leaderboards with the codes CBroad/CBroad1/CBroad2 use, served at dreamlo.com, and their objects BoradObj0..2.</summary>
+	public static void Boards()
+	{
+		Leaderboard.Board("DREAMLO_PRIVATE_CODE", "DREAMLO_PUBLIC_CODE");
+		Leaderboard.Board("DREAMLO_PRIVATE_CODE_1", "DREAMLO_PUBLIC_CODE_1");
+		Leaderboard.Board("DREAMLO_PRIVATE_CODE_2", "DREAMLO_PUBLIC_CODE_2");
+		WWW.Route("dreamlo.com", Leaderboard.Answer);
+		new GameObject("BoradObj0").AddComponent<CBroad>();
+		new GameObject("BoradObj1").AddComponent<CBroad1>();
+		new GameObject("BoradObj2").AddComponent<CBroad2>();
+	}
+
+	/// <summary>CRanking with GUIText rows and its notices (info[0] "Loaded", info[1] "Failed").</summary>
+	public static CRanking Ranking(int rows)
+	{
+		GameObject go = new GameObject("Ranking");
+		for (int i = 0; i < rows; i++) Host.Child(go.transform, "Row" + i).AddComponent<GUIText>();
+		CRanking r = go.AddComponent<CRanking>();
+		r.info = new Transform[] { Host.Prefab("Loaded").transform, Host.Prefab("Failed").transform };
+		return r;
+	}
+
+	/// <summary>An object with the component and SpriteRenderer children prefix0..n-1.</summary>
+	public static T Digits<T>(string name, int n, string prefix = "CoinNum") where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<SpriteRenderer>();
+		for (int i = 0; i < n; i++) Host.Child(go.transform, prefix + i).AddComponent<SpriteRenderer>();
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>The digits the children prefix0..n-1 show, top first, read from sheet sprite names.</summary>
+	public static string Shown(Component c, int n, string prefix = "CoinNum")
+	{
+		string s = "";
+		for (int i = n - 1; i >= 0; i--)
+		{
+			Sprite sp = c.transform.FindChild(prefix + i).GetComponent<SpriteRenderer>().sprite;
+			s += sp == null ? "-" : sp.name.Substring(sp.name.LastIndexOf('_') + 1);
+		}
+		return s;
+	}
+
+	/// <summary>The results screen on the sheet "Num": OverSceneObj with one inactive onward object (returned),
+	/// the score roll-up, the last score, the coins and the kill counter of enemy type 2.</summary>
+	public static GameObject OverScene()
+	{
+		Sprite[] num = Sheet("Num", 10);
+		GameObject next = new GameObject("Next");
+		next.SetActive(false);
+		Obj("OverSceneObj", false, typeof(COverScene)).GetComponent<COverScene>().OverObj = new GameObject[] { next };
+		Digits<CScoretxtEvt>("Score", 7).resourceName = "Num";
+		Digits<CHiScore>("HiScore", 7).resourceName = "Num";
+		Digits<CCoinNumEvt>("Coins", 4).resourceName = "Num";
+		CDeadNumCtrl dead = Digits<CDeadNumCtrl>("Dead", 1, "Num");
+		Host.Child(dead.transform, "Num").AddComponent<SpriteRenderer>();
+		dead.resourceName = "Num"; dead.numId = 2; dead.Image = num;
+		return next;
+	}
 }
