@@ -9,14 +9,13 @@ public class ServiceTests
 	static string[] Methods() { return AndroidJavaObject.Calls.Select(c => c.Split(' ')[0]).ToArray(); }
 	static string Row(CRanking r, int i) { return r.transform.GetChild(i).guiText.text; }
 
-	static CGameMain Android()
+	/// <summary>On Android with the bridge set up, and CGameMain reading the settings row row1.</summary>
+	static void Android()
 	{
 		Application.platform = RuntimePlatform.Android;
 		CMads.init();
 		AndroidJavaObject.Calls.Clear();
-		CGameMain gm = FirstScene.GameMain();
-		gm.bmbobjid = "row1";
-		return gm;
+		FirstScene.GameMain().bmbobjid = "row1";
 	}
 
 	// --- One test a job ---
