@@ -245,7 +245,7 @@ public class CGameMain : MonoBehaviour
 	//endless关卡数据
 	public void ReEndData()
 	{		
-		PlayerNum+=1;
+		PlayerNum-=1;
 		PlayerAp=1;
 		MoveSpeed=1.0f;
 		HpLife=0;

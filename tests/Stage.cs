@@ -51,4 +51,144 @@ public static class Stage
 	}
 
 	public static void Run(float seconds) { Host.Run(seconds); }
+
+	// --- Menus, loading screens, pause and endless mode ---
+
+	/// <summary>A prefab the scripts only instantiate (effects, pickups, notices).</summary>
+	public static Transform Fx(string name = "Fx") { return Host.Prefab(name).transform; }
+	static Transform[] Fxs(int n) { Transform[] t = new Transform[n]; for (int i = 0; i < n; i++) t[i] = Fx(); return t; }
+
+	/// <summary>A menu button: an object with its Animator, a collider for clicks and the given script.</summary>
+	public static T Clickable<T>(string name) where T : Component
+	{
+		GameObject go = Obj(name, false, typeof(Animator), typeof(BoxCollider2D), typeof(SpriteRenderer));
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>SceneGameMode: the exit button and the mode buttons, the locked one with its lock picture.</summary>
+	public static void ModeScene()
+	{
+		Camera();
+		Clickable<CGameExit>("Exit").guipic = new Texture[3];
+		Clickable<CStartMode>("StartMode").t_Scene = "LoadingScene";
+		Clickable<CEndlessStart>("EndlessStart").t_Scene = "EndLoadingScene";
+		Clickable<CBtnCmdControll>("NetMode").t_Scene = "NetScene";
+		CRockEvt rock = Clickable<CRockEvt>("RockMode");
+		rock.t_Scene = "RockScene";
+		rock.txtInfo = Fx("LockedNotice");
+		Host.Child(rock.transform, "Lock").AddComponent<SpriteRenderer>();
+	}
+
+	/// <summary>The first scene's CGameMain (kept), then SceneGameMode loaded and started.</summary>
+	public static CGameMain ToModeScene()
+	{
+		CGameMain gm = FirstScene.GameMain();
+		Host.Scene("SceneGameMode", ModeScene);
+		Application.LoadLevel("SceneGameMode");
+		Host.Run(0.1f);
+		return gm;
+	}
+
+	/// <summary>The pause menu prefab under Resources.</summary>
+	public static void MainMenu() { Resource("MainMenu", typeof(CMainMenu)).GetComponent<CMainMenu>().guipic = new Texture[4]; }
+
+	/// <summary>An enemy shell prefab (CEnemyBullet or CEnemyBullet1); when it hurts, a trigger tagged EnemyBulletTag.</summary>
+	public static Rigidbody2D Shell<T>(bool hurts) where T : Component
+	{
+		GameObject s = Obj("Shell", true, typeof(Rigidbody2D), typeof(T));
+		if (hurts) { s.tag = "EnemyBulletTag"; s.AddComponent<BoxCollider2D>().isTrigger = true; }
+		CEnemyBullet b = s.GetComponent<CEnemyBullet>();
+		if (b) { b.Expoled = Fx(); b.m_audio = new AudioClip[3]; }
+		CEnemyBullet1 b1 = s.GetComponent<CEnemyBullet1>();
+		if (b1) b1.Expoled = Fx();
+		return s.GetComponent<Rigidbody2D>();
+	}
+
+	/// <summary>The endless tank under Resources: joystick-driven CEndlessplayer and CEndlessLife, its tower child, six shells.</summary>
+	public static GameObject EndlessPlayer()
+	{
+		GameObject p = Resource("EndlessPlayer", typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CEndlessplayer), typeof(CEndlessLife));
+		p.tag = "Player"; p.layer = 8;
+		p.GetComponent<BoxCollider2D>().enabled = false;
+		CEndlessplayer ep = p.GetComponent<CEndlessplayer>();
+		ep.m_Bullet = new Rigidbody2D[6];
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject b = Obj("PlayerShell" + i, true, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CPlayerBullet));
+			b.tag = "PlayerBulletTag";
+			b.GetComponent<BoxCollider2D>().isTrigger = true; b.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+			b.GetComponent<CPlayerBullet>().Expoled = Fx();
+			ep.m_Bullet[i] = b.GetComponent<Rigidbody2D>();
+		}
+		ep.Eff = Fxs(6); ep.m_audio = new AudioClip[11];
+		CEndlessLife life = p.GetComponent<CEndlessLife>();
+		life.m_audio = new AudioClip[2]; life.Expoled = Fx();
+		life.ThingsShield = Obj("Shield", true, typeof(SpriteRenderer), typeof(CColorAlphaCtrl)).transform;
+		GameObject tower = Host.Child(p.transform, "Tower");
+		tower.AddComponent<SpriteRenderer>();
+		tower.AddComponent<CPlayerTowerCtrl>().sprites = new Sprite[12];
+		return p;
+	}
+
+	/// <summary>Enemy tank prefabs Tank0..Tank16 under Resources, as endless segments spawn them; their shells hit nothing.</summary>
+	public static void EndlessTanks()
+	{
+		Rigidbody2D shell = Shell<CEnemyBullet>(false);
+		for (int i = 0; i < 17; i++)
+		{
+			GameObject t = Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), typeof(CTank0));
+			t.tag = "EnemyTag";
+			CTank0 c = t.GetComponent<CTank0>();
+			c.m_Bullet = shell; c.Eff = c.Expoled = c.HoldEx = Fx(); c.Things = Fxs(1); c.m_audio = new AudioClip[4];
+			c.RayRole = new Transform[] { Host.Child(t.transform, "Ray0", 0, 0.4f).transform, Host.Child(t.transform, "Ray1", 0, 1f).transform };
+			c.RayPlayer = Host.Child(t.transform, "RayPlayer", 0, 3f).transform;
+		}
+	}
+
+	/// <summary>Two endless segment prefabs that chain into each other: a trigger strip and CEndlessObjevt.</summary>
+	public static Transform[] Segments()
+	{
+		Transform[] seg = new Transform[2];
+		for (int i = 0; i < 2; i++)
+		{
+			seg[i] = Obj("Segment" + i, true, typeof(BoxCollider2D), typeof(CEndlessObjevt)).transform;
+			seg[i].GetComponent<BoxCollider2D>().isTrigger = true;
+			seg[i].GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 6f);
+		}
+		seg[0].GetComponent<CEndlessObjevt>().endlssobj = new Transform[] { seg[1] };
+		seg[1].GetComponent<CEndlessObjevt>().endlssobj = new Transform[] { seg[0] };
+		return seg;
+	}
+
+	/// <summary>A CEndlessTower turret: its Tower0 barrel, harmless shells, effects and one pickup.</summary>
+	public static CEndlessTower EndlessTower(float x)
+	{
+		GameObject t = Obj("EndlessTower", false, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(CEnemyLife));
+		t.tag = "EnemyTag";
+		t.transform.position = new Vector3(x, 0, 0);
+		Host.Child(t.transform, "Tower0");
+		CEndlessTower ct = t.AddComponent<CEndlessTower>();
+		ct.m_Bullet = Shell<CEnemyBullet1>(false); ct.Eff = Fxs(3); ct.m_audio = new AudioClip[6]; ct.Things = Fxs(1);
+		return ct;
+	}
+
+	/// <summary>EndlessScene: the scrolling camera with the spawn point and the Endless strip at its right, the control with its
+	/// music, the weapon marker, the tank under the camera, the first segment; EndlessPlayer, EndlessOvertxt and tanks under Resources.</summary>
+	public static void EndlessScene()
+	{
+		Camera cam = Camera();
+		cam.gameObject.AddComponent<CEndCameraEvt>();
+		Host.Child(cam.transform, "CreatePt", -3.4f, 0).tag = "CreatePtTag";
+		GameObject edge = Host.Child(cam.transform, "EndlessEdge", 3.5f, 0);
+		edge.tag = "Endless";
+		edge.AddComponent<Rigidbody2D>();
+		edge.AddComponent<BoxCollider2D>().isTrigger = true;
+		edge.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 6f);
+		Obj("EndlessControl", false, typeof(AudioSource), typeof(CEndlessControl));
+		Obj("SelectObj", false, typeof(SpriteRenderer));
+		Resource("EndlessOvertxt", typeof(CEndlessOvertxt));
+		EndlessTanks();
+		((GameObject)UnityEngine.Object.Instantiate(EndlessPlayer(), new Vector3(-3.4f, 0, 0), Quaternion.identity)).transform.parent = cam.transform;
+		UnityEngine.Object.Instantiate(Segments()[0], new Vector3(4f, 0, 0), Quaternion.identity);
+	}
 }
