@@ -100,6 +100,13 @@ public class MenuEndlessTests
 		Click("RockMode");
 		Assert.True(Reaches("RockScene", 0.8f));
 		Assert.Empty(Host.Errors);
+
+		Stage.Reset();
+		PlayerPrefs.SetInt("UGIfs0016", 1);	// level 7 entered in an earlier run
+		Stage.ToModeScene();
+		Assert.False(GameObject.Find("Lock").renderer.enabled);
+		Click("RockMode");
+		Assert.True(Reaches("RockScene", 0.8f));
 	}
 
 	[Fact]
@@ -171,11 +178,12 @@ public class MenuEndlessTests
 		Transform cam = Camera.main.transform;
 		CEndlessTower tower = Stage.EndlessTower(1.5f);
 		GameObject first = GameObject.Find("Segment0(Clone)");
+		Host.Step();
+		Assert.NotNull(GameObject.Find("TowerShell(Clone)"));	// the tower opens fire, the tank in range
 		Stage.Run(1f);
 		Assert.InRange(cam.position.x, 0.5f, 0.7f);
 		Assert.Equal(100, gm.Scroe);	// the first segment met the Endless strip
 		Assert.Equal(10.9f, GameObject.Find("Segment1(Clone)").transform.position.x, 3);
-		Assert.NotNull(GameObject.Find("Shell(Clone)"));	// the tower fires at the tank
 
 		float ty = tower.transform.position.y - 0.5f;	// shells leave 0.5 above the tank
 		EasyJoystick.Move(0, ty > Tank().position.y ? 1 : -1);
@@ -252,6 +260,89 @@ public class MenuEndlessTests
 		for (int i = 0; i < 3; i++) Click("Back");
 		Assert.Equal(0, pages.BulletdestroyId);
 		Assert.Equal(0f, pages.transform.position.x, 3);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LoadingScreenWrapsLevelsPast36()
+	{
+		foreach (int n in new[] { 36, 37 })
+		{
+			Stage.Reset();
+			FirstScene.GameMain().LevelNum = n;
+			Stage.Obj("Bar", false, typeof(CLoadingScene));
+			Assert.True(Host.RunUntil(() => Application.loadedLevelName != "", 12f));
+			Assert.Equal(n == 36 ? "Level_36" : "Level_1", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void EndlessTankHitsFollowItsLifeItsShieldAndTheShellKind()
+	{
+		CGameMain gm = ToEndless(5);
+		gm.HpLife = 1;
+		Stage.Run(1f);
+		HitTank();
+		Assert.Equal(0, gm.HpLife);
+		Assert.Equal(9, gm.PlayerNum);
+		HitTank();
+		Assert.Equal(8, gm.PlayerNum);
+		Stage.Run(3f);	// respawned, shielded 2.7 + 1 s
+		HitTank();
+		Assert.Equal(8, gm.PlayerNum);
+		Stage.Run(3f);
+		gm.HpLife = 5;
+		HitTank(true);	// a small shell kills whatever the life
+		Assert.Equal(7, gm.PlayerNum);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void EndlessWeaponsSpendOnlyTheirOwnAmmoAndNothingWhenEmpty()
+	{
+		CGameMain gm = ToEndless(6);
+		Stage.Run(1f);
+		EasyButton.Tap("BtnChange"); Stage.Run(0.4f);
+		EasyButton.Tap("BtnChange");	// pierce
+		gm.TurnNum = 1;
+		EasyButton.Press("BtnFire");
+		Host.Step();
+		Assert.Equal(0, gm.TurnNum);
+		Assert.NotNull(GameObject.Find("PlayerShell2(Clone)"));
+		Stage.Run(3f);
+		EasyButton.Release("BtnFire");
+		Assert.Null(GameObject.Find("PlayerShell2(Clone)"));	// its one shot ran out, no other followed
+		Assert.Equal(0, gm.TurnNum);
+		Assert.Equal(30, gm.MineNum);
+		EasyButton.Tap("BtnAirHelp");
+		Assert.Equal(7, gm.AirBoomNum);
+		Stage.Run(1f);
+		gm.AirBoomNum = 0;
+		EasyButton.Tap("BtnAirHelp");
+		Assert.Equal(0, gm.AirBoomNum);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void EndlessSegmentsPickTheTankTypeByScoreAndMarkItSeen()
+	{
+		Stage.Reset();
+		UnityEngine.Random.seed = 7;
+		CGameMain gm = FirstScene.GameMain();
+		gm.modevelu = 2;
+		Stage.Camera();
+		Stage.EndlessTanks();
+		Transform seg = Stage.Segments()[0];
+		int[] scores = { 9999, 10000, 29999, 30000 }, low = { 0, 7, 7, 13 }, high = { 4, 11, 11, 16 };
+		for (int i = 0; i < 4; i++)
+		{
+			gm.Scroe = scores[i];
+			Transform s = ((Transform)UnityEngine.Object.Instantiate(seg, new Vector3(i, 0, 0), Quaternion.identity));
+			Host.Step();
+			int type = s.GetComponentInChildren<CEnemyLife>().Imageid;
+			Assert.InRange(type, low[i], high[i]);
+			Assert.Equal(1, gm.showId[type]);
+		}
 		Assert.Empty(Host.Errors);
 	}
 }

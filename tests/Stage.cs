@@ -92,15 +92,17 @@ public static class Stage
 	/// <summary>The pause menu prefab under Resources.</summary>
 	public static void MainMenu() { Resource("MainMenu", typeof(CMainMenu)).GetComponent<CMainMenu>().guipic = new Texture[4]; }
 
-	/// <summary>An enemy shell prefab (CEnemyBullet or CEnemyBullet1); when it hurts, a trigger tagged EnemyBulletTag.</summary>
+	/// <summary>An enemy shell prefab (CEnemyBullet, 1 or 3) with its CDeleteObj id 0; when it hurts, a trigger tagged EnemyBulletTag.</summary>
 	public static Rigidbody2D Shell<T>(bool hurts) where T : Component
 	{
-		GameObject s = Obj("Shell", true, typeof(Rigidbody2D), typeof(T));
+		GameObject s = Obj("Shell", true, typeof(Rigidbody2D), typeof(CDeleteObj), typeof(T));
 		if (hurts) { s.tag = "EnemyBulletTag"; s.AddComponent<BoxCollider2D>().isTrigger = true; }
 		CEnemyBullet b = s.GetComponent<CEnemyBullet>();
 		if (b) { b.Expoled = Fx(); b.m_audio = new AudioClip[3]; }
 		CEnemyBullet1 b1 = s.GetComponent<CEnemyBullet1>();
 		if (b1) b1.Expoled = Fx();
+		CEnemyBullet3 b3 = s.GetComponent<CEnemyBullet3>();
+		if (b3) b3.Expoled = Fxs(4);
 		return s.GetComponent<Rigidbody2D>();
 	}
 
@@ -130,16 +132,17 @@ public static class Stage
 		return p;
 	}
 
-	/// <summary>Enemy tank prefabs Tank0..Tank16 under Resources, as endless segments spawn them; their shells hit nothing.</summary>
+	/// <summary>Enemy tank prefabs Tank0..Tank16 under Resources, as endless segments spawn them, each with the shell its
+	/// type fires (11 and 14 CEnemyBullet1, 15 CEnemyBullet3); their shells hit nothing.</summary>
 	public static void EndlessTanks()
 	{
-		Rigidbody2D shell = Shell<CEnemyBullet>(false);
+		Rigidbody2D shell = Shell<CEnemyBullet>(false), shell1 = Shell<CEnemyBullet1>(false), shell3 = Shell<CEnemyBullet3>(false);
 		for (int i = 0; i < 17; i++)
 		{
 			GameObject t = Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), typeof(CTank0));
 			t.tag = "EnemyTag";
 			CTank0 c = t.GetComponent<CTank0>();
-			c.m_Bullet = shell; c.Eff = c.Expoled = c.HoldEx = Fx(); c.Things = Fxs(1); c.m_audio = new AudioClip[4];
+			c.m_Bullet = i == 11 || i == 14 ? shell1 : i == 15 ? shell3 : shell; c.Eff = c.Expoled = c.HoldEx = Fx(); c.Things = Fxs(1); c.m_audio = new AudioClip[4];
 			c.RayRole = new Transform[] { Host.Child(t.transform, "Ray0", 0, 0.4f).transform, Host.Child(t.transform, "Ray1", 0, 1f).transform };
 			c.RayPlayer = Host.Child(t.transform, "RayPlayer", 0, 3f).transform;
 		}
@@ -168,7 +171,9 @@ public static class Stage
 		t.transform.position = new Vector3(x, 0, 0);
 		Host.Child(t.transform, "Tower0");
 		CEndlessTower ct = t.AddComponent<CEndlessTower>();
-		ct.m_Bullet = Shell<CEnemyBullet1>(false); ct.Eff = Fxs(3); ct.m_audio = new AudioClip[6]; ct.Things = Fxs(1);
+		ct.m_Bullet = Shell<CEnemyBullet1>(false);
+		ct.m_Bullet.name = "TowerShell";
+		ct.Eff = Fxs(3); ct.m_audio = new AudioClip[6]; ct.Things = Fxs(1);
 		return ct;
 	}
 
