@@ -122,6 +122,7 @@ public class MenuEndlessTests
 		Stage.Run(1f);
 		EasyButton.Tap("BtnStop");	// refused during the 4 s opening
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(GameObject.Find("MainMenu(Clone)"));
 		Stage.Run(3.2f);
 		AudioSource music = GameObject.Find("LevelControl").audio;
 		Assert.True(music.isPlaying);

@@ -79,7 +79,7 @@ public static class Stage
 		Host.Child(rock.transform, "Lock").AddComponent<SpriteRenderer>();
 	}
 
-	/// <summary>The first scene's CGameMain (kept), then SceneGameMode loaded and started.</summary>
+	/// <summary>After Reset: the first scene's CGameMain (kept), then SceneGameMode loaded and started.</summary>
 	public static CGameMain ToModeScene()
 	{
 		CGameMain gm = FirstScene.GameMain();
