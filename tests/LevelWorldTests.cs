@@ -14,22 +14,70 @@ public class LevelWorldTests
 		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
 		for (int i = 1; i <= 2; i++)
 		{
-			Stage.Fire(shell, 0, 0, 0, -4);
-			Stage.Run(1.2f);
+			Stage.Fire(shell, 0, -2, 0, -4);
+			Stage.Run(0.6f);
 			Assert.Equal(i, home.transform.childCount - 1);
 			Assert.Equal(i, Stage.Count("Fx", "EnemyBulletEx0(Clone)"));
 		}
 		Assert.True(home.renderer.enabled);
 		Assert.False(gm.Isover);
-		Stage.Fire(shell, 0, 0, 0, -4);
-		Stage.Run(1.2f);
+		Stage.Fire(shell, 0, -2, 0, -4);
+		Stage.Run(0.6f);
 		Assert.False(home.renderer.enabled);
 		Assert.Equal(0f, home.GetComponent<Animator>().speed);
 		Assert.True(gm.Isover);
 		Transform banner = GameObject.Find("GameOvertxt(Clone)").transform;
+		Stage.Run(1.2f);
 		Assert.Equal(0.5f, banner.position.y);
 		Assert.Equal(4, Stage.Get(GameObject.Find("LevelControl").GetComponent<CLevelControl>(), "mState"));
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "OverScene", 3.2f));
+		Assert.Empty(Host.Errors);
+	}
+	[Fact]
+	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
+	{
+		CGameMain gm = Stage.Level();
+		Random.seed = 13;
+		GameObject player = Stage.Target(0, -2);
+		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		Transform item = Stage.Fx("Item", 1)[0];
+		Stage.Enemy("Tank0", typeof(CTank0), Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet)), item);
+		GameObject t5 = Stage.Enemy("Tank5", typeof(CTank1), Stage.Shell("EnemyBullet1", "EnemyBulletTag", typeof(CEnemyBullet1)), item);
+		Host.Child(t5.transform, "Tank5").AddComponent<Animator>().gameObject.AddComponent<SpriteRenderer>();
+		Host.Child(t5.transform, "tower").AddComponent<SpriteRenderer>();
+		Stage.Enemy("Tank6", typeof(CTank2), Stage.Shell("EnemyBullet2", "EnemyBulletTag", typeof(CEnemyBullet2)), item);
+		Host.Child(Stage.Enemy("Tank12", typeof(CTank3), null, item).transform, "Bhit");
+		Stage.Enemy("Tank17", typeof(CEnemyPlane), Stage.Shell("EnemyBulletP", "EnemyBulletTag", typeof(CEnemyBullet)));
+		string[] fired = { "EnemyBulletEx0(Clone)", "EnemyBullet1Ex0(Clone)", "EnemyBullet2(Clone)", "", "EnemyBulletPEx0(Clone)" };
+		int[] ids = { 0, 5, 6, 12, 17 };
+		for (int k = 0; k < ids.Length; k++)
+		{
+			GameObject tank = Stage.Spawn("Tank" + ids[k], ids[k], 0, -5.5f, 0);
+			MonoBehaviour ai = (MonoBehaviour)tank.GetComponent(System.Type.GetType(new[] { "CTank0", "CTank1", "CTank2", "CTank3", "CEnemyPlane" }[k] + ",Assembly-CSharp"));
+			if (k == 3) // the rammer stops on sight, aims 1.5 s, then dashes at the player
+				Assert.True(Host.RunUntil(() => (int)Stage.Get(ai, "m_nodeId") == 5, 3f));
+			else
+				Assert.True(Host.RunUntil(() => Stage.Count(k == 2 ? "EnemyBulletTag" : "Fx", fired[k]) > 0, 3f), fired[k]);
+			if (k == 0) Assert.Equal(Vector2.zero, tank.rigidbody2D.velocity);
+			Assert.Equal(1, gm.CurrentNum);
+			for (int h = 0; h < 2; h++)
+			{
+				Stage.Fire(shot, tank.transform.position.x, tank.transform.position.y, 0, 0);
+				Stage.Run(0.1f);
+			}
+			Assert.True(0 == gm.CurrentNum, k + " life " + tank.GetComponent<CEnemyLife>().Life + " at " + tank.transform.position);
+			Stage.Run(2f);
+			Assert.False(tank);
+			Assert.Equal(1, gm.enemyId[ids[k]]);
+			Assert.Equal(100 * (k + 1), gm.Scroe);
+		}
+		Assert.InRange(Stage.Count("Fx", "Item0(Clone)"), 1, 4);
+		GameObject mine = Stage.Box(Stage.Obj("Mine", true, typeof(CEnemyMine)), 0.5f, true, false);
+		Stage.Set(mine.GetComponent<CEnemyMine>(), "Expoled", Stage.Fx("MineEx", 4), "m_audio", new AudioClip());
+		Object.Instantiate(mine, player.transform.position, Quaternion.identity);
+		Stage.Run(0.1f);
+		Assert.Equal(4, Stage.Count("Fx", "MineEx0(Clone)") + Stage.Count("Fx", "MineEx1(Clone)") + Stage.Count("Fx", "MineEx2(Clone)") + Stage.Count("Fx", "MineEx3(Clone)"));
+		Assert.Null(GameObject.Find("Mine(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -55,13 +55,14 @@ public static class Stage
 	// --- The level scene (jobs 12-15): what the level scene and its prefabs hold ---
 
 	/// <summary>A level scene's start: camera, CGameMain after ReSetData (Option flags as a level
-	/// starts), given HUD digits (NumTxtTag, sheet "Num"), and the HUD found.</summary>
+	/// starts), the shell-hit effects under Resources, given HUD digits (NumTxtTag, sheet "Num"), and the HUD found.</summary>
 	public static CGameMain Level(params int[] hud)
 	{
 		Reset();
 		Camera();
 		CGameMain gm = FirstScene.GameMain();
 		gm.ReSetData();
+		Resource("BulletHitEx"); Resource("BulletHitEx1");
 		Sheet("Num", 10);
 		foreach (int p in hud)
 			for (int f = 0; f < 2; f++)
@@ -154,7 +155,8 @@ public static class Stage
 		Transform[] ray = { Host.Child(go.transform, "Ray0", 0, 0.5f).transform, Host.Child(go.transform, "Ray1", 0, 0.9f).transform };
 		object[] wiring = { "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "RayRole", ray, "RayPlayer", Host.Child(go.transform, "RayP", 0, 5).transform,
 			"Raybrick", Host.Child(go.transform, "RayB", 0, 5).transform, "Expoled", Fx(name + "Ex", 1)[0], "Smoke", Fx(name + "Smoke", 1)[0],
-			"HoldEx", Fx(name + "Hold", 1)[0], "Things", things, "m_audio", Clips(7) };
+			"HoldEx", Fx(name + "Hold", 1)[0], "Deadexpoled", Fx(name + "Ex", 1)[0], "Deadsmoke", Fx(name + "Smoke", 1)[0],
+			"Deadholdex", Fx(name + "Hold", 1)[0], "Things", things, "m_audio", Clips(7) };
 		for (int i = 0; i < wiring.Length; i += 2)
 		{
 			System.Reflection.FieldInfo f = script.GetField((string)wiring[i]);
