@@ -80,4 +80,51 @@ public class LevelWorldTests
 		Assert.Null(GameObject.Find("Mine(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
+	[Fact]
+	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
+	{
+		CGameMain gm = Stage.Level();
+		Random.seed = 14;
+		GameObject player = Stage.Target(4, -1);
+		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		GameObject tower = Stage.Turret("Tower", typeof(CEnemyTower), null, -4, 0, 3, 300, Stage.Shell("TShell", "EnemyBulletTag", typeof(CEnemyBullet)));
+		GameObject shut = Stage.Turret("Tower1", typeof(CEnemyTower1), null, 4, 2, 3, 400, Stage.Shell("T1Shell", "EnemyBulletTag", typeof(CEnemyBullet1)));
+		Host.Child(shut.transform, "EnShield").AddComponent<Animator>();
+		Transform gun = Host.Child(shut.transform, "dirobj").transform;
+		GameObject boss0 = Stage.Turret("Boss0", typeof(CBoss0), null, -1, -4.3f, 3, 1000, Stage.Shell("B0Shell", "EnemyBulletTag", typeof(CEnemyBullet)));
+		boss0.AddComponent<Rigidbody2D>(); boss0.AddComponent<Animator>();
+		Stage.Wire(boss0.GetComponent<CBoss0>(), "RayRole", new[] { Host.Child(boss0.transform, "R0", 0, 0.5f).transform, Host.Child(boss0.transform, "R1", 0, 0.9f).transform });
+		GameObject boss1 = Stage.Turret("Boss1", typeof(CBoss1), null, 0, 3, 1, 0, null);
+		boss1.AddComponent<Animator>();
+		CDrowPath path = new GameObject("Path").AddComponent<CDrowPath>();
+		path.m_Pathpt = new[] { Host.Child(path.transform, "P0", -1, 3).transform, Host.Child(path.transform, "P1", 1, 3).transform };
+		boss1.GetComponent<CBoss1>().targetPath = path;
+		Rigidbody2D btShell = Stage.Shell("BTShell", "EnemyBulletTag", typeof(CEnemyBullet));
+		GameObject[] parts = { Stage.Turret("BTower0", typeof(CBossTower), boss1.transform, -0.6f, 0, 1, 200, btShell), Stage.Turret("BTower1", typeof(CBossTower), boss1.transform, 0.6f, 0, 1, 200, btShell) };
+		System.Action<GameObject, int> hit = (t, n) => { for (int i = 0; i < n; i++) { Stage.Fire(shot, t.transform.position.x, t.transform.position.y, 0, 0); Stage.Run(0.1f); } };
+
+		hit(shut, 1); // shut: the shell glances off
+		Assert.Equal(3, shut.GetComponent<CEnemyLife>().Life);
+		Assert.True(Host.RunUntil(() => GameObject.Find("T1Shell(Clone)") != null, 2f));
+		Vector3 aim = (player.transform.position - shut.transform.position).normalized;
+		Assert.True(gun.up.x * aim.x + gun.up.y * aim.y > 0.999f);
+		Assert.True(Host.RunUntil(() => GameObject.Find("T1ShellEx0(Clone)") && Vector3.Distance(GameObject.Find("T1ShellEx0(Clone)").transform.position, player.transform.position) < 0.6f, 3f));
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(shut.GetComponent<CEnemyTower1>(), "iStat") >= 3, 2f));
+		hit(shut, 3);
+		Assert.True(Host.RunUntil(() => GameObject.Find("TShell(Clone)") != null, 10f));
+		Assert.Equal((Vector2)tower.transform.up * 3, GameObject.Find("TShell(Clone)").rigidbody2D.velocity);
+		hit(tower, 3);
+		Assert.True(Host.RunUntil(() => GameObject.Find("B0Shell(Clone)") != null, 5f));
+		hit(boss0, 3);
+		Assert.True(Host.RunUntil(() => GameObject.Find("BTShell(Clone)") != null, 10f));
+		Assert.Equal(new Vector2(0, -3), GameObject.Find("BTShell(Clone)").rigidbody2D.velocity);
+		Assert.NotEqual(new Vector3(0, 3, 0), boss1.transform.position);
+		hit(parts[0], 1); hit(parts[1], 1);
+		Stage.Run(7f);
+		Assert.False(shut || tower || boss0 || boss1);
+		Assert.Equal(400 + 300 + 1000 + 2 * 200, gm.Scroe);
+		Assert.Equal(new[] { 1, 1 }, new[] { gm.enemyId[24], gm.enemyId[25] });
+		Assert.Equal(new[] { 1, 1 }, new[] { gm.showId[24], gm.faceLevId[25] });
+		Assert.Empty(Host.Errors);
+	}
 }

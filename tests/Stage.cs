@@ -153,18 +153,37 @@ public static class Stage
 		Set(go.AddComponent<CEnemyLife>(), "Life", 2, "speed", 2f, "IntervalMax", 1f);
 		Component c = go.AddComponent(script);
 		Transform[] ray = { Host.Child(go.transform, "Ray0", 0, 0.5f).transform, Host.Child(go.transform, "Ray1", 0, 0.9f).transform };
-		object[] wiring = { "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "RayRole", ray, "RayPlayer", Host.Child(go.transform, "RayP", 0, 5).transform,
+		Wire(c, "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "RayRole", ray, "RayPlayer", Host.Child(go.transform, "RayP", 0, 5).transform,
 			"Raybrick", Host.Child(go.transform, "RayB", 0, 5).transform, "Expoled", Fx(name + "Ex", 1)[0], "Smoke", Fx(name + "Smoke", 1)[0],
 			"HoldEx", Fx(name + "Hold", 1)[0], "Deadexpoled", Fx(name + "Ex", 1)[0], "Deadsmoke", Fx(name + "Smoke", 1)[0],
-			"Deadholdex", Fx(name + "Hold", 1)[0], "Things", things, "m_audio", Clips(7) };
-		for (int i = 0; i < wiring.Length; i += 2)
+			"Deadholdex", Fx(name + "Hold", 1)[0], "Things", things, "m_audio", Clips(7));
+		return go;
+	}
+
+	/// <summary>Sets those of the named fields the script has; an effect array fills a single effect field.</summary>
+	public static Component Wire(Component c, params object[] nameValue)
+	{
+		for (int i = 0; i < nameValue.Length; i += 2)
 		{
-			System.Reflection.FieldInfo f = script.GetField((string)wiring[i]);
+			System.Reflection.FieldInfo f = c.GetType().GetField((string)nameValue[i]);
 			if (f == null) continue;
-			object v = wiring[i + 1];
+			object v = nameValue[i + 1];
 			if (f.FieldType == typeof(Transform) && v is Transform[]) v = ((Transform[])v)[0];
 			f.SetValue(c, v);
 		}
+		return c;
+	}
+
+	/// <summary>A scene enemy (tower, boss, boss tower) at (x, y) under parent (or a holder of its own): sprite,
+	/// box tagged EnemyTag, CEnemyLife firing one shot a second, and the script with its shell, effects and sounds.</summary>
+	public static GameObject Turret(string name, Type script, Transform parent, float x, float y, int life, int score, Rigidbody2D shell)
+	{
+		if (parent == null) parent = new GameObject(name + "Base").transform;
+		GameObject go = Box(Host.Child(parent, name, x, y), 0.8f, false, false);
+		go.AddComponent<SpriteRenderer>();
+		go.tag = "EnemyTag";
+		Set(go.AddComponent<CEnemyLife>(), "Life", life, "score", score, "IntervalMax", 1f, "ShootDist", 3f);
+		Wire(go.AddComponent(script), "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "m_audio", Clips(7));
 		return go;
 	}
 
