@@ -22,7 +22,7 @@ public class CEnMineExpoled : MonoBehaviour {
 		 renderer.material.color = Color.Lerp(m_Color,m_changeolor,ftime*0.7f);
 		// At 0.7 per second the color reaches the 0.1 alpha target after about 1.43 seconds, and
 		// then the object is destroyed.
-		if (renderer.material.color.a <= 0.1f) {
+		if (ftime*0.7f >= 1.0f) {
 			Destroy (gameObject);
 		}
 	}

@@ -127,4 +127,73 @@ public class LevelWorldTests
 		Assert.Equal(new[] { 1, 1 }, new[] { gm.showId[24], gm.faceLevId[25] });
 		Assert.Empty(Host.Errors);
 	}
+	[Fact]
+	public void Job15_BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
+	{
+		CGameMain gm = Stage.Level(3);
+		gm.Option[9] = 1;
+		Random.seed = 15;
+		GameObject door = Stage.Obj("Door", false, typeof(CDoor));
+		door.GetComponent<CDoor>().isup = true;
+		GameObject flash = Stage.Obj("MineFlash", false, typeof(SpriteRenderer), typeof(CEnMineExpoled));
+		GameObject fade = Stage.Obj("Shield", false, typeof(SpriteRenderer), typeof(CColorAlphaCtrl));
+		fade.GetComponent<CColorAlphaCtrl>().Alphatime = 0.5f;
+		GameObject spike = Stage.Box(Stage.Obj("Spine", false, typeof(Animator), typeof(CSpineEvt)), 0.5f, true, false);
+		spike.collider2D.enabled = false;
+		CDrowPath path = new GameObject("Path").AddComponent<CDrowPath>();
+		path.m_Pathpt = new[] { Host.Child(path.transform, "P0", -3, 2).transform, Host.Child(path.transform, "P1", -1, 2).transform };
+		CSnareObjEvt snare = Stage.Obj("Snare", false).AddComponent<CSnareObjEvt>();
+		snare.transform.position = new Vector3(-3, 2.5f, 0);
+		Stage.Set(snare, "MoveRun", true, "targetPath", path, "eff", Stage.Fx("Trail", 1)[0]);
+
+		Stage.Run(0.5f);
+		Assert.InRange(door.transform.position.y, 3.5f, 4.5f);
+		Assert.True(flash.transform.localScale.x < 1 && flash.renderer.material.color.a < 1);
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 1, 1f));
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 0, 3.5f));
+		Assert.True(Stage.Count("Fx", "Trail0(Clone)") > 4);
+		Assert.False(door || flash);
+		Assert.True(Host.RunUntil(() => !fade, 2f));
+		Animator spikes = spike.GetComponent<Animator>();
+		Assert.True(Host.RunUntil(() => spike.collider2D.enabled, 8.5f));
+		Assert.Equal(1, spikes.GetInteger("animstate"));
+		Assert.True(Host.RunUntil(() => !spike.collider2D.enabled, 1.2f));
+		Assert.Equal(2, spikes.GetInteger("animstate"));
+
+		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		GameObject icon = Stage.Obj("Icon", true, typeof(SpriteRenderer), typeof(CPlayerTowerCtrl));
+		Sprite[] icons = icon.GetComponent<CPlayerTowerCtrl>().sprites = Stage.Sheet("Icons", 18);
+		GameObject item = Stage.Box(Stage.Obj("RndItem", true, typeof(CRndItem)), 0.5f, true, false);
+		Stage.Set(item.GetComponent<CRndItem>(), "RndEff", icon.transform, "m_audio", new AudioClip());
+		GameObject brick = Stage.Box(new GameObject("Brick"), 0.5f, false, false);
+		brick.transform.position = new Vector3(2, 0, 0);
+		Stage.Set(brick.AddComponent<CBrickCtrl>(), "Expoled", Stage.Fx("BrickEx", 6));
+		GameObject crate = Stage.Box(Stage.Obj("Crate", false, typeof(SpriteRenderer)), 0.5f, false, false);
+		Sprite cracked = new Sprite();
+		Stage.Set(crate.AddComponent<CItemBox>(), "image", cracked, "Expoled", Stage.Fx("CrateEx", 2), "things", new[] { item.transform });
+		Stage.Run(0.1f);
+		for (int i = 1; i <= 3; i++)
+		{
+			Stage.Fire(shot, 2, -1, 0, 5);
+			Stage.Run(0.4f);
+			Assert.Equal(i < 3 ? i : 0, brick ? brick.transform.childCount : 0);
+		}
+		Assert.Equal(1, Stage.Count("Fx", "BrickEx4(Clone)"));
+		Stage.Fire(shot, 0, -1, 0, 5);
+		Stage.Run(0.4f);
+		Assert.Same(cracked, crate.GetComponent<SpriteRenderer>().sprite);
+		Stage.Fire(shot, 0, -1, 0, 5);
+		Stage.Run(0.4f);
+		Assert.False(crate);
+		CRndItem pickup = GameObject.Find("RndItem(Clone)").GetComponent<CRndItem>();
+		Stage.Set(pickup, "rnd", 7); // the roll that gives six mines
+		GameObject player = Stage.Target(0, -3);
+		player.rigidbody2D.velocity = new Vector2(0, 5);
+		Stage.Run(0.6f);
+		Assert.False(pickup);
+		Assert.Equal(14, gm.MineNum);
+		Assert.Equal(new[] { "Num_1", "Num_4" }, new[] { GameObject.Find("Num3_0").GetComponent<SpriteRenderer>().sprite.name, GameObject.Find("Num3_1").GetComponent<SpriteRenderer>().sprite.name });
+		Assert.Same(icons[8], GameObject.Find("Icon(Clone)").GetComponent<SpriteRenderer>().sprite);
+		Assert.Empty(Host.Errors);
+	}
 }
