@@ -161,10 +161,8 @@ public class LevelWorldTests
 		Assert.Equal(2, spikes.GetInteger("animstate"));
 
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
-		GameObject icon = Stage.Obj("Icon", true, typeof(SpriteRenderer), typeof(CPlayerTowerCtrl));
-		Sprite[] icons = icon.GetComponent<CPlayerTowerCtrl>().sprites = Stage.Sheet("Icons", 18);
-		GameObject item = Stage.Box(Stage.Obj("RndItem", true, typeof(CRndItem)), 0.5f, true, false);
-		Stage.Set(item.GetComponent<CRndItem>(), "RndEff", icon.transform, "m_audio", new AudioClip());
+		GameObject item = Stage.Pickup();
+		Sprite[] icons = item.GetComponent<CRndItem>().RndEff.GetComponent<CPlayerTowerCtrl>().sprites;
 		GameObject brick = Stage.Box(new GameObject("Brick"), 0.5f, false, false);
 		brick.transform.position = new Vector3(2, 0, 0);
 		Stage.Set(brick.AddComponent<CBrickCtrl>(), "Expoled", Stage.Fx("BrickEx", 6));
@@ -194,6 +192,75 @@ public class LevelWorldTests
 		Assert.Equal(14, gm.MineNum);
 		Assert.Equal(new[] { "Num_1", "Num_4" }, new[] { GameObject.Find("Num3_0").GetComponent<SpriteRenderer>().sprite.name, GameObject.Find("Num3_1").GetComponent<SpriteRenderer>().sprite.name });
 		Assert.Same(icons[8], GameObject.Find("Icon(Clone)").GetComponent<SpriteRenderer>().sprite);
+		Assert.Empty(Host.Errors);
+	}
+	[Fact]
+	public void PickupRewardsStopAt99ShowOnTheHudAndCoinsTurnToPointsInEndlessMode()
+	{
+		CGameMain gm = Stage.Level(0, 3, 4, 5, 6, 7, 8);
+		GameObject player = Stage.Target(0, 0), item = Stage.Pickup();
+		Stage.Resource("PlusScore");
+		System.Action<int> take = roll =>
+		{
+			GameObject it = (GameObject)Object.Instantiate(item, new Vector3(3, 3, 0), Quaternion.identity);
+			Stage.Run(0.02f);
+			Stage.Set(it.GetComponent<CRndItem>(), "rnd", roll);
+			it.transform.position = player.transform.position;
+			Stage.Run(0.02f);
+		};
+		gm.MineNum = 95; gm.SplashNum = 92; gm.FlyNum = 90; gm.TurnNum = 95; gm.LaseNum = 93; gm.FriendNum = 98;
+		foreach (int roll in new[] { 7, 50, 67, 9, 58, 12 }) take(roll);
+		Assert.Equal(new[] { 99, 99, 99, 99, 99, 99 }, new[] { gm.MineNum, gm.SplashNum, gm.FlyNum, gm.TurnNum, gm.LaseNum, gm.FriendNum });
+		for (int p = 3; p <= 8; p++)
+			Assert.Equal("Num_9", GameObject.Find("Num" + p + "_0").GetComponent<SpriteRenderer>().sprite.name);
+		take(0);
+		Assert.Equal(12, gm.PlayerNum);
+		Assert.Equal("Num_2", GameObject.Find("Num0_1").GetComponent<SpriteRenderer>().sprite.name);
+		foreach (int roll in new[] { 2, 75, 80 }) take(roll);
+		Assert.Equal(6 + 20 + 10, gm.Icons);
+		Assert.Equal(12, gm.PlayerNum);
+		gm.modevelu = 2;
+		take(75);
+		Assert.Equal(36, gm.Icons);
+		Assert.Equal(200, gm.Scroe);
+		Assert.NotNull(GameObject.Find("PlusScore(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void BaseOptionsSetItsLifeAndWhetherOwnShellsHurtItAndItsBrick()
+	{
+		CGameMain gm = Stage.Level();
+		gm.Option[7] = 0; // five shells to break the base, and its brick holds five
+		CPlayerHome home = Stage.Home(0, -4);
+		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
+		for (int i = 0; i < 4; i++) { Stage.Fire(shell, 0, -2, 0, -4); Stage.Run(0.6f); }
+		Assert.False(gm.Isover);
+		Assert.Equal(5, home.GetComponentInChildren<CBrickCtrl>().Hp);
+		Stage.Fire(shell, 0, -2, 0, -4);
+		Stage.Run(0.6f);
+		Assert.True(gm.Isover);
+
+		gm = Stage.Level();
+		gm.Option[6] = 0; // own shells leave the base and its brick alone
+		home = Stage.Home(0, -4);
+		CBrickCtrl brick = home.transform.FindChild("Brick_22").GetComponent<CBrickCtrl>();
+		Rigidbody2D own = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet)), own000 = Stage.Shell("Bullet000", "PlayerBulletTag", typeof(CPlayerBullet));
+		System.Action<Rigidbody2D> volley = s => { Stage.Fire(s, 0, -2, 0, -4); Stage.Fire(s, 1.5f, -2, 0, -4); Stage.Run(0.6f); };
+		volley(own);
+		Assert.Equal(new[] { 1, 3 }, new[] { home.transform.childCount, brick.Hp });
+		gm.Option[6] = 1; // they crack both, but a Bullet000 shell never hurts them
+		volley(own);
+		Assert.Equal(new[] { 2, 2 }, new[] { home.transform.childCount, brick.Hp });
+		volley(own000);
+		Assert.Equal(new[] { 2, 2 }, new[] { home.transform.childCount, brick.Hp });
+
+		gm = Stage.Level();
+		gm.Option[5] = 0; // no base: it goes, its brick stays
+		home = Stage.Home(0, -4);
+		Stage.Run(0.1f);
+		Assert.False(home);
+		Assert.True(GameObject.Find("Brick_22"));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -232,4 +232,14 @@ public static class Stage
 	{
 		return Array.FindAll(GameObject.FindGameObjectsWithTag(tag), g => g.name == name).Length;
 	}
+
+	/// <summary>The random pickup prefab (CRndItem, trigger box) with its icon effect (CPlayerTowerCtrl, 18 sprites).</summary>
+	public static GameObject Pickup()
+	{
+		GameObject icon = Obj("Icon", true, typeof(SpriteRenderer), typeof(CPlayerTowerCtrl));
+		icon.GetComponent<CPlayerTowerCtrl>().sprites = Sheet("Icons", 18);
+		GameObject item = Box(Obj("RndItem", true, typeof(CRndItem)), 0.5f, true, false);
+		Set(item.GetComponent<CRndItem>(), "RndEff", icon.transform, "m_audio", new AudioClip());
+		return item;
+	}
 }
