@@ -263,4 +263,30 @@ public class LevelWorldTests
 		Assert.True(GameObject.Find("Brick_22"));
 		Assert.Empty(Host.Errors);
 	}
+	[Fact]
+	public void AKillCountsOnceAndFriendBombKillsGiveNoScoreCountOrDrop()
+	{
+		CGameMain gm = Stage.Level();
+		Random.seed = 5;
+		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet)), mine = Stage.Shell("LandMine", "PlayerBulletTag", typeof(CPlayerBullet));
+		Rigidbody2D bomb = Stage.Shell("FriendBomb", "HelpBTag", typeof(CDeleteObj)), shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
+		Stage.Enemy("Tank0", typeof(CTank0), shell, Stage.Fx("Item", 1)[0]);
+		Stage.Enemy("Tank17", typeof(CEnemyPlane), shell);
+		GameObject a = Stage.Spawn("Tank0", 3, -4, 0, 0), b = Stage.Spawn("Tank0", 4, 4, 0, 0), plane = Stage.Spawn("Tank17", 17, 0, 3, 0);
+		System.Action<Rigidbody2D, GameObject> hit = (s, t) => { Stage.Fire(s, t.transform.position.x, t.transform.position.y, 0, 0); Stage.Run(0.02f); };
+		Stage.Run(0.1f);
+		hit(shot, a);
+		Assert.Equal(new Color(1, 0, 0, 0.5f), a.renderer.material.color); // the hit flash
+		Stage.Run(0.12f);
+		Assert.Equal(Color.white, a.renderer.material.color);
+		hit(shot, a); hit(shot, a); // the kill, then a hit while it burns
+		hit(bomb, b); hit(bomb, b);
+		hit(mine, plane); // planes let land mines pass
+		Assert.Equal(new[] { 1, 2 }, new[] { gm.CurrentNum, plane.GetComponent<CEnemyLife>().Life });
+		Stage.Run(2f);
+		Assert.False(a || b);
+		Assert.Equal(new[] { 1, 0, 100 }, new[] { gm.enemyId[3], gm.enemyId[4], gm.Scroe });
+		Assert.Equal(1, Stage.Count("Fx", "Item0(Clone)")); // from a alone
+		Assert.Empty(Host.Errors);
+	}
 }
