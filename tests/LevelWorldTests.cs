@@ -48,12 +48,13 @@ public class LevelWorldTests
 		Stage.Enemy("Tank6", typeof(CTank2), Stage.Shell("EnemyBullet2", "EnemyBulletTag", typeof(CEnemyBullet2)), item);
 		Host.Child(Stage.Enemy("Tank12", typeof(CTank3), null, item).transform, "Bhit");
 		Stage.Enemy("Tank17", typeof(CEnemyPlane), Stage.Shell("EnemyBulletP", "EnemyBulletTag", typeof(CEnemyBullet)));
-		string[] fired = { "EnemyBulletEx0(Clone)", "EnemyBullet1Ex0(Clone)", "EnemyBullet2(Clone)", "", "EnemyBulletPEx0(Clone)" };
-		int[] ids = { 0, 5, 6, 12, 17 };
+		Stage.Enemy("Tank15", typeof(CTank0), Stage.Shell("EnemyBullet3", "EnemyBulletTag", typeof(CEnemyBullet3)), item);
+		string[] fired = { "EnemyBulletEx0(Clone)", "EnemyBullet1Ex0(Clone)", "EnemyBullet2(Clone)", "", "EnemyBulletPEx0(Clone)", "EnemyBullet3Ex3(Clone)" };
+		int[] ids = { 0, 5, 6, 12, 17, 15 };
 		for (int k = 0; k < ids.Length; k++)
 		{
 			GameObject tank = Stage.Spawn("Tank" + ids[k], ids[k], 0, -5.5f, 0);
-			MonoBehaviour ai = (MonoBehaviour)tank.GetComponent(System.Type.GetType(new[] { "CTank0", "CTank1", "CTank2", "CTank3", "CEnemyPlane" }[k] + ",Assembly-CSharp"));
+			MonoBehaviour ai = (MonoBehaviour)tank.GetComponent(System.Type.GetType(new[] { "CTank0", "CTank1", "CTank2", "CTank3", "CEnemyPlane", "CTank0" }[k] + ",Assembly-CSharp"));
 			if (k == 3) // the rammer stops on sight, aims 1.5 s, then dashes at the player
 				Assert.True(Host.RunUntil(() => (int)Stage.Get(ai, "m_nodeId") == 5, 3f));
 			else
@@ -71,7 +72,7 @@ public class LevelWorldTests
 			Assert.Equal(1, gm.enemyId[ids[k]]);
 			Assert.Equal(100 * (k + 1), gm.Scroe);
 		}
-		Assert.InRange(Stage.Count("Fx", "Item0(Clone)"), 1, 4);
+		Assert.InRange(Stage.Count("Fx", "Item0(Clone)"), 1, 5);
 		GameObject mine = Stage.Box(Stage.Obj("Mine", true, typeof(CEnemyMine)), 0.5f, true, false);
 		Stage.Set(mine.GetComponent<CEnemyMine>(), "Expoled", Stage.Fx("MineEx", 4), "m_audio", new AudioClip());
 		Object.Instantiate(mine, player.transform.position, Quaternion.identity);
