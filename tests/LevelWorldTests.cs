@@ -33,6 +33,7 @@ public class LevelWorldTests
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "OverScene", 3.2f));
 		Assert.Empty(Host.Errors);
 	}
+
 	[Fact]
 	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
 	{
@@ -54,9 +55,8 @@ public class LevelWorldTests
 		for (int k = 0; k < ids.Length; k++)
 		{
 			GameObject tank = Stage.Spawn("Tank" + ids[k], ids[k], 0, -5.5f, 0);
-			MonoBehaviour ai = (MonoBehaviour)tank.GetComponent(System.Type.GetType(new[] { "CTank0", "CTank1", "CTank2", "CTank3", "CEnemyPlane", "CTank0" }[k] + ",Assembly-CSharp"));
 			if (k == 3) // the rammer stops on sight, aims 1.5 s, then dashes at the player
-				Assert.True(Host.RunUntil(() => (int)Stage.Get(ai, "m_nodeId") == 5, 3f));
+				Assert.True(Host.RunUntil(() => (int)Stage.Get(tank.GetComponent<CTank3>(), "m_nodeId") == 5, 3f));
 			else
 				Assert.True(Host.RunUntil(() => Stage.Count(k == 2 ? "EnemyBulletTag" : "Fx", fired[k]) > 0, 3f), fired[k]);
 			if (k == 0) Assert.Equal(Vector2.zero, tank.rigidbody2D.velocity);
@@ -66,7 +66,7 @@ public class LevelWorldTests
 				Stage.Fire(shot, tank.transform.position.x, tank.transform.position.y, 0, 0);
 				Stage.Run(0.1f);
 			}
-			Assert.True(0 == gm.CurrentNum, k + " life " + tank.GetComponent<CEnemyLife>().Life + " at " + tank.transform.position);
+			Assert.Equal(0, gm.CurrentNum);
 			Stage.Run(2f);
 			Assert.False(tank);
 			Assert.Equal(1, gm.enemyId[ids[k]]);
@@ -77,10 +77,11 @@ public class LevelWorldTests
 		Stage.Set(mine.GetComponent<CEnemyMine>(), "Expoled", Stage.Fx("MineEx", 4), "m_audio", new AudioClip());
 		Object.Instantiate(mine, player.transform.position, Quaternion.identity);
 		Stage.Run(0.1f);
-		Assert.Equal(4, Stage.Count("Fx", "MineEx0(Clone)") + Stage.Count("Fx", "MineEx1(Clone)") + Stage.Count("Fx", "MineEx2(Clone)") + Stage.Count("Fx", "MineEx3(Clone)"));
+		for (int i = 0; i < 4; i++) Assert.Equal(1, Stage.Count("Fx", "MineEx" + i + "(Clone)"));
 		Assert.Null(GameObject.Find("Mine(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
+
 	[Fact]
 	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
 	{
@@ -128,6 +129,7 @@ public class LevelWorldTests
 		Assert.Equal(new[] { 1, 1 }, new[] { gm.showId[24], gm.faceLevId[25] });
 		Assert.Empty(Host.Errors);
 	}
+
 	[Fact]
 	public void Job15_BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
 	{
@@ -195,6 +197,7 @@ public class LevelWorldTests
 		Assert.Same(icons[8], GameObject.Find("Icon(Clone)").GetComponent<SpriteRenderer>().sprite);
 		Assert.Empty(Host.Errors);
 	}
+
 	[Fact]
 	public void PickupRewardsStopAt99ShowOnTheHudAndCoinsTurnToPointsInEndlessMode()
 	{
@@ -264,6 +267,7 @@ public class LevelWorldTests
 		Assert.True(GameObject.Find("Brick_22"));
 		Assert.Empty(Host.Errors);
 	}
+
 	[Fact]
 	public void AKillCountsOnceAndFriendBombKillsGiveNoScoreCountOrDrop()
 	{

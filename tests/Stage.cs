@@ -75,17 +75,14 @@ public static class Stage
 		return gm;
 	}
 
+	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 	/// <summary>Sets a script's fields by name, as the Inspector does.</summary>
 	public static T Set<T>(T c, params object[] nameValue) where T : Component
 	{
-		for (int i = 0; i < nameValue.Length; i += 2)
-			c.GetType().GetField((string)nameValue[i], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(c, nameValue[i + 1]);
+		for (int i = 0; i < nameValue.Length; i += 2) c.GetType().GetField((string)nameValue[i], Fields).SetValue(c, nameValue[i + 1]);
 		return c;
 	}
-	public static object Get(Component c, string field)
-	{
-		return c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(c);
-	}
+	public static object Get(Component c, string field) { return c.GetType().GetField(field, Fields).GetValue(c); }
 
 	/// <summary>Blank effect prefabs named name0, name1, ...</summary>
 	public static Transform[] Fx(string name, int n)
@@ -117,11 +114,7 @@ public static class Stage
 	{
 		GameObject go = Box(Obj(name, true, typeof(SpriteRenderer), typeof(CDeleteObj)), 0.2f, true, true);
 		go.tag = tag;
-		Component c = go.AddComponent(script);
-		Type t = c.GetType();
-		if (t.GetField("Expoled") != null)
-			t.GetField("Expoled").SetValue(c, t.GetField("Expoled").FieldType.IsArray ? (object)Fx(name + "Ex", 4) : Fx(name + "Ex", 1)[0]);
-		if (t.GetField("m_audio") != null) t.GetField("m_audio").SetValue(c, Clips(3));
+		Wire(go.AddComponent(script), "Expoled", Fx(name + "Ex", 4), "m_audio", Clips(3));
 		return go.rigidbody2D;
 	}
 
