@@ -40,9 +40,9 @@ public class CNetLife : Photon.MonoBehaviour
         {
             int bdec = hit.GetComponent<CNetBullet>().GetViewId();
 
-            // Skips bullets whose view id equals this owner id, so a player's own shots do no
+            // Skips bullets whose shooter view id is this view's, so a player's own shots do no
             // damage.
-            if(bdec != photonView.ownerId )
+            if(bdec != photonView.viewID )
             {
                 DoCollision();
             }         
@@ -56,7 +56,7 @@ public class CNetLife : Photon.MonoBehaviour
 
             int bdec = col.gameObject.GetComponent<CNetBullet>().GetViewId();
 
-            if (bdec != photonView.ownerId)
+            if (bdec != photonView.viewID)
             {
                 DoCollision();
             }  

@@ -134,7 +134,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	void DoStartMove(){
 		switch (x_Dir) {
 		case 0:
-			thistf.Translate (Vector3.up * 2 * Time.deltaTime);
+			thistf.Translate (Vector3.up * 2 * Time.deltaTime, Space.World);
 			if (thistf.localPosition.y > screenLpos.y+0.9f) {
 				gameObject.collider2D.enabled = true;
 				k_pMove = 1;
@@ -144,7 +144,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if (anim.GetInteger ("animstate") != 1) {
 				thistf.rotation = Quaternion.Euler(0,0,180f);
 			}
-			thistf.Translate (Vector3.down *2* Time.deltaTime);
+			thistf.Translate (Vector3.down *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.y < screenRpos.y-0.9f) {
 				gameObject.collider2D.enabled = true;
 				k_pMove = 1;
@@ -158,7 +158,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 					SetLocalSc (1);
 				}
 			}
-			thistf.Translate (Vector3.left *2* Time.deltaTime);
+			thistf.Translate (Vector3.left *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.x > screenLpos.x+1.9f) {
 				gameObject.collider2D.enabled = true;
 				k_pMove = 1;
@@ -171,7 +171,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 				SettowerImage(1);
 				SetLocalSc (-1);
 			}
-			thistf.Translate (Vector3.right *2* Time.deltaTime);
+			thistf.Translate (Vector3.right *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.x < screenRpos.x-1.9f) {
 				gameObject.collider2D.enabled = true;
 				k_pMove = 1;
@@ -274,7 +274,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if(CGameMain.Instance.TurnNum > 0){
 				if( DoSuperShoot()){
 					AudioSource.PlayClipAtPoint(m_audio[2], thistf.position);
-					CGameMain.Instance.TurnNum += 1;
+					CGameMain.Instance.TurnNum -= 1;
 					CGameMain.Instance.SetGuiText(6, CGameMain.Instance.TurnNum);
 				}
 			}
@@ -283,7 +283,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if(CGameMain.Instance.SplashNum > 0){
 				if(DoSuperShoot(2)){
 					AudioSource.PlayClipAtPoint(m_audio[3], thistf.position);
-					CGameMain.Instance.SplashNum += 1;
+					CGameMain.Instance.SplashNum -= 1;
 					CGameMain.Instance.SetGuiText(4, CGameMain.Instance.SplashNum);
 				}
 			}
@@ -292,7 +292,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if(CGameMain.Instance.FlyNum > 0){
 				if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 					AudioSource.PlayClipAtPoint(m_audio[4], thistf.position);
-					CGameMain.Instance.FlyNum += 1;
+					CGameMain.Instance.FlyNum -= 1;
 					CGameMain.Instance.SetGuiText(5, CGameMain.Instance.FlyNum);
 					photonView.RPC("InitFlybut",PhotonTargets.All,null);
 					if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
@@ -310,7 +310,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if(CGameMain.Instance.LaseNum > 0){
 				if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 					AudioSource.PlayClipAtPoint(m_audio[5], thistf.position);
-					CGameMain.Instance.LaseNum += 1;
+					CGameMain.Instance.LaseNum -= 1;
 					CGameMain.Instance.SetGuiText(7, CGameMain.Instance.LaseNum);
 					photonView.RPC("InitLase",PhotonTargets.All,null);
 					if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
@@ -426,7 +426,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			}
 			x_Dir = 3;
 			thistf.rotation = Quaternion.Euler(0,0,270);
-			thistf.Translate (Vector3.right * speed * Time.deltaTime);
+			thistf.Translate (Vector3.right * speed * Time.deltaTime, Space.World);
 			// The tower image is resent only when the direction changes, not every frame.
 			if(fx_Dir != x_Dir){
 				fx_Dir = x_Dir;
@@ -442,7 +442,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			}
 			x_Dir = 2;
 			thistf.rotation = Quaternion.Euler(0,0,90);
-			thistf.Translate (Vector3.left * speed * Time.deltaTime);
+			thistf.Translate (Vector3.left * speed * Time.deltaTime, Space.World);
 			
 			if(fx_Dir != x_Dir){
 				fx_Dir = x_Dir;
@@ -457,7 +457,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			}
 			x_Dir = 0;
 			thistf.rotation = Quaternion.identity;
-			thistf.Translate (Vector3.up * speed* Time.deltaTime);
+			thistf.Translate (Vector3.up * speed* Time.deltaTime, Space.World);
 			if(fx_Dir != x_Dir){
 				fx_Dir = x_Dir;
 				CheckTowerImage();
@@ -471,7 +471,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			}
 			x_Dir = 1;
 			thistf.rotation = Quaternion.Euler(0,0,180);
-			thistf.Translate (Vector3.down * speed * Time.deltaTime);
+			thistf.Translate (Vector3.down * speed * Time.deltaTime, Space.World);
 			if(fx_Dir != x_Dir){
 				fx_Dir = x_Dir;
 				CheckTowerImage();
