@@ -18,8 +18,7 @@ public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffer
 public class PhotonPlayer
 {
 	public readonly int ID;
-	public readonly bool isLocal;
-	public PhotonPlayer(bool isLocal, int actorID) { this.isLocal = isLocal; ID = actorID; }
+	public PhotonPlayer(int actorID) { ID = actorID; }
 }
 
 public class PhotonMessageInfo { }
@@ -28,7 +27,7 @@ public class PhotonMessageInfo { }
 public class PhotonStream
 {
 	bool writing;
-	internal List<object> data = new List<object>();
+	List<object> data = new List<object>();
 	int next;
 	public PhotonStream(bool write, object[] incoming)
 	{
@@ -36,7 +35,6 @@ public class PhotonStream
 		if (incoming != null) data.AddRange(incoming);
 	}
 	public bool isWriting { get { return writing; } }
-	public bool isReading { get { return !writing; } }
 	public void SendNext(object obj) { data.Add(obj); }
 	public object ReceiveNext() { return data[next++]; }
 }
@@ -55,7 +53,7 @@ public class Room : RoomInfo
 	internal int masterClientId, nextActor = 1;
 }
 
-/// <summary>A networked object's identity: viewID is owner ID × 1000 + n (scene views: owner 0, set by the scene).</summary>
+/// <summary>A networked object's identity: viewID is owner ID * 1000 + n (scene views: owner 0, set by the scene).</summary>
 public class PhotonView : UnityEngine.MonoBehaviour
 {
 	public int viewID;
@@ -74,7 +72,18 @@ public class PhotonView : UnityEngine.MonoBehaviour
 		bool here = target == PhotonTargets.All || target == PhotonTargets.AllBuffered || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
 		if (!(target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient))
 			PhotonServer.Sent.Add(new PhotonServer.Message(viewID, methodName, target, parameters));
-		if (here) Host.Send(gameObject, methodName, parameters);
+		if (here) Execute(methodName, parameters);
+	}
+	/// <summary>Calls the method marked [RPC] on each script of this object, as an RPC arriving here.</summary>
+	internal void Execute(string methodName, object[] parameters)
+	{
+		bool found = false;
+		foreach (UnityEngine.MonoBehaviour m in GetComponents<UnityEngine.MonoBehaviour>())
+		{
+			System.Reflection.MethodInfo mi = m.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			if (mi != null && mi.IsDefined(typeof(UnityEngine.RPC), true)) found = Host.Invoke(m, methodName, parameters) | found;
+		}
+		if (!found) Debug.Log("PhotonView " + viewID + " has no method " + methodName + " marked [RPC]");
 	}
 }
 
@@ -154,7 +163,7 @@ public static class PhotonNetwork
 	}
 	static void Enter(Room r)
 	{
-		player = new PhotonPlayer(true, r.nextActor++);
+		player = new PhotonPlayer(r.nextActor++);
 		r.players.Add(player);
 		if (r.PlayerCount == 1) r.masterClientId = player.ID;
 		room = r;
@@ -164,7 +173,7 @@ public static class PhotonNetwork
 	{
 		PhotonServer.Remove(room, player);
 		room = null;
-		player = new PhotonPlayer(true, -1);
+		player = new PhotonPlayer(-1);
 	}
 
 	/// <summary>Leaves the room back to the lobby; OnLeftRoom follows.</summary>

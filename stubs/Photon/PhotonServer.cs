@@ -33,7 +33,7 @@ public static class PhotonServer
 	{
 		Sent.Clear(); rooms.Clear(); answers.Clear(); lastView = 0; lastTick = 0;
 		PhotonNetwork.connected = false; PhotonNetwork.insideLobby = false; PhotonNetwork.room = null;
-		PhotonNetwork.player = new PhotonPlayer(true, -1);
+		PhotonNetwork.player = new PhotonPlayer(-1);
 		PhotonNetwork.automaticallySyncScene = false; PhotonNetwork.sendRateOnSerialize = 10;
 		Host.Stepping -= Tick;
 		Host.Stepping += Tick;
@@ -96,7 +96,7 @@ public static class PhotonServer
 	public static PhotonPlayer AddRoom(string name, int maxPlayers, int players)
 	{
 		Room r = Open(name, maxPlayers);
-		for (int i = 0; i < players; i++) r.players.Add(new PhotonPlayer(false, r.nextActor++));
+		for (int i = 0; i < players; i++) r.players.Add(new PhotonPlayer(r.nextActor++));
 		if (players > 0) r.masterClientId = r.players[0].ID;
 		return players > 0 ? r.players[0] : null;
 	}
@@ -104,7 +104,7 @@ public static class PhotonServer
 	/// <summary>Another player joins this client's room (OnPhotonPlayerConnected).</summary>
 	public static PhotonPlayer Join()
 	{
-		PhotonPlayer p = new PhotonPlayer(false, PhotonNetwork.room.nextActor++);
+		PhotonPlayer p = new PhotonPlayer(PhotonNetwork.room.nextActor++);
 		PhotonNetwork.room.players.Add(p);
 		Host.Broadcast("OnPhotonPlayerConnected", p);
 		return p;
@@ -136,7 +136,7 @@ public static class PhotonServer
 	/// <summary>An RPC from another player runs on the view here.</summary>
 	public static void RPC(PhotonView view, string methodName, params object[] parameters)
 	{
-		Host.Send(view.gameObject, methodName, parameters);
+		view.Execute(methodName, parameters);
 	}
 
 	/// <summary>What another player's OnPhotonSerializeView wrote, read by the view here.</summary>
