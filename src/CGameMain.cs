@@ -133,9 +133,9 @@ public class CGameMain : MonoBehaviour
 	//关卡数据
 	public  void ReDate()
 	{
-		// A respawn adds a life back here; the spawn coroutine treats PlayerNum below zero as game
+		// A death spends a life here; the spawn coroutine treats PlayerNum below zero as game
 		// over.
-		PlayerNum+=1;
+		PlayerNum-=1;
 		if (Option[0]==1)
 			PlayerAp=1;
 		else

@@ -173,7 +173,7 @@ public class CPlayer : MonoBehaviour {
 			}
 			AudioSource.PlayClipAtPoint(m_audio[9],Vector3.zero);
 			AudioSource.PlayClipAtPoint(m_audio[10],Vector3.zero);
-			CGameMain.Instance.AirBoomNum++;
+			CGameMain.Instance.AirBoomNum--;
 			CGameMain.Instance.SetGuiText(9,CGameMain.Instance.AirBoomNum);
 			m_HelpTimer = 1;
 		}
@@ -296,7 +296,7 @@ public class CPlayer : MonoBehaviour {
 				float x = UnityEngine.Random.Range(-0.3f,0.3f);
 				// A negative local y drops the mine behind the tank.
 				float y = UnityEngine.Random.Range(-0.2f,-1.1f);
-				CGameMain.Instance.MineNum++;
+				CGameMain.Instance.MineNum--;
 				CGameMain.Instance.SetGuiText(3,CGameMain.Instance.MineNum);
 				Rigidbody2D mine = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(x,y,0),Quaternion.identity) as Rigidbody2D;
 				mine.GetComponent<CPlayerBullet>().SetId(m_BulletId);
@@ -310,7 +310,7 @@ public class CPlayer : MonoBehaviour {
 			if(CGameMain.Instance.TurnNum >0 && DoSuperShoot())
 			{
 				AudioSource.PlayClipAtPoint(m_audio[2],m_player.position);
-				CGameMain.Instance.TurnNum++;
+				CGameMain.Instance.TurnNum--;
 				CGameMain.Instance.SetGuiText(6,CGameMain.Instance.TurnNum);
 			}
 			break;
@@ -318,7 +318,7 @@ public class CPlayer : MonoBehaviour {
 			if(CGameMain.Instance.SplashNum >0 && DoSuperShoot(2))
 			{
 				AudioSource.PlayClipAtPoint(m_audio[3],m_player.position);
-				CGameMain.Instance.SplashNum++;
+				CGameMain.Instance.SplashNum--;
 				CGameMain.Instance.SetGuiText(4,CGameMain.Instance.SplashNum);
 			}
 			break;
@@ -328,7 +328,7 @@ public class CPlayer : MonoBehaviour {
 				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 				{
 					AudioSource.PlayClipAtPoint(m_audio[4],m_player.position);
-					CGameMain.Instance.FlyNum++;
+					CGameMain.Instance.FlyNum--;
 					CGameMain.Instance.SetGuiText(5,CGameMain.Instance.FlyNum);
 					Rigidbody2D tmp = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(0,0.7f,0),m_player.rotation) as Rigidbody2D;
 					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist*1.5f,m_BulletId);
@@ -350,7 +350,7 @@ public class CPlayer : MonoBehaviour {
 				if(m_SuperTimer <= 0 && m_BulletNum < CGameMain.Instance.PlayerAp && m_shoot_space<=0)
 				{
 					AudioSource.PlayClipAtPoint(m_audio[5],m_player.position);
-					CGameMain.Instance.LaseNum++;
+					CGameMain.Instance.LaseNum--;
 					CGameMain.Instance.SetGuiText(7,CGameMain.Instance.LaseNum);
 					Rigidbody2D tmp = Instantiate(m_Bullet[m_BulletId],m_player.TransformPoint(0,0.5f,0),m_player.rotation) as Rigidbody2D;
 					tmp.GetComponent<CPlayerBullet>().SetTimeDist(CGameMain.Instance.ShootDist,m_BulletId);
