@@ -43,4 +43,94 @@ public class LevelPlayTests
 		Assert.True(Host.RunUntil(() => Host.LoadedLevel == "OverScene", 3.2f));
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void Job8_TheStickDrivesTurnsAndMirrorsTheTankInsideTheScreen()
+	{
+		Stage.Reset();
+		Stage.Level(1, "StartPt");
+		Stage.Run(0.5f);
+		Transform p = Player().transform;
+		Assert.False(p.GetComponent<Collider2D>().enabled);
+		Assert.InRange(p.position.y, -4.6f, -4.4f);
+		Assert.True(Host.RunUntil(() => p.GetComponent<Collider2D>().enabled, 0.3f));
+		SpriteRenderer tower = p.FindChild("Tower").GetComponent<SpriteRenderer>();
+
+		EasyJoystick.Move(0.9f, 0.4f);
+		Stage.Run(1f);
+		Assert.InRange(p.position.x, 0.95f, 1.05f);
+		Assert.Equal(270f, p.eulerAngles.z, 1);
+		Assert.Equal(-1f, p.localScale.x);
+		Assert.Equal(3, p.GetComponent<Animator>().GetInteger("animstate"));
+		Assert.Equal("Tower_1", tower.sprite.name);
+		Assert.True(p.GetComponent<AudioSource>().isPlaying);
+
+		EasyJoystick.Move(0.4f, 0.9f);
+		Stage.Run(10f);
+		Assert.Equal(new Vector3(1f, 4.3f, 0), p.position);
+		Assert.Equal("Tower_0", tower.sprite.name);
+		EasyJoystick.Move(-1f, 0f);
+		Stage.Run(10f);
+		Assert.Equal(-8.333f + 2.1f, p.position.x, 2);
+		Assert.Equal(90f, p.eulerAngles.z, 1);
+		Assert.Equal(1f, p.localScale.x);
+		EasyButton.Tap("BtnChange");
+		Assert.Equal("Tower_3", tower.sprite.name);
+		EasyJoystick.Move(0f, -1f);
+		Stage.Run(10f);
+		Assert.Equal(-4.3f, p.position.y, 3);
+		Assert.Equal("Tower_2", tower.sprite.name);
+
+		EasyJoystick.MoveEnd();
+		Stage.Run(0.5f);
+		Assert.Equal(-4.3f, p.position.y, 3);
+		Assert.Equal(0, p.GetComponent<Animator>().GetInteger("animstate"));
+		Assert.False(p.GetComponent<AudioSource>().isPlaying);
+		Assert.Empty(Host.Errors);
+	}
+
+	static GameObject[] Shots(int weapon) { return Stage.All("PlayerBulletTag", "Bullet" + weapon + "(Clone)"); }
+
+	[Fact]
+	public void Job9_BurstsOfPlayerApShotsAndEachSpecialWeaponSpendsItsAmmo()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(1, "StartPt");
+		Stage.Run(1f);
+		gm.PlayerAp = 2;
+		EasyButton.Press("BtnFire");
+		Stage.Run(0.5f);
+		Assert.Equal(2, Shots(0).Length);
+		Assert.All(Shots(0), s => Assert.Equal(new Vector2(0, 4), s.rigidbody2D.velocity));
+		Stage.Run(1f);
+		Assert.Empty(Shots(0));
+		Assert.Equal(2, Stage.All("Untagged", "Expoled(Clone)").Length);
+		Stage.Run(0.2f);
+		Assert.Single(Shots(0));
+		EasyButton.Release("BtnFire");
+		EasyJoystick.Move(0f, 1f); Stage.Run(1f); EasyJoystick.MoveEnd();
+
+		Transform p = Player().transform;
+		int[] hud = { 0, 3, 6, 4, 5, 7 };
+		for (int w = 1; w < 6; w++)
+		{
+			EasyButton.Tap("BtnChange");
+			Stage.Run(1.5f);
+			Hold("BtnFire", 0.1f);
+			GameObject shot = Assert.Single(Shots(w));
+			Assert.Equal(7, Stage.Hud(hud[w]));
+			if (w == 1) Assert.True(shot.transform.position.y < p.position.y);
+			else Assert.True(shot.transform.position.y > p.position.y + 0.49f);
+			if (w == 3) { Stage.Run(1.15f); Assert.Equal(4, Stage.All("PlayerBulletTag", "Splash(Clone)").Length); }
+		}
+		Assert.Equal(new[] { 7, 7, 7, 7, 7 }, new[] { gm.MineNum, gm.TurnNum, gm.SplashNum, gm.FlyNum, gm.LaseNum });
+		Stage.Run(0.5f);
+		Assert.True(Shots(5)[0].transform.localScale.y > 0.95f);
+		gm.LaseNum = 0;
+		Stage.Run(1.5f);
+		Hold("BtnFire", 0.5f);
+		Assert.Empty(Shots(5));
+		Assert.Equal(0, gm.LaseNum);
+		Assert.Empty(Host.Errors);
+	}
 }

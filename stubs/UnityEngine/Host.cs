@@ -317,9 +317,9 @@ namespace UnityEngine
 			{
 				copy = CopyTree(source, null, map);
 				copy.name = source.name + "(Clone)";
-				if (position.HasValue) { copy.transform.localPosition = position.Value; copy.transform.localRotation = rotation; }
 				foreach (KeyValuePair<Object, Object> p in map)
 					if (p.Key is Component) CopyFields((Component)p.Key, (Component)p.Value, map);
+				if (position.HasValue) { copy.transform.localPosition = position.Value; copy.transform.localRotation = rotation; }
 			}
 			finally { building--; }
 			if (building == 0) Wake();
