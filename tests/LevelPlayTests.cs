@@ -133,4 +133,113 @@ public class LevelPlayTests
 		Assert.Equal(0, gm.LaseNum);
 		Assert.Empty(Host.Errors);
 	}
+
+	static GameObject Enemy(string prefab, float x, float y)
+	{
+		GameObject t = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
+		return t;
+	}
+
+	[Fact]
+	public void Job10_AirStrikeSweepsTheEnemiesBelowItAndTheFriendComesInAndFires()
+	{
+		Stage.Reset();
+		UnityEngine.Random.seed = 10;
+		CGameMain gm = Stage.Level(1, "StartPt");
+		Stage.Run(1f);
+		GameObject a = Enemy("Tank0", -5, 0), b = Enemy("Tank3", 5, 3), tough = Enemy("Tank17", -5, 2);
+		tough.GetComponent<CEnemyLife>().Life = 20;
+		GameObject boss = new GameObject("BTank1") { tag = "EnemyTag" };
+		gm.CurrentNum = 2;
+		EasyButton.Tap("BtnAirHelp");
+		Assert.Equal(3, Stage.All("Untagged", "AirPlane(Clone)").Length);
+		Assert.Equal(7, gm.AirBoomNum);
+		Assert.Equal(7, Stage.Hud(9));
+		Stage.Run(2.5f);
+		Assert.Empty(Stage.All("Untagged", "AirPlane(Clone)"));
+		Assert.Empty(Stage.All("Untagged", "AirBoom(Clone)"));
+		Assert.False(a); Assert.False(b); Assert.True(boss);
+		Assert.InRange(tough.GetComponent<CEnemyLife>().Life, 1, 17);
+		Assert.Equal(0, gm.CurrentNum);
+
+		EasyButton.Tap("BtnFriendHelp");
+		Assert.Equal(11, gm.FriendNum);
+		Assert.Equal(11, Stage.Hud(8));
+		GameObject friend = GameObject.Find("Friend(Clone)");
+		Vector3 lp = gm.GetScreenLpt();
+		Assert.Equal(new Vector3(lp.x + 10, lp.y - 1, 0), friend.transform.position);
+		Assert.True(Host.RunUntil(() => friend.GetComponent<Collider2D>().enabled, 2.5f));
+		Assert.True(friend.transform.position.y > -4.1f);
+		Stage.Run(0.1f);
+		Assert.NotEmpty(Stage.All("HelpBTag", "FriendBullet(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void Job11_ShellsWearThePlayerDownADeathSpendsALifeAndTheLastOneEndsTheGame()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(1, "StartPt");
+		gm.HpLife = 1;
+		Stage.Run(1f);
+		Assert.Equal(1, Stage.Hud(11));
+		Stage.Shell(0, -2, 0, -4);
+		Stage.Run(0.5f);
+		Assert.Equal(0, gm.HpLife);
+		Assert.Equal(0, Stage.Hud(11));
+		Assert.True(Player());
+		Assert.Empty(Stage.All("EnemyBulletTag"));
+
+		Stage.Shell(0, -2, 0, -4);
+		Stage.Run(0.5f);
+		Assert.False(Player());
+		Assert.False(GameObject.Find("SelectObj").renderer.enabled);
+		Assert.Equal(8, gm.PlayerNum);
+		Assert.Equal(9, Stage.Hud(0));
+		Stage.Run(1.2f);
+		Assert.Null(Player());
+		Assert.True(Host.RunUntil(() => Player() != null, 0.3f));
+		GameObject p = Player();
+		Assert.Equal("Player(Clone)", p.name);
+		Assert.Equal(8, Stage.Hud(0));
+		Assert.Equal(new Vector3(0, -5.5f, 0), p.transform.position);
+		Assert.NotNull(p.transform.FindChild("Shield(Clone)"));
+		Stage.Run(1f);
+		Stage.Shell(0, -2, 0, -4);
+		Stage.Run(0.5f);
+		Assert.True(p);
+
+		gm.PlayerNum = 0;
+		Stage.Run(2.5f);
+		Stage.Shell(0, -2, 0, -4);
+		Stage.Run(0.5f);
+		Assert.False(p);
+		Assert.Equal(-1, gm.PlayerNum);
+		Stage.Run(1.5f);
+		Assert.True(gm.Isover);
+		Assert.Null(Player());
+		GameObject over = GameObject.Find("GameOvertxt(Clone)");
+		Assert.False(GameObject.Find("LevelControl").GetComponent<AudioSource>().isPlaying);
+		Stage.Run(1.5f);
+		Assert.Equal(new Vector3(0, 0.5f, 0), over.transform.position);
+		Assert.Equal("", Host.LoadedLevel);
+		Assert.True(Host.RunUntil(() => Host.LoadedLevel == "OverScene", 3.2f));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void Job16_TheHudShowsEachCountAndStatAndFollowsPlay()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(12, "StartPt");
+		gm.MineNum = 3; gm.SplashNum = 4; gm.FlyNum = 5; gm.TurnNum = 6; gm.LaseNum = 7;
+		gm.PlayerAp = 2; gm.HpLife = 3; gm.MoveSpeed = 1.2f; gm.ShootDist = 1.6f;
+		Stage.Run(0.1f);
+		int[] shown = new int[14];
+		for (int i = 0; i < 14; i++) shown[i] = Stage.Hud(i);
+		Assert.Equal(new[] { 9, 20, 12, 3, 4, 5, 6, 7, 12, 8, 1, 3, 1, 2 }, shown);
+		Stage.Run(4f);
+		Assert.Equal(19, Stage.Hud(1));
+		Assert.Empty(Host.Errors);
+	}
 }
