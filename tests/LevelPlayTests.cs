@@ -242,4 +242,120 @@ public class LevelPlayTests
 		Assert.Equal(19, Stage.Hud(1));
 		Assert.Empty(Host.Errors);
 	}
+
+	// --- The rules the jobs rest on ---
+
+	[Fact]
+	public void LevelBandsSetWaveSizeAndSpawnIntervalAndASpawnerWithoutPointsWinsAtOnce()
+	{
+		foreach (int[] band in new[] { new[] { 7, 10, 8 }, new[] { 8, 20, 6 }, new[] { 30, 30, 5 }, new[] { 37, 50, 3 } })
+		{
+			Stage.Reset();
+			CGameMain gm = Stage.Level(band[0], "StartPt");
+			Stage.Run(4.1f);
+			Assert.Equal(band[1] - 1, Stage.Hud(1));
+			Stage.Run(band[2] - 0.1f);
+			Assert.Equal(1, gm.CurrentNum);
+			Stage.Run(0.2f);
+			Assert.Equal(2, gm.CurrentNum);
+			Assert.Equal(band[0] <= 36 ? 1 : 0, PlayerPrefs.GetInt("UGIfs001" + (band[0] - 1)));
+			Assert.Empty(Host.Errors);
+		}
+		Stage.Reset();
+		CGameMain empty = Stage.Level(3);
+		Stage.Run(4.1f);
+		Assert.Equal(0, Stage.Hud(1));
+		Assert.True(Host.RunUntil(() => empty.LevelNum == 4, 3.1f));
+	}
+
+	[Fact]
+	public void BurstCountClearsWhenIdleAHitGivesAShotBackAndHelpCallsShareOneCooldown()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(1, "StartPt");
+		Stage.Run(1f);
+		gm.PlayerAp = 3;
+		Hold("BtnFire", 0.1f);
+		Stage.Run(1.5f);
+		Hold("BtnFire", 0.5f);
+		Assert.Equal(3, Shots(0).Length);
+
+		Stage.Run(1.5f);
+		gm.PlayerAp = 1;
+		GameObject wall = new GameObject("Wall") { tag = "EnemyTag" };
+		wall.AddComponent<BoxCollider2D>();
+		wall.transform.position = Player().transform.position + new Vector3(0, 1.5f, 0);
+		int blasts = Stage.All("Untagged", "Expoled(Clone)").Length;
+		Hold("BtnFire", 1.1f);
+		Assert.Equal(blasts + 2, Stage.All("Untagged", "Expoled(Clone)").Length);
+
+		EasyButton.Tap("BtnFriendHelp");
+		EasyButton.Tap("BtnAirHelp");
+		Assert.Equal(new[] { 11, 8 }, new[] { gm.FriendNum, gm.AirBoomNum });
+		Stage.Run(1.05f);
+		EasyButton.Tap("BtnAirHelp");
+		Assert.Equal(7, gm.AirBoomNum);
+	}
+
+	[Fact]
+	public void SolidShellsHurtSmallShellsKillOutrightAndOverlappingShieldsHoldTillTheLastEnds()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(1, "StartPt");
+		gm.HpLife = 3;
+		Stage.Run(1f);
+		Stage.Shell(0, -2, 0, -4, "EnemyBulletTag", false);
+		Stage.Run(0.5f);
+		Assert.Equal(2, gm.HpLife);
+
+		CPlayerLife life = Player().GetComponent<CPlayerLife>();
+		life.SetShield(2.7f);
+		Stage.Run(1f);
+		life.SetShield(2.7f);
+		Stage.Run(3f);
+		Stage.Shell(0, -2, 0, -4, "ESBulletTag");
+		Stage.Run(0.5f);
+		Assert.True(life);
+		Stage.Run(0.5f);
+		Stage.Shell(0, -2, 0, -4, "ESBulletTag");
+		Stage.Run(0.5f);
+		Assert.False(life);
+		Assert.Equal(8, gm.PlayerNum);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void OptionFlagsSetTheRespawnStatsAndSwapTheEnemyTypesThatAppear()
+	{
+		Stage.Reset();
+		UnityEngine.Random.seed = 36;
+		CGameMain gm = Stage.Level(36, "StartPt");
+		for (int i = 0; i < 4; i++) gm.Option[i] = 0;
+		gm.Option[8] = 0; gm.Option[11] = 0;
+		Stage.Run(1f);
+		Stage.Shell(0, -2, 0, -4);
+		Stage.Run(0.5f);
+		Assert.Equal(new[] { 2f, 1.2f, 1f, 1.2f }, new[] { gm.PlayerAp, gm.MoveSpeed, gm.HpLife, gm.ShootDist });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Stage.Hud(10), Stage.Hud(11), Stage.Hud(12), Stage.Hud(13) });
+
+		Stage.Run(30f);
+		Assert.True(gm.CurrentNum >= 9);
+		foreach (int id in new[] { 5, 11, 12, 13, 15, 17, 18 }) Assert.Equal(0, gm.faceLevId[id]);
+		Assert.True(gm.faceLevId[4] + gm.faceLevId[9] + gm.faceLevId[16] > 0);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void HudDigitsDropTheHundredsIgnoreNegativesAndBarsStopAtTheirLastImage()
+	{
+		Stage.Reset();
+		CGameMain gm = Stage.Level(1, "StartPt");
+		Stage.Run(0.1f);
+		gm.SetGuiText(8, 123);
+		Assert.Equal(23, Stage.Hud(8));
+		gm.SetGuiText(8, -1);
+		Assert.Equal(23, Stage.Hud(8));
+		gm.SetProgessText(12, 9);
+		Assert.Equal(4, Stage.Hud(12));
+	}
 }
