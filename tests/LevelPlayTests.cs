@@ -7,6 +7,7 @@ using Xunit;
 
 public class LevelPlayTests
 {
+	// A friend's bomb (tag HelpBTag): sent to a tank as a trigger contact, it kills it the way CTank0 counts a kill.
 	static readonly GameObject bomb = Bomb();
 	static GameObject Bomb() { GameObject b = Host.Prefab("Bomb"); b.tag = "HelpBTag"; b.AddComponent<BoxCollider2D>(); return b; }
 	static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
@@ -136,8 +137,7 @@ public class LevelPlayTests
 
 	static GameObject Enemy(string prefab, float x, float y)
 	{
-		GameObject t = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
-		return t;
+		return (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
 	}
 
 	[Fact]
