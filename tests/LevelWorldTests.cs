@@ -8,7 +8,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job12_EnemyShellsCrackThenDestroyTheBaseAndTheGameOverBannerEndsTheLevel()
 	{
-		CGameMain gm = Stage.Level();
+		CGameMain gm = Stage.LevelStart();
 		Stage.LevelControl();
 		CPlayerHome home = Stage.Home(0, -4);
 		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
@@ -37,7 +37,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
 	{
-		CGameMain gm = Stage.Level();
+		CGameMain gm = Stage.LevelStart();
 		Random.seed = 13;
 		GameObject player = Stage.Target(0, -2);
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
@@ -85,7 +85,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
 	{
-		CGameMain gm = Stage.Level();
+		CGameMain gm = Stage.LevelStart();
 		Random.seed = 14;
 		GameObject player = Stage.Target(4, -1);
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
@@ -133,7 +133,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job15_BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
 	{
-		CGameMain gm = Stage.Level(3);
+		CGameMain gm = Stage.LevelStart(3);
 		gm.Option[9] = 1;
 		Random.seed = 15;
 		GameObject door = Stage.Obj("Door", false, typeof(CDoor));
@@ -201,7 +201,7 @@ public class LevelWorldTests
 	[Fact]
 	public void PickupRewardsStopAt99ShowOnTheHudAndCoinsTurnToPointsInEndlessMode()
 	{
-		CGameMain gm = Stage.Level(0, 3, 4, 5, 6, 7, 8);
+		CGameMain gm = Stage.LevelStart(0, 3, 4, 5, 6, 7, 8);
 		GameObject player = Stage.Target(0, 0), item = Stage.Pickup();
 		Stage.Resource("PlusScore");
 		System.Action<int> take = roll =>
@@ -234,7 +234,7 @@ public class LevelWorldTests
 	[Fact]
 	public void BaseOptionsSetItsLifeAndWhetherOwnShellsHurtItAndItsBrick()
 	{
-		CGameMain gm = Stage.Level();
+		CGameMain gm = Stage.LevelStart();
 		gm.Option[7] = 0; // five shells to break the base, and its brick holds five
 		CPlayerHome home = Stage.Home(0, -4);
 		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
@@ -245,7 +245,7 @@ public class LevelWorldTests
 		Stage.Run(0.6f);
 		Assert.True(gm.Isover);
 
-		gm = Stage.Level();
+		gm = Stage.LevelStart();
 		gm.Option[6] = 0; // own shells leave the base and its brick alone
 		home = Stage.Home(0, -4);
 		CBrickCtrl brick = home.transform.FindChild("Brick_22").GetComponent<CBrickCtrl>();
@@ -259,7 +259,7 @@ public class LevelWorldTests
 		volley(own000);
 		Assert.Equal(new[] { 2, 2 }, new[] { home.transform.childCount, brick.Hp });
 
-		gm = Stage.Level();
+		gm = Stage.LevelStart();
 		gm.Option[5] = 0; // no base: it goes, its brick stays
 		home = Stage.Home(0, -4);
 		Stage.Run(0.1f);
@@ -271,7 +271,7 @@ public class LevelWorldTests
 	[Fact]
 	public void AKillCountsOnceAndFriendBombKillsGiveNoScoreCountOrDrop()
 	{
-		CGameMain gm = Stage.Level();
+		CGameMain gm = Stage.LevelStart();
 		Random.seed = 5;
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet)), mine = Stage.Shell("LandMine", "PlayerBulletTag", typeof(CPlayerBullet));
 		Rigidbody2D bomb = Stage.Shell("FriendBomb", "HelpBTag", typeof(CDeleteObj)), shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
