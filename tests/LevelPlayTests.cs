@@ -12,13 +12,19 @@ public class LevelPlayTests
 	static GameObject Bomb() { GameObject b = Host.Prefab("Bomb"); b.tag = "HelpBTag"; b.AddComponent<BoxCollider2D>(); return b; }
 	static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
 	static void Hold(string button, float seconds) { EasyButton.Press(button); Stage.Run(seconds); EasyButton.Release(button); }
+	/// <summary>An enemy shell (a trigger unless told) from (0, -2) down at 4 a second.</summary>
+	static void Shoot(string tag = "EnemyBulletTag", bool trigger = true)
+	{
+		Rigidbody2D s = Stage.Shell("EnemyBullet", tag, typeof(CEnemyBullet));
+		s.collider2D.isTrigger = trigger;
+		Stage.Fire(s, 0, -2, 0, -4);
+	}
 
 	[Fact]
 	public void Job7_WavesSpawnFromTheStartPointsAndAClearedLevelGoesToTheResults()
 	{
-		Stage.Reset();
 		UnityEngine.Random.seed = 7;
-		CGameMain gm = Stage.Level(1, "StartPtDown", "StartPtLeft", "StartPtRight", "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPtDown", "StartPtLeft", "StartPtRight", "StartPt");
 		Stage.Run(3.9f);
 		Assert.Equal(10, Stage.Hud(1));
 		Assert.Equal(1, PlayerPrefs.GetInt("UGIfs0010"));
@@ -48,8 +54,7 @@ public class LevelPlayTests
 	[Fact]
 	public void Job8_TheStickDrivesTurnsAndMirrorsTheTankInsideTheScreen()
 	{
-		Stage.Reset();
-		Stage.Level(1, "StartPt");
+		Stage.Level(1, true, "StartPt");
 		Stage.Run(0.5f);
 		Transform p = Player().transform;
 		Assert.False(p.GetComponent<Collider2D>().enabled);
@@ -95,8 +100,7 @@ public class LevelPlayTests
 	[Fact]
 	public void Job9_BurstsOfPlayerApShotsAndEachSpecialWeaponSpendsItsAmmo()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		Stage.Run(1f);
 		gm.PlayerAp = 2;
 		EasyButton.Press("BtnFire");
@@ -143,9 +147,8 @@ public class LevelPlayTests
 	[Fact]
 	public void Job10_AirStrikeSweepsTheEnemiesBelowItAndTheFriendComesInAndFires()
 	{
-		Stage.Reset();
 		UnityEngine.Random.seed = 10;
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		Stage.Run(1f);
 		GameObject a = Enemy("Tank0", -5, 0), b = Enemy("Tank3", 5, 3), tough = Enemy("Tank17", -5, 2);
 		tough.GetComponent<CEnemyLife>().Life = 20;
@@ -178,19 +181,18 @@ public class LevelPlayTests
 	[Fact]
 	public void Job11_ShellsWearThePlayerDownADeathSpendsALifeAndTheLastOneEndsTheGame()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		gm.HpLife = 1;
 		Stage.Run(1f);
 		Assert.Equal(1, Stage.Hud(11));
-		Stage.Shell(0, -2, 0, -4);
+		Shoot();
 		Stage.Run(0.5f);
 		Assert.Equal(0, gm.HpLife);
 		Assert.Equal(0, Stage.Hud(11));
 		Assert.True(Player());
 		Assert.Empty(Stage.All("EnemyBulletTag"));
 
-		Stage.Shell(0, -2, 0, -4);
+		Shoot();
 		Stage.Run(0.5f);
 		Assert.False(Player());
 		Assert.False(GameObject.Find("SelectObj").renderer.enabled);
@@ -205,13 +207,13 @@ public class LevelPlayTests
 		Assert.Equal(new Vector3(0, -5.5f, 0), p.transform.position);
 		Assert.NotNull(p.transform.FindChild("Shield(Clone)"));
 		Stage.Run(1f);
-		Stage.Shell(0, -2, 0, -4);
+		Shoot();
 		Stage.Run(0.5f);
 		Assert.True(p);
 
 		gm.PlayerNum = 0;
 		Stage.Run(2.5f);
-		Stage.Shell(0, -2, 0, -4);
+		Shoot();
 		Stage.Run(0.5f);
 		Assert.False(p);
 		Assert.Equal(-1, gm.PlayerNum);
@@ -230,8 +232,7 @@ public class LevelPlayTests
 	[Fact]
 	public void Job16_TheHudShowsEachCountAndStatAndFollowsPlay()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(12, "StartPt");
+		CGameMain gm = Stage.Level(12, true, "StartPt");
 		gm.MineNum = 3; gm.SplashNum = 4; gm.FlyNum = 5; gm.TurnNum = 6; gm.LaseNum = 7;
 		gm.PlayerAp = 2; gm.HpLife = 3; gm.MoveSpeed = 1.2f; gm.ShootDist = 1.6f;
 		Stage.Run(0.1f);
@@ -250,8 +251,7 @@ public class LevelPlayTests
 	{
 		foreach (int[] band in new[] { new[] { 7, 10, 8 }, new[] { 8, 20, 6 }, new[] { 30, 30, 5 }, new[] { 37, 50, 3 } })
 		{
-			Stage.Reset();
-			CGameMain gm = Stage.Level(band[0], "StartPt");
+			CGameMain gm = Stage.Level(band[0], true, "StartPt");
 			Stage.Run(4.1f);
 			Assert.Equal(band[1] - 1, Stage.Hud(1));
 			Stage.Run(band[2] - 0.1f);
@@ -261,8 +261,7 @@ public class LevelPlayTests
 			Assert.Equal(band[0] <= 36 ? 1 : 0, PlayerPrefs.GetInt("UGIfs001" + (band[0] - 1)));
 			Assert.Empty(Host.Errors);
 		}
-		Stage.Reset();
-		CGameMain empty = Stage.Level(3);
+		CGameMain empty = Stage.Level(3, true);
 		Stage.Run(4.1f);
 		Assert.Equal(0, Stage.Hud(1));
 		Assert.True(Host.RunUntil(() => empty.LevelNum == 4, 3.1f));
@@ -271,8 +270,7 @@ public class LevelPlayTests
 	[Fact]
 	public void BurstCountClearsWhenIdleAHitGivesAShotBackAndHelpCallsShareOneCooldown()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		Stage.Run(1f);
 		gm.PlayerAp = 3;
 		Hold("BtnFire", 0.1f);
@@ -300,11 +298,10 @@ public class LevelPlayTests
 	[Fact]
 	public void SolidShellsHurtSmallShellsKillOutrightAndOverlappingShieldsHoldTillTheLastEnds()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		gm.HpLife = 3;
 		Stage.Run(1f);
-		Stage.Shell(0, -2, 0, -4, "EnemyBulletTag", false);
+		Shoot("EnemyBulletTag", false);
 		Stage.Run(0.5f);
 		Assert.Equal(2, gm.HpLife);
 
@@ -313,11 +310,11 @@ public class LevelPlayTests
 		Stage.Run(1f);
 		life.SetShield(2.7f);
 		Stage.Run(3f);
-		Stage.Shell(0, -2, 0, -4, "ESBulletTag");
+		Shoot("ESBulletTag");
 		Stage.Run(0.5f);
 		Assert.True(life);
 		Stage.Run(0.5f);
-		Stage.Shell(0, -2, 0, -4, "ESBulletTag");
+		Shoot("ESBulletTag");
 		Stage.Run(0.5f);
 		Assert.False(life);
 		Assert.Equal(8, gm.PlayerNum);
@@ -327,13 +324,12 @@ public class LevelPlayTests
 	[Fact]
 	public void OptionFlagsSetTheRespawnStatsAndSwapTheEnemyTypesThatAppear()
 	{
-		Stage.Reset();
 		UnityEngine.Random.seed = 36;
-		CGameMain gm = Stage.Level(36, "StartPt");
+		CGameMain gm = Stage.Level(36, true, "StartPt");
 		for (int i = 0; i < 4; i++) gm.Option[i] = 0;
 		gm.Option[8] = 0; gm.Option[11] = 0;
 		Stage.Run(1f);
-		Stage.Shell(0, -2, 0, -4);
+		Shoot();
 		Stage.Run(0.5f);
 		Assert.Equal(new[] { 2f, 1.2f, 1f, 1.2f }, new[] { gm.PlayerAp, gm.MoveSpeed, gm.HpLife, gm.ShootDist });
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Stage.Hud(10), Stage.Hud(11), Stage.Hud(12), Stage.Hud(13) });
@@ -348,8 +344,7 @@ public class LevelPlayTests
 	[Fact]
 	public void HudDigitsDropTheHundredsIgnoreNegativesAndBarsStopAtTheirLastImage()
 	{
-		Stage.Reset();
-		CGameMain gm = Stage.Level(1, "StartPt");
+		CGameMain gm = Stage.Level(1, true, "StartPt");
 		Stage.Run(0.1f);
 		gm.SetGuiText(8, 123);
 		Assert.Equal(23, Stage.Hud(8));

@@ -8,7 +8,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job12_EnemyShellsCrackThenDestroyTheBaseAndTheGameOverBannerEndsTheLevel()
 	{
-		CGameMain gm = Stage.LevelStart();
+		CGameMain gm = Stage.Level(1, false);
 		Stage.LevelControl();
 		CPlayerHome home = Stage.Home(0, -4);
 		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
@@ -17,7 +17,7 @@ public class LevelWorldTests
 			Stage.Fire(shell, 0, -2, 0, -4);
 			Stage.Run(0.6f);
 			Assert.Equal(i, home.transform.childCount - 1);
-			Assert.Equal(i, Stage.Count("Fx", "EnemyBulletEx0(Clone)"));
+			Assert.Equal(i, Stage.All("Fx", "EnemyBulletEx0(Clone)").Length);
 		}
 		Assert.True(home.renderer.enabled);
 		Assert.False(gm.Isover);
@@ -37,11 +37,11 @@ public class LevelWorldTests
 	[Fact]
 	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
 	{
-		CGameMain gm = Stage.LevelStart();
+		CGameMain gm = Stage.Level(1, false);
 		Random.seed = 13;
 		GameObject player = Stage.Target(0, -2);
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
-		Transform item = Stage.Fx("Item", 1)[0];
+		Transform item = Stage.Fx("Item")[0];
 		Stage.Enemy("Tank0", typeof(CTank0), Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet)), item);
 		GameObject t5 = Stage.Enemy("Tank5", typeof(CTank1), Stage.Shell("EnemyBullet1", "EnemyBulletTag", typeof(CEnemyBullet1)), item);
 		Host.Child(t5.transform, "Tank5").AddComponent<Animator>().gameObject.AddComponent<SpriteRenderer>();
@@ -58,7 +58,7 @@ public class LevelWorldTests
 			if (k == 3) // the rammer stops on sight, aims 1.5 s, then dashes at the player
 				Assert.True(Host.RunUntil(() => (int)Stage.Get(tank.GetComponent<CTank3>(), "m_nodeId") == 5, 3f));
 			else
-				Assert.True(Host.RunUntil(() => Stage.Count(k == 2 ? "EnemyBulletTag" : "Fx", fired[k]) > 0, 3f), fired[k]);
+				Assert.True(Host.RunUntil(() => Stage.All(k == 2 ? "EnemyBulletTag" : "Fx", fired[k]).Length > 0, 3f), fired[k]);
 			if (k == 0) Assert.Equal(Vector2.zero, tank.rigidbody2D.velocity);
 			Assert.Equal(1, gm.CurrentNum);
 			for (int h = 0; h < 2; h++)
@@ -72,12 +72,12 @@ public class LevelWorldTests
 			Assert.Equal(1, gm.enemyId[ids[k]]);
 			Assert.Equal(100 * (k + 1), gm.Scroe);
 		}
-		Assert.InRange(Stage.Count("Fx", "Item0(Clone)"), 1, 5);
-		GameObject mine = Stage.Box(Stage.Obj("Mine", true, typeof(CEnemyMine)), 0.5f, true, false);
+		Assert.InRange(Stage.All("Fx", "Item0(Clone)").Length, 1, 5);
+		GameObject mine = Stage.Box(Stage.Obj("Mine", true, typeof(CEnemyMine)), 0.5f, true);
 		Stage.Set(mine.GetComponent<CEnemyMine>(), "Expoled", Stage.Fx("MineEx", 4), "m_audio", new AudioClip());
 		Object.Instantiate(mine, player.transform.position, Quaternion.identity);
 		Stage.Run(0.1f);
-		for (int i = 0; i < 4; i++) Assert.Equal(1, Stage.Count("Fx", "MineEx" + i + "(Clone)"));
+		for (int i = 0; i < 4; i++) Assert.Single(Stage.All("Fx", "MineEx" + i + "(Clone)"));
 		Assert.Null(GameObject.Find("Mine(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
@@ -85,7 +85,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
 	{
-		CGameMain gm = Stage.LevelStart();
+		CGameMain gm = Stage.Level(1, false);
 		Random.seed = 14;
 		GameObject player = Stage.Target(4, -1);
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
@@ -95,7 +95,7 @@ public class LevelWorldTests
 		Transform gun = Host.Child(shut.transform, "dirobj").transform;
 		GameObject boss0 = Stage.Turret("Boss0", typeof(CBoss0), null, -1, -4.3f, 3, 1000, Stage.Shell("B0Shell", "EnemyBulletTag", typeof(CEnemyBullet)));
 		boss0.AddComponent<Rigidbody2D>(); boss0.AddComponent<Animator>();
-		Stage.Wire(boss0.GetComponent<CBoss0>(), "RayRole", new[] { Host.Child(boss0.transform, "R0", 0, 0.5f).transform, Host.Child(boss0.transform, "R1", 0, 0.9f).transform });
+		Stage.Set(boss0.GetComponent<CBoss0>(), "RayRole", new[] { Host.Child(boss0.transform, "R0", 0, 0.5f).transform, Host.Child(boss0.transform, "R1", 0, 0.9f).transform });
 		GameObject boss1 = Stage.Turret("Boss1", typeof(CBoss1), null, 0, 3, 1, 0, null);
 		boss1.AddComponent<Animator>();
 		CDrowPath path = new GameObject("Path").AddComponent<CDrowPath>();
@@ -133,7 +133,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job15_BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
 	{
-		CGameMain gm = Stage.LevelStart(3);
+		CGameMain gm = Stage.Level(1, false);
 		gm.Option[9] = 1;
 		Random.seed = 15;
 		GameObject door = Stage.Obj("Door", false, typeof(CDoor));
@@ -141,20 +141,20 @@ public class LevelWorldTests
 		GameObject flash = Stage.Obj("MineFlash", false, typeof(SpriteRenderer), typeof(CEnMineExpoled));
 		GameObject fade = Stage.Obj("Shield", false, typeof(SpriteRenderer), typeof(CColorAlphaCtrl));
 		fade.GetComponent<CColorAlphaCtrl>().Alphatime = 0.5f;
-		GameObject spike = Stage.Box(Stage.Obj("Spine", false, typeof(Animator), typeof(CSpineEvt)), 0.5f, true, false);
+		GameObject spike = Stage.Box(Stage.Obj("Spine", false, typeof(Animator), typeof(CSpineEvt)), 0.5f, true);
 		spike.collider2D.enabled = false;
 		CDrowPath path = new GameObject("Path").AddComponent<CDrowPath>();
 		path.m_Pathpt = new[] { Host.Child(path.transform, "P0", -3, 2).transform, Host.Child(path.transform, "P1", -1, 2).transform };
 		CSnareObjEvt snare = Stage.Obj("Snare", false).AddComponent<CSnareObjEvt>();
 		snare.transform.position = new Vector3(-3, 2.5f, 0);
-		Stage.Set(snare, "MoveRun", true, "targetPath", path, "eff", Stage.Fx("Trail", 1)[0]);
+		Stage.Set(snare, "MoveRun", true, "targetPath", path, "eff", Stage.Fx("Trail")[0]);
 
 		Stage.Run(0.5f);
 		Assert.InRange(door.transform.position.y, 3.5f, 4.5f);
 		Assert.True(flash.transform.localScale.x < 1 && flash.renderer.material.color.a < 1);
 		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 1, 1f));
 		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 0, 3.5f));
-		Assert.True(Stage.Count("Fx", "Trail0(Clone)") > 4);
+		Assert.True(Stage.All("Fx", "Trail0(Clone)").Length > 4);
 		Assert.False(door || flash);
 		Assert.True(Host.RunUntil(() => !fade, 2f));
 		Animator spikes = spike.GetComponent<Animator>();
@@ -166,10 +166,10 @@ public class LevelWorldTests
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
 		GameObject item = Stage.Pickup();
 		Sprite[] icons = item.GetComponent<CRndItem>().RndEff.GetComponent<CPlayerTowerCtrl>().sprites;
-		GameObject brick = Stage.Box(new GameObject("Brick"), 0.5f, false, false);
+		GameObject brick = Stage.Box(new GameObject("Brick"), 0.5f, false);
 		brick.transform.position = new Vector3(2, 0, 0);
 		Stage.Set(brick.AddComponent<CBrickCtrl>(), "Expoled", Stage.Fx("BrickEx", 6));
-		GameObject crate = Stage.Box(Stage.Obj("Crate", false, typeof(SpriteRenderer)), 0.5f, false, false);
+		GameObject crate = Stage.Box(Stage.Obj("Crate", false, typeof(SpriteRenderer)), 0.5f, false);
 		Sprite cracked = new Sprite();
 		Stage.Set(crate.AddComponent<CItemBox>(), "image", cracked, "Expoled", Stage.Fx("CrateEx", 2), "things", new[] { item.transform });
 		Stage.Run(0.1f);
@@ -179,7 +179,7 @@ public class LevelWorldTests
 			Stage.Run(0.4f);
 			Assert.Equal(i < 3 ? i : 0, brick ? brick.transform.childCount : 0);
 		}
-		Assert.Equal(1, Stage.Count("Fx", "BrickEx4(Clone)"));
+		Assert.Single(Stage.All("Fx", "BrickEx4(Clone)"));
 		Stage.Fire(shot, 0, -1, 0, 5);
 		Stage.Run(0.4f);
 		Assert.Same(cracked, crate.GetComponent<SpriteRenderer>().sprite);
@@ -193,7 +193,7 @@ public class LevelWorldTests
 		Stage.Run(0.6f);
 		Assert.False(pickup);
 		Assert.Equal(14, gm.MineNum);
-		Assert.Equal(new[] { "Num_1", "Num_4" }, new[] { GameObject.Find("Num3_0").GetComponent<SpriteRenderer>().sprite.name, GameObject.Find("Num3_1").GetComponent<SpriteRenderer>().sprite.name });
+		Assert.Equal(14, Stage.Hud(3));
 		Assert.Same(icons[8], GameObject.Find("Icon(Clone)").GetComponent<SpriteRenderer>().sprite);
 		Assert.Empty(Host.Errors);
 	}
@@ -201,7 +201,7 @@ public class LevelWorldTests
 	[Fact]
 	public void PickupRewardsStopAt99ShowOnTheHudAndCoinsTurnToPointsInEndlessMode()
 	{
-		CGameMain gm = Stage.LevelStart(0, 3, 4, 5, 6, 7, 8);
+		CGameMain gm = Stage.Level(1, false);
 		GameObject player = Stage.Target(0, 0), item = Stage.Pickup();
 		Stage.Resource("PlusScore");
 		System.Action<int> take = roll =>
@@ -215,11 +215,10 @@ public class LevelWorldTests
 		gm.MineNum = 95; gm.SplashNum = 92; gm.FlyNum = 90; gm.TurnNum = 95; gm.LaseNum = 93; gm.FriendNum = 98;
 		foreach (int roll in new[] { 7, 50, 67, 9, 58, 12 }) take(roll);
 		Assert.Equal(new[] { 99, 99, 99, 99, 99, 99 }, new[] { gm.MineNum, gm.SplashNum, gm.FlyNum, gm.TurnNum, gm.LaseNum, gm.FriendNum });
-		for (int p = 3; p <= 8; p++)
-			Assert.Equal("Num_9", GameObject.Find("Num" + p + "_0").GetComponent<SpriteRenderer>().sprite.name);
+		for (int p = 3; p <= 8; p++) Assert.Equal(99, Stage.Hud(p));
 		take(0);
 		Assert.Equal(12, gm.PlayerNum);
-		Assert.Equal("Num_2", GameObject.Find("Num0_1").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(12, Stage.Hud(0));
 		foreach (int roll in new[] { 2, 75, 80 }) take(roll);
 		Assert.Equal(6 + 20 + 10, gm.Icons);
 		Assert.Equal(12, gm.PlayerNum);
@@ -234,7 +233,7 @@ public class LevelWorldTests
 	[Fact]
 	public void BaseOptionsSetItsLifeAndWhetherOwnShellsHurtItAndItsBrick()
 	{
-		CGameMain gm = Stage.LevelStart();
+		CGameMain gm = Stage.Level(1, false);
 		gm.Option[7] = 0; // five shells to break the base, and its brick holds five
 		CPlayerHome home = Stage.Home(0, -4);
 		Rigidbody2D shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
@@ -245,7 +244,7 @@ public class LevelWorldTests
 		Stage.Run(0.6f);
 		Assert.True(gm.Isover);
 
-		gm = Stage.LevelStart();
+		gm = Stage.Level(1, false);
 		gm.Option[6] = 0; // own shells leave the base and its brick alone
 		home = Stage.Home(0, -4);
 		CBrickCtrl brick = home.transform.FindChild("Brick_22").GetComponent<CBrickCtrl>();
@@ -259,7 +258,7 @@ public class LevelWorldTests
 		volley(own000);
 		Assert.Equal(new[] { 2, 2 }, new[] { home.transform.childCount, brick.Hp });
 
-		gm = Stage.LevelStart();
+		gm = Stage.Level(1, false);
 		gm.Option[5] = 0; // no base: it goes, its brick stays
 		home = Stage.Home(0, -4);
 		Stage.Run(0.1f);
@@ -271,11 +270,11 @@ public class LevelWorldTests
 	[Fact]
 	public void AKillCountsOnceAndFriendBombKillsGiveNoScoreCountOrDrop()
 	{
-		CGameMain gm = Stage.LevelStart();
+		CGameMain gm = Stage.Level(1, false);
 		Random.seed = 5;
 		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet)), mine = Stage.Shell("LandMine", "PlayerBulletTag", typeof(CPlayerBullet));
 		Rigidbody2D bomb = Stage.Shell("FriendBomb", "HelpBTag", typeof(CDeleteObj)), shell = Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet));
-		Stage.Enemy("Tank0", typeof(CTank0), shell, Stage.Fx("Item", 1)[0]);
+		Stage.Enemy("Tank0", typeof(CTank0), shell, Stage.Fx("Item")[0]);
 		Stage.Enemy("Tank17", typeof(CEnemyPlane), shell);
 		GameObject a = Stage.Spawn("Tank0", 3, -4, 0, 0), b = Stage.Spawn("Tank0", 4, 4, 0, 0), plane = Stage.Spawn("Tank17", 17, 0, 3, 0);
 		System.Action<Rigidbody2D, GameObject> hit = (s, t) => { Stage.Fire(s, t.transform.position.x, t.transform.position.y, 0, 0); Stage.Run(0.02f); };
@@ -291,7 +290,7 @@ public class LevelWorldTests
 		Stage.Run(2f);
 		Assert.False(a || b);
 		Assert.Equal(new[] { 1, 0, 100 }, new[] { gm.enemyId[3], gm.enemyId[4], gm.Scroe });
-		Assert.Equal(1, Stage.Count("Fx", "Item0(Clone)")); // from a alone
+		Assert.Single(Stage.All("Fx", "Item0(Clone)")); // from a alone
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -90,7 +90,7 @@ public class MenuEndlessTests
 		CGameMain gm = Stage.ToModeScene();
 		Assert.True(GameObject.Find("Lock").renderer.enabled);
 		Click("RockMode");
-		Transform notice = GameObject.Find("LockedNotice(Clone)").transform;
+		Transform notice = GameObject.Find("LockedNotice0(Clone)").transform;
 		Assert.Equal(GameObject.Find("RockMode").transform.position.x + 2.1f, notice.position.x, 3);
 		gm.openLev[6] = 1;
 		Click("RockMode");	// ignored for 2.2 s
@@ -116,7 +116,7 @@ public class MenuEndlessTests
 		CGameMain gm = FirstScene.GameMain();
 		gm.ReSetData();
 		Stage.MainMenu();
-		Host.Scene("Level_1", () => { Stage.Camera(); Stage.Obj("LevelControl", false, typeof(AudioSource), typeof(CLevelControl)); });
+		Host.Scene("Level_1", () => { Stage.Camera(); Stage.LevelControl(); });
 		Host.Scene("EndlessScene", () => Stage.Obj("EndlessControl", false, typeof(AudioSource), typeof(CEndlessControl)));
 		Application.LoadLevel("Level_1");
 		Stage.Run(1f);
@@ -166,9 +166,7 @@ public class MenuEndlessTests
 	static Transform Tank() { return GameObject.Find("EndlessPlayer(Clone)").transform; }
 	static void HitTank(bool es = false)
 	{
-		Rigidbody2D shell = Stage.Shell<CEnemyBullet>(true);
-		if (es) shell.tag = "ESBulletTag";
-		UnityEngine.Object.Instantiate(shell, Tank().position, Quaternion.identity);
+		Stage.Fire(Stage.Shell("Shell", es ? "ESBulletTag" : "EnemyBulletTag", typeof(CEnemyBullet)), Tank().position.x, Tank().position.y, 0, 0);
 		Host.Step();
 	}
 

@@ -52,6 +52,71 @@ public static class Stage
 
 	public static void Run(float seconds) { Host.Run(seconds); }
 
+	/// <summary>Blank prefabs the scripts only instantiate (effects, pickups, notices), tagged "Fx" and named name0, name1, ...</summary>
+	public static Transform[] Fx(string name = "Fx", int n = 1)
+	{
+		Transform[] t = new Transform[n];
+		for (int i = 0; i < n; i++) { t[i] = Host.Prefab(name + i).transform; t[i].tag = "Fx"; }
+		return t;
+	}
+	public static AudioClip[] Clips(int n)
+	{
+		AudioClip[] c = new AudioClip[n];
+		for (int i = 0; i < n; i++) c[i] = new AudioClip();
+		return c;
+	}
+
+	public static GameObject Tagged(GameObject go, string tag, int layer = 0) { go.tag = tag; go.layer = layer; return go; }
+
+	/// <summary>Gives an object a box collider of the given size, and a body when body is set.</summary>
+	public static GameObject Box(GameObject go, float size, bool trigger, bool body = false)
+	{
+		BoxCollider2D b = go.AddComponent<BoxCollider2D>();
+		b.size = new Vector2(size, size);
+		b.isTrigger = trigger;
+		if (body) go.AddComponent<Rigidbody2D>();
+		return go;
+	}
+
+	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+	/// <summary>Sets those of the named fields the script has, as the Inspector does; an effect array fills a single effect field.</summary>
+	public static T Set<T>(T c, params object[] nameValue) where T : Component
+	{
+		for (int i = 0; i < nameValue.Length; i += 2)
+		{
+			System.Reflection.FieldInfo f = c.GetType().GetField((string)nameValue[i], Fields);
+			if (f == null) continue;
+			object v = nameValue[i + 1];
+			if (f.FieldType == typeof(Transform) && v is Transform[]) v = ((Transform[])v)[0];
+			f.SetValue(c, v);
+		}
+		return c;
+	}
+	public static object Get(Component c, string field) { return c.GetType().GetField(field, Fields).GetValue(c); }
+
+	/// <summary>Live objects with the tag and, if given, the name (effects are tagged "Fx").</summary>
+	public static GameObject[] All(string tag, string name = null)
+	{
+		return Array.FindAll(GameObject.FindGameObjectsWithTag(tag), g => name == null || g.name == name);
+	}
+
+	/// <summary>A shell prefab: tag, body, small trigger box, CDeleteObj and the given scripts with
+	/// their effects (name + "Ex0".."Ex3") and sounds.</summary>
+	public static Rigidbody2D Shell(string name, string tag, params Type[] scripts)
+	{
+		GameObject go = Tagged(Box(Obj(name, true, typeof(SpriteRenderer), typeof(CDeleteObj)), 0.2f, true, true), tag);
+		foreach (Type t in scripts) Set(go.AddComponent(t), "Expoled", Fx(name + "Ex", 4), "m_audio", Clips(3));
+		return go.rigidbody2D;
+	}
+
+	/// <summary>A live copy of a shell prefab at (x, y) with the given velocity.</summary>
+	public static GameObject Fire(Rigidbody2D shell, float x, float y, float vx, float vy)
+	{
+		Rigidbody2D b = (Rigidbody2D)UnityEngine.Object.Instantiate(shell, new Vector3(x, y, 0), Quaternion.identity);
+		b.velocity = new Vector2(vx, vy);
+		return b.gameObject;
+	}
+
 	/// <summary>The cloud settings row shardApp/row1 (escaped share address, the three switches), the network reachable.</summary>
 	public static void SharedRow(bool share, bool openAds, bool banner, string address = "")
 	{
@@ -122,10 +187,6 @@ public static class Stage
 
 	// --- Menus, loading screens, pause and endless mode ---
 
-	/// <summary>A prefab the scripts only instantiate (effects, pickups, notices).</summary>
-	public static Transform Fx(string name = "Fx") { return Host.Prefab(name).transform; }
-	static Transform[] Fxs(int n) { Transform[] t = new Transform[n]; for (int i = 0; i < n; i++) t[i] = Fx(); return t; }
-
 	/// <summary>A menu button: an object with its Animator, a collider for clicks and the given script.</summary>
 	public static T Clickable<T>(string name) where T : Component
 	{
@@ -143,7 +204,7 @@ public static class Stage
 		Clickable<CBtnCmdControll>("NetMode").t_Scene = "NetScene";
 		CRockEvt rock = Clickable<CRockEvt>("RockMode");
 		rock.t_Scene = "RockScene";
-		rock.txtInfo = Fx("LockedNotice");
+		rock.txtInfo = Fx("LockedNotice")[0];
 		Host.Child(rock.transform, "Lock").AddComponent<SpriteRenderer>();
 	}
 
@@ -160,39 +221,17 @@ public static class Stage
 	/// <summary>The pause menu prefab under Resources.</summary>
 	public static void MainMenu() { Resource("MainMenu", typeof(CMainMenu)).GetComponent<CMainMenu>().guipic = new Texture[4]; }
 
-	/// <summary>An enemy shell prefab (CEnemyBullet, 1 or 3) with its CDeleteObj id 0; when it hurts, a trigger tagged EnemyBulletTag.</summary>
-	public static Rigidbody2D Shell<T>(bool hurts) where T : Component
-	{
-		GameObject s = Obj("Shell", true, typeof(Rigidbody2D), typeof(CDeleteObj), typeof(T));
-		if (hurts) { s.tag = "EnemyBulletTag"; s.AddComponent<BoxCollider2D>().isTrigger = true; }
-		CEnemyBullet b = s.GetComponent<CEnemyBullet>();
-		if (b) { b.Expoled = Fx(); b.m_audio = new AudioClip[3]; }
-		CEnemyBullet1 b1 = s.GetComponent<CEnemyBullet1>();
-		if (b1) b1.Expoled = Fx();
-		CEnemyBullet3 b3 = s.GetComponent<CEnemyBullet3>();
-		if (b3) b3.Expoled = Fxs(4);
-		return s.GetComponent<Rigidbody2D>();
-	}
-
 	/// <summary>The endless tank under Resources: joystick-driven CEndlessplayer and CEndlessLife, its tower child, six shells.</summary>
 	public static GameObject EndlessPlayer()
 	{
 		GameObject p = Resource("EndlessPlayer", typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CEndlessplayer), typeof(CEndlessLife));
-		p.tag = "Player"; p.layer = 8;
-		p.GetComponent<BoxCollider2D>().enabled = false;
+		Tagged(p, "Player", 8).GetComponent<BoxCollider2D>().enabled = false;
 		CEndlessplayer ep = p.GetComponent<CEndlessplayer>();
 		ep.m_Bullet = new Rigidbody2D[6];
-		for (int i = 0; i < 6; i++)
-		{
-			GameObject b = Obj("PlayerShell" + i, true, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CPlayerBullet));
-			b.tag = "PlayerBulletTag";
-			b.GetComponent<BoxCollider2D>().isTrigger = true; b.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-			b.GetComponent<CPlayerBullet>().Expoled = Fx();
-			ep.m_Bullet[i] = b.GetComponent<Rigidbody2D>();
-		}
-		ep.Eff = Fxs(6); ep.m_audio = new AudioClip[11];
+		for (int i = 0; i < 6; i++) ep.m_Bullet[i] = Shell("PlayerShell" + i, "PlayerBulletTag", typeof(CPlayerBullet));
+		ep.Eff = Fx("Fx", 6); ep.m_audio = new AudioClip[11];
 		CEndlessLife life = p.GetComponent<CEndlessLife>();
-		life.m_audio = new AudioClip[2]; life.Expoled = Fx();
+		life.m_audio = new AudioClip[2]; life.Expoled = Fx()[0];
 		life.ThingsShield = Obj("Shield", true, typeof(SpriteRenderer), typeof(CColorAlphaCtrl)).transform;
 		GameObject tower = Host.Child(p.transform, "Tower");
 		tower.AddComponent<SpriteRenderer>();
@@ -201,16 +240,15 @@ public static class Stage
 	}
 
 	/// <summary>Enemy tank prefabs Tank0..Tank16 under Resources, as endless segments spawn them, each with the shell its
-	/// type fires (11 and 14 CEnemyBullet1, 15 CEnemyBullet3); their shells hit nothing.</summary>
+	/// type fires (11 and 14 CEnemyBullet1, 15 CEnemyBullet3); their shells are untagged and hurt nothing.</summary>
 	public static void EndlessTanks()
 	{
-		Rigidbody2D shell = Shell<CEnemyBullet>(false), shell1 = Shell<CEnemyBullet1>(false), shell3 = Shell<CEnemyBullet3>(false);
+		Rigidbody2D shell = Shell("Shell", "Untagged", typeof(CEnemyBullet)), shell1 = Shell("Shell1", "Untagged", typeof(CEnemyBullet1)), shell3 = Shell("Shell3", "Untagged", typeof(CEnemyBullet3));
 		for (int i = 0; i < 17; i++)
 		{
-			GameObject t = Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), typeof(CTank0));
-			t.tag = "EnemyTag";
+			GameObject t = Tagged(Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), typeof(CTank0)), "EnemyTag");
 			CTank0 c = t.GetComponent<CTank0>();
-			c.m_Bullet = i == 11 || i == 14 ? shell1 : i == 15 ? shell3 : shell; c.Eff = c.Expoled = c.HoldEx = Fx(); c.Things = Fxs(1); c.m_audio = new AudioClip[4];
+			c.m_Bullet = i == 11 || i == 14 ? shell1 : i == 15 ? shell3 : shell; c.Eff = c.Expoled = c.HoldEx = Fx()[0]; c.Things = Fx(); c.m_audio = new AudioClip[4];
 			c.RayRole = new Transform[] { Host.Child(t.transform, "Ray0", 0, 0.4f).transform, Host.Child(t.transform, "Ray1", 0, 1f).transform };
 			c.RayPlayer = Host.Child(t.transform, "RayPlayer", 0, 3f).transform;
 		}
@@ -234,14 +272,12 @@ public static class Stage
 	/// <summary>A CEndlessTower turret: its Tower0 barrel, harmless shells, effects and one pickup.</summary>
 	public static CEndlessTower EndlessTower(float x)
 	{
-		GameObject t = Obj("EndlessTower", false, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(CEnemyLife));
-		t.tag = "EnemyTag";
+		GameObject t = Tagged(Obj("EndlessTower", false, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(CEnemyLife)), "EnemyTag");
 		t.transform.position = new Vector3(x, 0, 0);
 		Host.Child(t.transform, "Tower0");
 		CEndlessTower ct = t.AddComponent<CEndlessTower>();
-		ct.m_Bullet = Shell<CEnemyBullet1>(false);
-		ct.m_Bullet.name = "TowerShell";
-		ct.Eff = Fxs(3); ct.m_audio = new AudioClip[6]; ct.Things = Fxs(1);
+		ct.m_Bullet = Shell("TowerShell", "Untagged", typeof(CEnemyBullet1));
+		ct.Eff = Fx("Fx", 3); ct.m_audio = new AudioClip[6]; ct.Things = Fx();
 		return ct;
 	}
 
@@ -252,8 +288,7 @@ public static class Stage
 		Camera cam = Camera();
 		cam.gameObject.AddComponent<CEndCameraEvt>();
 		Host.Child(cam.transform, "CreatePt", -3.4f, 0).tag = "CreatePtTag";
-		GameObject edge = Host.Child(cam.transform, "EndlessEdge", 3.5f, 0);
-		edge.tag = "Endless";
+		GameObject edge = Tagged(Host.Child(cam.transform, "EndlessEdge", 3.5f, 0), "Endless");
 		edge.AddComponent<Rigidbody2D>();
 		edge.AddComponent<BoxCollider2D>().isTrigger = true;
 		edge.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 6f);
@@ -265,86 +300,126 @@ public static class Stage
 		UnityEngine.Object.Instantiate(Segments()[0], new Vector3(4f, 0, 0), Quaternion.identity);
 	}
 
-	// --- The level scene (jobs 12-15): what the level scene and its prefabs hold ---
+	// --- The level scene (jobs 7-16): what the level scene and its prefabs hold ---
 
-	/// <summary>A level scene's start: camera, CGameMain after ReSetData (Option flags as a level
-	/// starts), the shell-hit effects under Resources, given HUD digits (NumTxtTag, sheet "Num"), and the HUD found.</summary>
-	public static CGameMain LevelStart(params int[] hud)
+	/// <summary>A fresh level scene after ReSetData: CGameMain at the level, the camera (screen x -8.3..8.3, y -5..5), the
+	/// NumTxtTag HUD, found (two digits "Num" + property on sheet "NumImg" for properties 0-9, one bar on "BarImg" for 10-13),
+	/// and the shell-hit effects under Resources. With play, as the level runs: LevelControl with the named StartPt children
+	/// along y 4, SelectObj, CreatePtTag and the Player at (0, -5.5), and the prefabs and resources the level loads.</summary>
+	public static CGameMain Level(int level, bool play, params string[] startPts)
 	{
 		Reset();
-		Camera();
-		CGameMain gm = FirstScene.GameMain();
-		gm.ReSetData();
-		Resource("BulletHitEx"); Resource("BulletHitEx1");
-		Sheet("Num", 10);
-		foreach (int p in hud)
-			for (int f = 0; f < 2; f++)
-			{
-				GameObject d = Obj("Num" + p + "_" + f, false, typeof(SpriteRenderer));
-				d.tag = "NumTxtTag";
-				Set(d.AddComponent<CGameNumControl>(), "NumProperty", p, "FirstNum", f == 1, "resourceName", "Num");
-			}
+		Resource("BulletHitEx", typeof(CDeleteObj)); Resource("BulletHitEx1", typeof(CDeleteObj));
+		Sheet("NumImg", 10); Sheet("BarImg", 5);
+		GameObject player = null;
+		if (play)
+		{
+			Transform fx = Resource("Expoled", typeof(CDeleteObj)).transform;
+			Resource("GameOvertxt", typeof(CGameOver));
+			player = PlayerPrefab(fx);
+			Tanks(fx);
+		}
+		CGameMain gm = null;
+		Host.Build(() =>
+		{
+			gm = FirstScene.GameMain();
+			gm.ReSetData(); gm.LevelNum = level;
+			Camera();
+			for (int p = 0; p < 14; p++)
+				for (int d = 0; d < (p < 10 ? 2 : 1); d++)
+				{
+					CGameNumControl c = Tagged(Obj("Num" + p, false, typeof(SpriteRenderer), typeof(CGameNumControl)), "NumTxtTag").GetComponent<CGameNumControl>();
+					c.NumProperty = p; c.FirstNum = d == 0; c.resourceName = p < 10 ? "NumImg" : "BarImg";
+				}
+			if (!play) return;
+			Transform lc = LevelControl().transform;
+			for (int i = 0; i < startPts.Length; i++) Host.Child(lc, startPts[i], -6 + 4 * i, 4);
+			Obj("SelectObj", false, typeof(SpriteRenderer)).transform.position = new Vector3(-7, 0, 0);
+			Tagged(Obj("CreatePt", false), "CreatePtTag").transform.position = new Vector3(0, -5.5f, 0);
+			((GameObject)UnityEngine.Object.Instantiate(player, new Vector3(0, -5.5f, 0), Quaternion.identity)).name = "Player";
+		});
 		gm.FindNumObj();
 		return gm;
 	}
 
-	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-	/// <summary>Sets a script's fields by name, as the Inspector does.</summary>
-	public static T Set<T>(T c, params object[] nameValue) where T : Component
+	/// <summary>What the HUD shows for a property, read back from its digit sprites (a bar: its level).</summary>
+	public static int Hud(int property)
 	{
-		for (int i = 0; i < nameValue.Length; i += 2) c.GetType().GetField((string)nameValue[i], Fields).SetValue(c, nameValue[i + 1]);
-		return c;
-	}
-	public static object Get(Component c, string field) { return c.GetType().GetField(field, Fields).GetValue(c); }
-
-	/// <summary>Blank effect prefabs named name0, name1, ...</summary>
-	public static Transform[] Fx(string name, int n)
-	{
-		Transform[] t = new Transform[n];
-		for (int i = 0; i < n; i++) { t[i] = Host.Prefab(name + i).transform; t[i].tag = "Fx"; }
-		return t;
-	}
-	public static AudioClip[] Clips(int n)
-	{
-		AudioClip[] c = new AudioClip[n];
-		for (int i = 0; i < n; i++) c[i] = new AudioClip();
-		return c;
+		int v = 0;
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("NumTxtTag"))
+		{
+			CGameNumControl c = g.GetComponent<CGameNumControl>();
+			Sprite s = g.GetComponent<SpriteRenderer>().sprite;
+			if (c.NumProperty != property || s == null) continue;
+			int d = int.Parse(s.name.Substring(s.name.LastIndexOf('_') + 1));
+			v += c.FirstNum ? d : d * 10;
+		}
+		return v;
 	}
 
-	/// <summary>Gives an object a box collider of the given size, and a body when body is set.</summary>
-	public static GameObject Box(GameObject go, float size, bool trigger, bool body)
+	/// <summary>The level's control object that the game-over banner stops.</summary>
+	public static CLevelControl LevelControl()
 	{
-		BoxCollider2D b = go.AddComponent<BoxCollider2D>();
-		b.size = new Vector2(size, size);
-		b.isTrigger = trigger;
-		if (body) go.AddComponent<Rigidbody2D>();
-		return go;
+		return Obj("LevelControl", false, typeof(AudioSource), typeof(CLevelControl)).GetComponent<CLevelControl>();
 	}
 
-	/// <summary>A shell prefab: tag, body, small trigger box, CDeleteObj and the given script with
-	/// its effect and sounds.</summary>
-	public static Rigidbody2D Shell(string name, string tag, Type script)
+	/// <summary>The Player prefab (Resources "Player"): tower with 12 images, the six shells, effects, the air
+	/// strike plane (CAirPlaneBoom dropping CAirBoom), the friend (CPlayerFriend with CFrindBullet) and the shield.</summary>
+	static GameObject PlayerPrefab(Transform fx)
 	{
-		GameObject go = Box(Obj(name, true, typeof(SpriteRenderer), typeof(CDeleteObj)), 0.2f, true, true);
-		go.tag = tag;
-		Wire(go.AddComponent(script), "Expoled", Fx(name + "Ex", 4), "m_audio", Clips(3));
-		return go.rigidbody2D;
+		Transform eff = Obj("Eff", true).transform;
+		Rigidbody2D[] shells = new Rigidbody2D[6];
+		Transform splash = Box(Tagged(Obj("Splash", true, typeof(SpriteRenderer), typeof(CSplashBullet)), "PlayerBulletTag"), 0.5f, true).transform;
+		for (int i = 0; i < 6; i++)
+		{
+			shells[i] = Shell("Bullet" + i, "PlayerBulletTag", typeof(CPlayerBullet));
+			if (i >= 4) shells[i].gameObject.AddComponent(i == 4 ? typeof(CFlyBullet) : typeof(CLaseBullet));
+			shells[i].GetComponent<CPlayerBullet>().Expoled = i == 3 ? splash : fx;
+		}
+		CAirBoom boom = Obj("AirBoom", true, typeof(CAirBoom)).GetComponent<CAirBoom>();
+		boom.eff = new[] { fx };
+		CAirPlaneBoom plane = Obj("AirPlane", true, typeof(Rigidbody2D), typeof(CAirPlaneBoom)).GetComponent<CAirPlaneBoom>();
+		plane.eff = new[] { boom.transform, fx }; plane.m_audio = Clips(2);
+
+		GameObject f = Obj("Friend", true, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CPlayerFriend));
+		Box(f, 0.9f, false).collider2D.enabled = false;
+		CPlayerFriend pf = f.GetComponent<CPlayerFriend>();
+		pf.RayRole = new[] { Host.Child(f.transform, "Ray0", 0, 0.6f).transform, Host.Child(f.transform, "Ray1", 0, 1.2f).transform };
+		pf.RayPlayer = Host.Child(f.transform, "RayP", 0, 5).transform;
+		pf.m_Bullet = Shell("FriendBullet", "HelpBTag", typeof(CFrindBullet)); pf.Expoled = fx; pf.Smoke = eff; pf.m_audio = Clips(6);
+
+		GameObject p = Tagged(Resource("Player", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody2D), typeof(CPlayer), typeof(CPlayerLife)), "Player", 8);
+		Box(p, 0.9f, false).collider2D.enabled = false;
+		GameObject tower = Host.Child(p.transform, "Tower");
+		tower.AddComponent<SpriteRenderer>();
+		tower.AddComponent<CPlayerTowerCtrl>().sprites = Sheet("Tower", 12);
+		CPlayer cp = p.GetComponent<CPlayer>();
+		cp.m_Bullet = shells; cp.Eff = new[] { eff, eff, eff, eff, eff, plane.transform }; cp.objFriend = f.transform; cp.m_audio = Clips(11);
+		CPlayerLife life = p.GetComponent<CPlayerLife>();
+		life.m_audio = Clips(2); life.Expoled = fx;
+		life.ThingsShield = Obj("Shield", true, typeof(SpriteRenderer), typeof(CColorAlphaCtrl)).transform;
+		return p;
 	}
 
-	/// <summary>A live copy of a shell prefab at (x, y) with the given velocity.</summary>
-	public static GameObject Fire(Rigidbody2D shell, float x, float y, float vx, float vy)
+	/// <summary>Enemy prefabs Tank0..Tank18 (Resources, tag EnemyTag, layer MapRoleLay) with the mover CLevelControl
+	/// calls, switched off: how enemies roam and fire is not what the level stage tests.</summary>
+	static void Tanks(Transform fx)
 	{
-		Rigidbody2D b = (Rigidbody2D)UnityEngine.Object.Instantiate(shell, new Vector3(x, y, 0), Quaternion.identity);
-		b.velocity = new Vector2(vx, vy);
-		return b.gameObject;
+		for (int i = 0; i < 19; i++)
+		{
+			Type mover = i == 5 ? typeof(CTank1) : i == 6 ? typeof(CTank2) : i == 12 ? typeof(CTank3) : i >= 17 ? typeof(CEnemyPlane) : typeof(CTank0);
+			GameObject t = Box(Tagged(Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), mover), "EnemyTag", 9), 0.9f, false);
+			if (i == 5) Host.Child(t.transform, "Tank5").AddComponent<Animator>();
+			((Behaviour)t.GetComponent(mover)).enabled = false;
+			CTank0 t0 = t.GetComponent<CTank0>();
+			if (t0 != null) { t0.m_audio = Clips(4); t0.Expoled = t0.HoldEx = fx; }
+		}
 	}
 
 	/// <summary>The player's tank as the others see it: tagged Player, on PlayerLay, with a body and a box.</summary>
 	public static GameObject Target(float x, float y)
 	{
-		GameObject p = Box(new GameObject("PlayerTank"), 0.8f, false, true);
-		p.tag = "Player";
-		p.layer = 8;
+		GameObject p = Tagged(Box(new GameObject("PlayerTank"), 0.8f, false, true), "Player", 8);
 		p.transform.position = new Vector3(x, y, 0);
 		return p;
 	}
@@ -353,31 +428,15 @@ public static class Stage
 	/// animator, body, box, CEnemyLife and its driving script with shells, rays, effects, drops and sounds.</summary>
 	public static GameObject Enemy(string name, Type script, Rigidbody2D shell, params Transform[] things)
 	{
-		GameObject go = Box(Resource(name, typeof(SpriteRenderer), typeof(Animator)), 0.8f, false, true);
-		go.tag = "EnemyTag";
-		go.layer = 9;
+		GameObject go = Tagged(Box(Resource(name, typeof(SpriteRenderer), typeof(Animator)), 0.8f, false, true), "EnemyTag", 9);
 		Set(go.AddComponent<CEnemyLife>(), "Life", 2, "speed", 2f, "IntervalMax", 1f);
 		Component c = go.AddComponent(script);
 		Transform[] ray = { Host.Child(go.transform, "Ray0", 0, 0.5f).transform, Host.Child(go.transform, "Ray1", 0, 0.9f).transform };
-		Wire(c, "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "RayRole", ray, "RayPlayer", Host.Child(go.transform, "RayP", 0, 5).transform,
-			"Raybrick", Host.Child(go.transform, "RayB", 0, 5).transform, "Expoled", Fx(name + "Ex", 1)[0], "Smoke", Fx(name + "Smoke", 1)[0],
-			"HoldEx", Fx(name + "Hold", 1)[0], "Deadexpoled", Fx(name + "Ex", 1)[0], "Deadsmoke", Fx(name + "Smoke", 1)[0],
-			"Deadholdex", Fx(name + "Hold", 1)[0], "Things", things, "m_audio", Clips(7));
+		Set(c, "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "RayRole", ray, "RayPlayer", Host.Child(go.transform, "RayP", 0, 5).transform,
+			"Raybrick", Host.Child(go.transform, "RayB", 0, 5).transform, "Expoled", Fx(name + "Ex"), "Smoke", Fx(name + "Smoke"),
+			"HoldEx", Fx(name + "Hold"), "Deadexpoled", Fx(name + "Ex"), "Deadsmoke", Fx(name + "Smoke"),
+			"Deadholdex", Fx(name + "Hold"), "Things", things, "m_audio", Clips(7));
 		return go;
-	}
-
-	/// <summary>Sets those of the named fields the script has; an effect array fills a single effect field.</summary>
-	public static Component Wire(Component c, params object[] nameValue)
-	{
-		for (int i = 0; i < nameValue.Length; i += 2)
-		{
-			System.Reflection.FieldInfo f = c.GetType().GetField((string)nameValue[i]);
-			if (f == null) continue;
-			object v = nameValue[i + 1];
-			if (f.FieldType == typeof(Transform) && v is Transform[]) v = ((Transform[])v)[0];
-			f.SetValue(c, v);
-		}
-		return c;
 	}
 
 	/// <summary>A scene enemy (tower, boss, boss tower) at (x, y) under parent (or a holder of its own): sprite,
@@ -385,11 +444,10 @@ public static class Stage
 	public static GameObject Turret(string name, Type script, Transform parent, float x, float y, int life, int score, Rigidbody2D shell)
 	{
 		if (parent == null) parent = new GameObject(name + "Base").transform;
-		GameObject go = Box(Host.Child(parent, name, x, y), 0.8f, false, false);
+		GameObject go = Tagged(Box(Host.Child(parent, name, x, y), 0.8f, false), "EnemyTag");
 		go.AddComponent<SpriteRenderer>();
-		go.tag = "EnemyTag";
 		Set(go.AddComponent<CEnemyLife>(), "Life", life, "score", score, "IntervalMax", 1f, "ShootDist", 3f);
-		Wire(go.AddComponent(script), "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "m_audio", Clips(7));
+		Set(go.AddComponent(script), "m_Bullet", shell, "Eff", Fx(name + "Eff", 7), "m_audio", Clips(7));
 		return go;
 	}
 
@@ -404,12 +462,6 @@ public static class Stage
 		return t;
 	}
 
-	/// <summary>The level's control object that the game-over banner stops.</summary>
-	public static CLevelControl LevelControl()
-	{
-		return Obj("LevelControl", false, typeof(AudioSource), typeof(CLevelControl)).GetComponent<CLevelControl>();
-	}
-
 	/// <summary>The base: sprite, animator, box tagged BuildTag, CPlayerHome with its cracks, effects and
 	/// the GameOvertxt banner (CGameOver), and a Brick_22 home brick child.</summary>
 	public static CPlayerHome Home(float x, float y)
@@ -422,21 +474,13 @@ public static class Stage
 		GameObject home = null;
 		Host.Build(() =>
 		{
-			home = Box(Obj("PlayerHome", false, typeof(SpriteRenderer), typeof(Animator)), 1f, false, false);
-			home.tag = "BuildTag";
+			home = Tagged(Box(Obj("PlayerHome", false, typeof(SpriteRenderer), typeof(Animator)), 1f, false), "BuildTag");
 			home.transform.position = new Vector3(x, y, 0);
 			Set(home.AddComponent<CPlayerHome>(), "Expoled", fx);
-			GameObject brick = Box(Host.Child(home.transform, "Brick_22", 1.5f, 0), 0.5f, false, false);
-			brick.tag = "BrickTag";
+			GameObject brick = Tagged(Box(Host.Child(home.transform, "Brick_22", 1.5f, 0), 0.5f, false), "BrickTag");
 			Set(brick.AddComponent<CBrickCtrl>(), "Homebrick", true, "Expoled", Fx("BrickEx", 6));
 		});
 		return home.GetComponent<CPlayerHome>();
-	}
-
-	/// <summary>How many live objects with the tag have the name (effects are tagged "Fx").</summary>
-	public static int Count(string tag, string name)
-	{
-		return Array.FindAll(GameObject.FindGameObjectsWithTag(tag), g => g.name == name).Length;
 	}
 
 	/// <summary>The random pickup prefab (CRndItem, trigger box) with its icon effect (CPlayerTowerCtrl, 18 sprites).</summary>
@@ -444,7 +488,7 @@ public static class Stage
 	{
 		GameObject icon = Obj("Icon", true, typeof(SpriteRenderer), typeof(CPlayerTowerCtrl));
 		icon.GetComponent<CPlayerTowerCtrl>().sprites = Sheet("Icons", 18);
-		GameObject item = Box(Obj("RndItem", true, typeof(CRndItem)), 0.5f, true, false);
+		GameObject item = Box(Obj("RndItem", true, typeof(CRndItem)), 0.5f, true);
 		Set(item.GetComponent<CRndItem>(), "RndEff", icon.transform, "m_audio", new AudioClip());
 		return item;
 	}
@@ -460,15 +504,13 @@ public static class Stage
 		Host.Scene("NetLobby", NetLobby);
 		for (int i = 0; i < 6; i++) Host.Scene("LevelNet_" + i, NetLevel);
 		Host.Scene("NetOverScene", () => Obj("NetOver", false, typeof(SpriteRenderer), typeof(CNetOverEvt)));
-		Transform fx = Host.Prefab("Eff").transform;
-		Host.Resource("Expoled", fx.gameObject);
-		Transform part = Shell("SplashPart", fx, typeof(CNetSplashBullet)).transform;
-		Rigidbody2D shell = Shell("NetShell", fx), splash = Shell("NetSplash", part), fly = Shell("NetFly", fx, typeof(CNetFlyBullet));
-		GameObject p = Resource("NetPlayer", typeof(PhotonView), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator),
-			typeof(SpriteRenderer), typeof(AudioSource), typeof(CNetPlayer), typeof(CNetLife));
-		p.tag = "Player";
-		p.GetComponent<BoxCollider2D>().size = new Vector2(1.4f, 1.4f);
-		p.GetComponent<BoxCollider2D>().enabled = false;
+		Transform fx = Resource("Expoled").transform;
+		Rigidbody2D shell = Shell("NetShell", "PlayerBulletTag", typeof(CNetBullet)), splash = Shell("NetSplash", "PlayerBulletTag", typeof(CNetBullet));
+		splash.GetComponent<CNetBullet>().Expoled = Shell("SplashPart", "PlayerBulletTag", typeof(CNetBullet), typeof(CNetSplashBullet)).transform;
+		Rigidbody2D fly = Shell("NetFly", "PlayerBulletTag", typeof(CNetBullet), typeof(CNetFlyBullet));
+		GameObject p = Tagged(Resource("NetPlayer", typeof(PhotonView), typeof(Rigidbody2D), typeof(Animator),
+			typeof(SpriteRenderer), typeof(AudioSource), typeof(CNetPlayer), typeof(CNetLife)), "Player");
+		Box(p, 1.4f, false).collider2D.enabled = false;
 		CNetPlayer np = p.GetComponent<CNetPlayer>();
 		np.m_Bullet = new Rigidbody2D[] { shell, shell, shell, splash, fly, shell };
 		np.Eff = new Transform[] { fx, fx, fx, fx, fx, fx };
@@ -478,16 +520,6 @@ public static class Stage
 		GameObject tower = Host.Child(p.transform, "Tower");
 		tower.AddComponent<SpriteRenderer>();
 		tower.AddComponent<CPlayerTowerCtrl>().sprites = new Sprite[12];
-	}
-	static Rigidbody2D Shell(string name, Transform expoled, params Type[] more)
-	{
-		GameObject s = Obj(name, true, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CNetBullet));
-		foreach (Type t in more) s.AddComponent(t);
-		s.tag = "PlayerBulletTag";
-		s.GetComponent<BoxCollider2D>().isTrigger = true;
-		s.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-		s.GetComponent<CNetBullet>().Expoled = expoled;
-		return s.GetComponent<Rigidbody2D>();
 	}
 
 	/// <summary>The lobby: CNetWorkManage with its info text, the create/join/start buttons (CNetCreateGame 0/1/2) and the return button.</summary>
@@ -520,8 +552,7 @@ public static class Stage
 		string[] names = { "StartPtUp", "StartPtDown", "StartPtLeft", "StartPtLeft0", "StartPtUpL", "StartPtDownL", "StartPtRightL", "StartPtRightL0" };
 		float[] xy = { -3, -5.5f, -3, 5.5f, -6, 0, -6, 2, 3, -5.5f, 3, 5.5f, 6, 0, 6, -2 };
 		for (int i = 0; i < 8; i++) Host.Child(pts.transform, names[i], xy[2 * i], xy[2 * i + 1]);
-		GameObject go = Obj("NetGameManage", false, typeof(AudioSource), typeof(PhotonView), typeof(CNetGameManage));
-		go.tag = "CreatePtTag";
+		GameObject go = Tagged(Obj("NetGameManage", false, typeof(AudioSource), typeof(PhotonView), typeof(CNetGameManage)), "CreatePtTag");
 		go.GetComponent<PhotonView>().viewID = 1;
 		CNetGameManage m = go.GetComponent<CNetGameManage>();
 		m.m_audio = new AudioClip[4];
@@ -547,143 +578,5 @@ public static class Stage
 		Application.LoadLevel("LevelNet_0");
 		Host.Step();
 		return other;
-	}
-
-	// --- Level mode (jobs 7-11, 16) ---
-
-	static GameObject Tagged(GameObject go, string tag, int layer = 0) { go.tag = tag; go.layer = layer; return go; }
-	static BoxCollider2D Collider(GameObject go, float size, bool trigger, bool on = true)
-	{
-		BoxCollider2D b = go.AddComponent<BoxCollider2D>();
-		b.size = new Vector2(size, size); b.isTrigger = trigger; b.enabled = on;
-		return b;
-	}
-
-	/// <summary>The Player prefab (Resources "Player"): tower with 12 images, the six shells, effects, the air
-	/// strike plane (CAirPlaneBoom dropping CAirBoom), the friend (CPlayerFriend with CFrindBullet) and the shield.</summary>
-	static GameObject PlayerPrefab(Transform fx)
-	{
-		Transform eff = Obj("Eff", true).transform;
-		Rigidbody2D[] shells = new Rigidbody2D[6];
-		Type[] extra = { null, null, null, null, typeof(CFlyBullet), typeof(CLaseBullet) };
-		GameObject splash = Tagged(Obj("Splash", true, typeof(SpriteRenderer), typeof(CSplashBullet)), "PlayerBulletTag");
-		Collider(splash, 0.5f, true);
-		for (int i = 0; i < 6; i++)
-		{
-			GameObject b = Tagged(Obj("Bullet" + i, true, typeof(Rigidbody2D), typeof(CPlayerBullet)), "PlayerBulletTag");
-			if (extra[i] != null) b.AddComponent(extra[i]);
-			Collider(b, 0.2f, true);
-			shells[i] = b.rigidbody2D;
-			b.GetComponent<CPlayerBullet>().Expoled = i == 3 ? splash.transform : fx;
-		}
-		CAirBoom boom = Obj("AirBoom", true, typeof(CAirBoom)).GetComponent<CAirBoom>();
-		boom.eff = new[] { fx };
-		CAirPlaneBoom plane = Obj("AirPlane", true, typeof(Rigidbody2D), typeof(CAirPlaneBoom)).GetComponent<CAirPlaneBoom>();
-		plane.eff = new[] { boom.transform, fx }; plane.m_audio = Clips(2);
-
-		GameObject f = Obj("Friend", true, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CPlayerFriend));
-		Collider(f, 0.9f, false, false);
-		CPlayerFriend pf = f.GetComponent<CPlayerFriend>();
-		pf.RayRole = new[] { Host.Child(f.transform, "Ray0", 0, 0.6f).transform, Host.Child(f.transform, "Ray1", 0, 1.2f).transform };
-		pf.RayPlayer = Host.Child(f.transform, "RayP", 0, 5).transform;
-		GameObject fb = Tagged(Obj("FriendBullet", true, typeof(Rigidbody2D), typeof(CFrindBullet)), "HelpBTag");
-		Collider(fb, 0.2f, true);
-		fb.GetComponent<CFrindBullet>().Expoled = fx;
-		pf.m_Bullet = fb.rigidbody2D; pf.Expoled = fx; pf.Smoke = eff; pf.m_audio = Clips(6);
-
-		GameObject p = Tagged(Resource("Player", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody2D), typeof(CPlayer), typeof(CPlayerLife)), "Player", 8);
-		Collider(p, 0.9f, false, false);
-		GameObject tower = Host.Child(p.transform, "Tower");
-		tower.AddComponent<SpriteRenderer>();
-		tower.AddComponent<CPlayerTowerCtrl>().sprites = Sheet("Tower", 12);
-		CPlayer cp = p.GetComponent<CPlayer>();
-		cp.m_Bullet = shells; cp.Eff = new[] { eff, eff, eff, eff, eff, plane.transform }; cp.objFriend = f.transform; cp.m_audio = Clips(11);
-		CPlayerLife life = p.GetComponent<CPlayerLife>();
-		life.m_audio = Clips(2); life.Expoled = fx;
-		life.ThingsShield = Obj("Shield", true, typeof(SpriteRenderer), typeof(CColorAlphaCtrl)).transform;
-		return p;
-	}
-
-	/// <summary>Enemy prefabs Tank0..Tank18 (Resources, tag EnemyTag, layer MapRoleLay) with the mover CLevelControl
-	/// calls, switched off: how enemies roam and fire is not what the level stage tests.</summary>
-	static void Tanks(Transform fx)
-	{
-		for (int i = 0; i < 19; i++)
-		{
-			Type mover = i == 5 ? typeof(CTank1) : i == 6 ? typeof(CTank2) : i == 12 ? typeof(CTank3) : i >= 17 ? typeof(CEnemyPlane) : typeof(CTank0);
-			GameObject t = Tagged(Resource("Tank" + i, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CEnemyLife), mover), "EnemyTag", 9);
-			if (i == 5) Host.Child(t.transform, "Tank5").AddComponent<Animator>();
-			Collider(t, 0.9f, false);
-			((Behaviour)t.GetComponent(mover)).enabled = false;
-			CTank0 t0 = t.GetComponent<CTank0>();
-			if (t0 != null) { t0.m_audio = Clips(4); t0.Expoled = t0.HoldEx = fx; }
-		}
-	}
-
-	/// <summary>A level scene after ReSetData: CGameMain, the camera (screen x -8.3..8.3, y -5..5), LevelControl with the
-	/// named StartPt children along y 4, SelectObj, CreatePtTag and the Player at (0, -5.5), the NumTxtTag HUD (two
-	/// digits "NumImg" for properties 0-9, one bar "BarImg" for 10-13) and the prefabs and resources the level loads.</summary>
-	public static CGameMain Level(int level, params string[] startPts)
-	{
-		GameObject fx = Resource("Expoled", typeof(CDeleteObj));
-		Resource("BulletHitEx", typeof(CDeleteObj)); Resource("BulletHitEx1", typeof(CDeleteObj));
-		Resource("GameOvertxt", typeof(CGameOver));
-		GameObject player = PlayerPrefab(fx.transform);
-		Tanks(fx.transform);
-		Sheet("NumImg", 10); Sheet("BarImg", 5);
-		CGameMain gm = null;
-		Host.Build(() =>
-		{
-			gm = FirstScene.GameMain();
-			gm.ReSetData(); gm.LevelNum = level;
-			Camera();
-			GameObject lc = Obj("LevelControl", false, typeof(AudioSource), typeof(CLevelControl));
-			for (int i = 0; i < startPts.Length; i++) Host.Child(lc.transform, startPts[i], -6 + 4 * i, 4);
-			Obj("SelectObj", false, typeof(SpriteRenderer)).transform.position = new Vector3(-7, 0, 0);
-			Tagged(Obj("CreatePt", false), "CreatePtTag").transform.position = new Vector3(0, -5.5f, 0);
-			for (int p = 0; p < 14; p++)
-				for (int d = 0; d < (p < 10 ? 2 : 1); d++)
-				{
-					CGameNumControl c = Tagged(Obj("Num" + p, false, typeof(SpriteRenderer), typeof(CGameNumControl)), "NumTxtTag").GetComponent<CGameNumControl>();
-					c.NumProperty = p; c.FirstNum = d == 0; c.resourceName = p < 10 ? "NumImg" : "BarImg";
-				}
-			GameObject pl = (GameObject)UnityEngine.Object.Instantiate(player);
-			pl.name = "Player";
-			pl.transform.position = new Vector3(0, -5.5f, 0);
-		});
-		return gm;
-	}
-
-	/// <summary>What the HUD shows for a property, read back from its digit sprites (a bar: its level).</summary>
-	public static int Hud(int property)
-	{
-		int v = 0;
-		foreach (GameObject g in GameObject.FindGameObjectsWithTag("NumTxtTag"))
-		{
-			CGameNumControl c = g.GetComponent<CGameNumControl>();
-			Sprite s = g.GetComponent<SpriteRenderer>().sprite;
-			if (c.NumProperty != property || s == null) continue;
-			int d = int.Parse(s.name.Substring(s.name.LastIndexOf('_') + 1));
-			v += c.FirstNum ? d : d * 10;
-		}
-		return v;
-	}
-
-	/// <summary>Live objects with the tag and, if given, the name.</summary>
-	public static GameObject[] All(string tag, string name = null)
-	{
-		return Array.FindAll(GameObject.FindGameObjectsWithTag(tag), g => name == null || g.name == name);
-	}
-
-	/// <summary>An enemy shell (CEnemyBullet, a trigger unless told) at (x, y) moving at (vx, vy).</summary>
-	public static GameObject Shell(float x, float y, float vx, float vy, string tag = "EnemyBulletTag", bool trigger = true)
-	{
-		GameObject s = Tagged(Obj("EnemyBullet", false, typeof(Rigidbody2D), typeof(CDeleteObj), typeof(CEnemyBullet)), tag);
-		Collider(s, 0.2f, trigger);
-		s.transform.position = new Vector3(x, y, 0);
-		s.rigidbody2D.velocity = new Vector2(vx, vy);
-		CEnemyBullet b = s.GetComponent<CEnemyBullet>();
-		b.Expoled = ((GameObject)Resources.Load("Expoled")).transform; b.m_audio = Clips(3);
-		return s;
 	}
 }
