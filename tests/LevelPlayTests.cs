@@ -8,8 +8,7 @@ using Xunit;
 public class LevelPlayTests
 {
 	// A friend's bomb (tag HelpBTag): sent to a tank as a trigger contact, it kills it the way CTank0 counts a kill.
-	static readonly GameObject bomb = Bomb();
-	static GameObject Bomb() { GameObject b = Host.Prefab("Bomb"); b.tag = "HelpBTag"; b.AddComponent<BoxCollider2D>(); return b; }
+	static readonly GameObject bomb = Stage.Box(Stage.Tagged(Host.Prefab("Bomb"), "HelpBTag"), 1f, false);
 	static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
 	static void Hold(string button, float seconds) { EasyButton.Press(button); Stage.Run(seconds); EasyButton.Release(button); }
 	/// <summary>An enemy shell (a trigger unless told) from (0, -2) down at 4 a second.</summary>

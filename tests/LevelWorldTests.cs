@@ -5,6 +5,16 @@ using Xunit;
 // pickups and hazards, driven through physics contacts, Linecasts and time.
 public class LevelWorldTests
 {
+	/// <summary>The level world seeded, with the player's tank at (x, y) and the player's shell prefab "Bullet".</summary>
+	static CGameMain World(int seed, float x, float y, out GameObject player, out Rigidbody2D shot)
+	{
+		CGameMain gm = Stage.Level(1, false);
+		Random.seed = seed;
+		player = Stage.Target(x, y);
+		shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		return gm;
+	}
+
 	[Fact]
 	public void Job12_EnemyShellsCrackThenDestroyTheBaseAndTheGameOverBannerEndsTheLevel()
 	{
@@ -37,10 +47,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
 	{
-		CGameMain gm = Stage.Level(1, false);
-		Random.seed = 13;
-		GameObject player = Stage.Target(0, -2);
-		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		CGameMain gm = World(13, 0, -2, out GameObject player, out Rigidbody2D shot);
 		Transform item = Stage.Fx("Item")[0];
 		Stage.Enemy("Tank0", typeof(CTank0), Stage.Shell("EnemyBullet", "EnemyBulletTag", typeof(CEnemyBullet)), item);
 		GameObject t5 = Stage.Enemy("Tank5", typeof(CTank1), Stage.Shell("EnemyBullet1", "EnemyBulletTag", typeof(CEnemyBullet1)), item);
@@ -85,10 +92,7 @@ public class LevelWorldTests
 	[Fact]
 	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
 	{
-		CGameMain gm = Stage.Level(1, false);
-		Random.seed = 14;
-		GameObject player = Stage.Target(4, -1);
-		Rigidbody2D shot = Stage.Shell("Bullet", "PlayerBulletTag", typeof(CPlayerBullet));
+		CGameMain gm = World(14, 4, -1, out GameObject player, out Rigidbody2D shot);
 		GameObject tower = Stage.Turret("Tower", typeof(CEnemyTower), null, -4, 0, 3, 300, Stage.Shell("TShell", "EnemyBulletTag", typeof(CEnemyBullet)));
 		GameObject shut = Stage.Turret("Tower1", typeof(CEnemyTower1), null, 4, 2, 3, 400, Stage.Shell("T1Shell", "EnemyBulletTag", typeof(CEnemyBullet1)));
 		Host.Child(shut.transform, "EnShield").AddComponent<Animator>();

@@ -27,6 +27,7 @@ public class NetTests
 		return foe;
 	}
 	static void Fire() { EasyButton.Press("BtnFire"); Stage.Run(0.06f); EasyButton.Release("BtnFire"); }
+	static void Over() { Stage.Run(3.6f); Assert.Equal("NetOverScene", Application.loadedLevelName); }
 
 	[Fact]
 	public void Job23_LobbyConnectsJoinsOrRetriesCreatesStartsAndReturns()
@@ -112,8 +113,7 @@ public class NetTests
 		Shoot(other, foe);
 		Stage.Run(3.1f);
 		Assert.NotNull(GameObject.Find("LoseTxt(Clone)"));
-		Stage.Run(3.6f);
-		Assert.Equal("NetOverScene", Application.loadedLevelName);
+		Over();
 		Renderer over = GameObject.Find("NetOver").renderer;
 		Stage.Run(0.32f);
 		Assert.False(over.enabled);
@@ -141,8 +141,7 @@ public class NetTests
 		Host.Step();
 		Assert.False(foe);
 		Assert.NotNull(GameObject.Find("WinTxt(Clone)"));
-		Stage.Run(3.6f);
-		Assert.Equal("NetOverScene", Application.loadedLevelName);
+		Over();
 		Assert.Empty(Host.Errors);
 	}
 
@@ -155,8 +154,7 @@ public class NetTests
 		Stage.Run(4f);
 		Assert.NotNull(GameObject.Find("TimeOverTxt(Clone)"));
 		Assert.False(Mine().collider2D.enabled);
-		Stage.Run(3.6f);
-		Assert.Equal("NetOverScene", Application.loadedLevelName);
+		Over();
 		Assert.Empty(Host.Errors);
 	}
 

@@ -117,6 +117,14 @@ public static class Stage
 		return b.gameObject;
 	}
 
+	/// <summary>A player tank's Tower child, whose picture CPlayerTowerCtrl picks from the sprites.</summary>
+	static void Tower(GameObject tank, Sprite[] sprites)
+	{
+		GameObject t = Host.Child(tank.transform, "Tower");
+		t.AddComponent<SpriteRenderer>();
+		t.AddComponent<CPlayerTowerCtrl>().sprites = sprites;
+	}
+
 	/// <summary>The cloud settings row shardApp/row1 (escaped share address, the three switches), the network reachable.</summary>
 	public static void SharedRow(bool share, bool openAds, bool banner, string address = "")
 	{
@@ -233,9 +241,7 @@ public static class Stage
 		CEndlessLife life = p.GetComponent<CEndlessLife>();
 		life.m_audio = new AudioClip[2]; life.Expoled = Fx()[0];
 		life.ThingsShield = Obj("Shield", true, typeof(SpriteRenderer), typeof(CColorAlphaCtrl)).transform;
-		GameObject tower = Host.Child(p.transform, "Tower");
-		tower.AddComponent<SpriteRenderer>();
-		tower.AddComponent<CPlayerTowerCtrl>().sprites = new Sprite[12];
+		Tower(p, new Sprite[12]);
 		return p;
 	}
 
@@ -287,7 +293,7 @@ public static class Stage
 	{
 		Camera cam = Camera();
 		cam.gameObject.AddComponent<CEndCameraEvt>();
-		Host.Child(cam.transform, "CreatePt", -3.4f, 0).tag = "CreatePtTag";
+		Tagged(Host.Child(cam.transform, "CreatePt", -3.4f, 0), "CreatePtTag");
 		GameObject edge = Tagged(Host.Child(cam.transform, "EndlessEdge", 3.5f, 0), "Endless");
 		edge.AddComponent<Rigidbody2D>();
 		edge.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -390,9 +396,7 @@ public static class Stage
 
 		GameObject p = Tagged(Resource("Player", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody2D), typeof(CPlayer), typeof(CPlayerLife)), "Player", 8);
 		Box(p, 0.9f, false).collider2D.enabled = false;
-		GameObject tower = Host.Child(p.transform, "Tower");
-		tower.AddComponent<SpriteRenderer>();
-		tower.AddComponent<CPlayerTowerCtrl>().sprites = Sheet("Tower", 12);
+		Tower(p, Sheet("Tower", 12));
 		CPlayer cp = p.GetComponent<CPlayer>();
 		cp.m_Bullet = shells; cp.Eff = new[] { eff, eff, eff, eff, eff, plane.transform }; cp.objFriend = f.transform; cp.m_audio = Clips(11);
 		CPlayerLife life = p.GetComponent<CPlayerLife>();
@@ -517,9 +521,7 @@ public static class Stage
 		np.m_audio = new AudioClip[8];
 		p.GetComponent<CNetLife>().m_audio = new AudioClip[2];
 		p.GetComponent<CNetLife>().Expoled = fx;
-		GameObject tower = Host.Child(p.transform, "Tower");
-		tower.AddComponent<SpriteRenderer>();
-		tower.AddComponent<CPlayerTowerCtrl>().sprites = new Sprite[12];
+		Tower(p, new Sprite[12]);
 	}
 
 	/// <summary>The lobby: CNetWorkManage with its info text, the create/join/start buttons (CNetCreateGame 0/1/2) and the return button.</summary>
