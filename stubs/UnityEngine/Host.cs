@@ -39,7 +39,7 @@ namespace UnityEngine
 			objects.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear(); resources.Clear(); layers.Clear(); unborn.Clear();
 			Errors.Clear(); building = 0; pendingLevel = null; pendingAsync = null; LoadedLevel = ""; QuitAsked = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); GUI.click = null; Screen.width = 800; Screen.height = 480;
-			Application.platform = RuntimePlatform.LinuxPlayer; Physics2D.contacts.Clear();
+			Application.platform = Application.Desktop(); Physics2D.contacts.Clear();
 			Stepping = null;
 			if (Resetting != null) Resetting();
 		}

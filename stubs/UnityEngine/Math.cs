@@ -205,8 +205,8 @@ namespace UnityEngine
 		public static int seed { set { rng = new System.Random(value); } }
 		// Ints exclude the upper bound; floats include it.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
+		public static float Range(float min, float max) { return min + value * (max - min); }
+		public static float value { get { return rng.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
 		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

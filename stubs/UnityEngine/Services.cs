@@ -84,7 +84,12 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get; set; }
+		public static RuntimePlatform platform = Desktop();
+		// This machine's desktop platform, unless the host sets another.
+		internal static RuntimePlatform Desktop()
+		{
+			return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
+		}
 		public static string loadedLevelName { get { return Host.LoadedLevel; } }
 		public static void LoadLevel(string name) { Host.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string levelName)
