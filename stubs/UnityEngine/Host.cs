@@ -437,9 +437,5 @@ namespace UnityEngine
 			r.Advance();
 			return r.handle;
 		}
-		internal static void StopRoutines(MonoBehaviour owner)
-		{
-			foreach (Routine r in routines) if (r.owner == owner) r.done = true;
-		}
 	}
 }

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
@@ -105,7 +104,6 @@ namespace UnityEngine
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
-		public bool CompareTag(string t) { return tag == t; }
 		public static GameObject Find(string name) { return Host.Live().Find(g => g.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Host.Live().Find(g => g.tag == tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Live().FindAll(g => g.tag == tag).ToArray(); }
@@ -122,7 +120,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
 		public Collider2D collider2D { get { return go.collider2D; } }
 		public Renderer renderer { get { return go.renderer; } }
@@ -155,8 +152,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopRoutines(this); }
-		public static void print(object message) { Console.WriteLine(message); }
 	}
 
 	public enum Space { World = 0, Self = 1 }
@@ -193,7 +188,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string name) { return children.Find(c => c.name == name); }
-		public Transform Find(string name) { return FindChild(name); }
 		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -230,9 +224,7 @@ namespace UnityEngine
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
@@ -240,7 +232,6 @@ namespace UnityEngine
 		{
 			position += relativeTo == Space.World ? translation : rotation * translation;
 		}
-		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);

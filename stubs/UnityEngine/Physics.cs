@@ -9,8 +9,6 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public bool isKinematic;
 		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
 	}
 
@@ -22,7 +20,7 @@ namespace UnityEngine
 
 	public sealed class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		public Vector2 center;
 		internal override Rect Box()
 		{
@@ -38,14 +36,11 @@ namespace UnityEngine
 		public Collider2D collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider.rigidbody2D; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public float fraction { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
@@ -119,7 +114,7 @@ namespace UnityEngine
 				Rect r = c.Box();
 				float t0 = 0f, t1 = 1f;
 				if (!Slab(start.x, d.x, r.x, r.x + r.width, ref t0, ref t1) || !Slab(start.y, d.y, r.y, r.y + r.height, ref t0, ref t1)) continue;
-				if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c, point = start + d * t0, fraction = t0 }; }
+				if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c }; }
 			}
 			return best;
 		}

@@ -58,9 +58,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Resources
@@ -112,7 +110,7 @@ namespace UnityEngine
 	}
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public sealed class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public sealed class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
@@ -123,7 +121,6 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		float fixedAspect;
 		public float aspect
@@ -148,7 +145,6 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 	public class AudioClip : Object { }
 	public class Material : Object { public Color color = Color.white; }
@@ -189,7 +185,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 		public float time;
 		[NonSerialized] bool playing;
 		public bool isPlaying { get { return playing; } }
@@ -215,7 +210,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
 		internal override void Cloned() { if (mat != null) mat = new Material { color = mat.color }; }
