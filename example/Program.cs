@@ -1,5 +1,6 @@
 // The start: plays Unity's part for the game's first scene on the engine stand-in. It registers the
 // scene, loads it, steps time for a few seconds and prints the level it ends in and the player's name.
+// The reachability check is answered in this process, so the settings fetch runs on the Bmob stand-in's store.
 // Usage: dotnet run --project example [-- PlayerName]
 using System;
 using UnityEngine;
@@ -32,6 +33,7 @@ public static class FirstScene
 	static void Main(string[] args)
 	{
 		if (args.Length > 0) PlayerPrefs.SetString("UGITANKNAME01", WWW.EscapeURL(args[0]));
+		WWW.Route("www.baidu.com", u => "ok");
 		Host.Scene("FirstScene", Build);
 		Application.LoadLevel("FirstScene");
 		Host.Run(3f);
