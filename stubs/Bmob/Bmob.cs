@@ -22,7 +22,6 @@ namespace Bmob
 		}
 	}
 }
-namespace UnityEngine.UI { class Placeholder { } }
 
 namespace cn.bmob.exception
 {

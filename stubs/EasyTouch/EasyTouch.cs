@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class MovingJoystick
 {
-	public string joystickName;
 	public Vector2 joystickAxis;
 }
 
@@ -18,14 +17,14 @@ public class EasyJoystick : MonoBehaviour
 	static EasyJoystick() { Host.Resetting += () => { On_JoystickMove = null; On_JoystickMoveEnd = null; }; }
 
 	/// <summary>Host side: the stick pushed to the given axis.</summary>
-	public static void Move(float x, float y, string name = "MoveJoystick")
+	public static void Move(float x, float y)
 	{
-		if (On_JoystickMove != null) On_JoystickMove(new MovingJoystick { joystickName = name, joystickAxis = new Vector2(x, y) });
+		if (On_JoystickMove != null) On_JoystickMove(new MovingJoystick { joystickAxis = new Vector2(x, y) });
 	}
 	/// <summary>Host side: the stick let go.</summary>
-	public static void MoveEnd(string name = "MoveJoystick")
+	public static void MoveEnd()
 	{
-		if (On_JoystickMoveEnd != null) On_JoystickMoveEnd(new MovingJoystick { joystickName = name });
+		if (On_JoystickMoveEnd != null) On_JoystickMoveEnd(new MovingJoystick());
 	}
 }
 

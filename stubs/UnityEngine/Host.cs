@@ -113,7 +113,6 @@ namespace UnityEngine
 			Call("LateUpdate");
 			Call("OnGUI");
 			GUI.click = null;
-			Input.EndStep();
 			EndStep();
 		}
 		/// <summary>Steps for the given number of (unscaled) seconds.</summary>

@@ -21,12 +21,11 @@ namespace UnityEngine
 	public sealed class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		public Vector2 center;
 		internal override Rect Box()
 		{
 			Vector3 s = transform.lossyScale;
 			float w = Math.Abs(size.x * s.x), h = Math.Abs(size.y * s.y);
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			return new Rect(c.x - w / 2, c.y - h / 2, w, h);
 		}
 	}
@@ -41,7 +40,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 

@@ -29,25 +29,21 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	/// <summary>Input the host sets: axes and held mouse buttons stay until changed, keys pressed last one step.</summary>
+	/// <summary>Input the host sets: axes and held mouse buttons stay until changed; no key or touch is pressed.</summary>
 	public static class Input
 	{
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
-		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static HashSet<int> buttons = new HashSet<int>();
-		static Touch[] touchList = new Touch[0];
+		static readonly Touch[] touchList = new Touch[0];
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return buttons.Contains(button); }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return touchList; } }
 
 		public static void SetAxis(string name, float value) { axes[name] = value; }
-		public static void PressKey(KeyCode key) { down.Add(key); }
 		public static void SetMouseButton(int button, bool held) { if (held) buttons.Add(button); else buttons.Remove(button); }
-		public static void SetTouches(params Touch[] t) { touchList = t; }
-		internal static void EndStep() { down.Clear(); }
-		internal static void Reset() { axes.Clear(); down.Clear(); buttons.Clear(); touchList = new Touch[0]; }
+		internal static void Reset() { axes.Clear(); buttons.Clear(); }
 	}
 
 	/// <summary>Saved values, kept in memory for the run.</summary>
@@ -228,3 +224,4 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 }
+namespace UnityEngine.UI { class Placeholder { } }

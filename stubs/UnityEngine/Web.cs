@@ -22,7 +22,6 @@ namespace UnityEngine
 		string answer, fault;
 		public WWW(string url)
 		{
-			this.url = url;
 			Func<Uri, string> service;
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) { fault = "malformed URL"; return; }
@@ -34,7 +33,6 @@ namespace UnityEngine
 			}
 			task = client.GetStringAsync(uri);
 		}
-		public string url { get; private set; }
 		public bool isDone { get { return task == null || task.IsCompleted; } }
 		public string text
 		{
