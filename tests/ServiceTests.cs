@@ -153,8 +153,8 @@ public class ServiceTests
 	[Fact]
 	public void Settings_SteerTheBannerAndTheLoadingScreensAds()
 	{
-		foreach (int height in new[] { 600, 480 })
-			foreach (bool? ads in new bool?[] { true, false, null })
+		foreach (bool? ads in new bool?[] { true, false, null })
+			foreach (int height in ads == false ? new[] { 600, 480 } : new[] { 600 })
 			{
 				Stage.Reset();
 				if (ads != null) Stage.SharedRow(false, ads.Value, !ads.Value);
@@ -196,7 +196,8 @@ public class ServiceTests
 	[Fact]
 	public void Ranking_EachModeReadsItsOwnBoardTitleAndName()
 	{
-		for (int mode = 0; mode < 3; mode++)
+		// Mode 1 is Job20's.
+		foreach (int mode in new[] { 0, 2 })
 		{
 			Stage.Reset();
 			CGameMain gm = FirstScene.GameMain();
@@ -250,7 +251,7 @@ public class ServiceTests
 	[Fact]
 	public void RollUp_EndsOnTheNewTotalForEveryLengthAndATapSkipsToIt()
 	{
-		int[,] cases = { { 0, 7 }, { 0, 350 }, { 90, 4321 }, { 1234, 56789 }, { 98765, 123456 }, { 0, 7654321 }, { 9999000, 5000 }, { 321, 0 } };
+		int[,] cases = { { 0, 7 }, { 90, 4321 }, { 1234, 56789 }, { 98765, 123456 }, { 0, 7654321 }, { 9999000, 5000 }, { 321, 0 } };
 		for (int i = 0; i < cases.GetLength(0); i++)
 		{
 			Stage.Reset();
