@@ -26,7 +26,6 @@ namespace UnityEngine
 	{
 		public TouchPhase phase { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public Vector2 position { get; set; }
 	}
 
 	/// <summary>Input the host sets: axes and held mouse buttons stay until changed; no key or touch is pressed.</summary>
