@@ -251,8 +251,8 @@ public class CBoss0 : MonoBehaviour
     /// </summary>
     void RunTurn()
     {
-        // The int Range excludes max, so with max = 3 the direction 3 is never chosen.
-        dir = Random.Range(min, max);
+        // The int Range excludes its upper bound, so max + 1 lets direction max be chosen too.
+        dir = Random.Range(min, max + 1);
         moveSp = Random.Range(0.6f, 1.5f);
         DoMove();
     }

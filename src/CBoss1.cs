@@ -148,11 +148,11 @@ public class CBoss1 : MonoBehaviour
     {
         foreach(Transform chi in m_Transform)
         {
-            if(chi == null)
+            // A destroyed tower's blast is parented here too and has no CBossTower, so it is skipped.
+            if(chi == null || chi.GetComponent<CBossTower>() == null)
             {
                 continue;
             }
-            // Every child must have a CBossTower component.
             chi.GetComponent<CBossTower>().fireAngle = fireAng;
         }
     }

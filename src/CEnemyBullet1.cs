@@ -14,6 +14,7 @@ public class CEnemyBullet1 : MonoBehaviour {
     
 	Transform thisTransform;
 	public bool IsDestroy = true;
+	bool bHit = false;
 	// Use this for initialization
 	void Start () 
 	{
@@ -91,7 +92,10 @@ public class CEnemyBullet1 : MonoBehaviour {
 	}
 	void DoHitEvt()
 	{	
-	
+		// Destroy waits for the end of the frame, so a second contact in the same step bursts nothing.
+		if (bHit)
+			return;
+		bHit = true;
 		Instantiate(Expoled, thisTransform.position, Quaternion.identity);	
 		Destroy(gameObject);
 	}

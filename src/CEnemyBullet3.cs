@@ -11,6 +11,8 @@ public class CEnemyBullet3 : MonoBehaviour
 
     private Transform transpos = null;
 
+    private bool bHit = false;
+
 	void Start () 
 	{
         transpos = this.transform;
@@ -79,6 +81,12 @@ public class CEnemyBullet3 : MonoBehaviour
 
     private void DoHitEvt()
     {
+        // Destroy waits for the end of the frame, so a second contact in the same step bursts nothing.
+        if (bHit)
+        {
+            return;
+        }
+        bHit = true;
         // Expoled needs at least four entries; fragments spread at 0, 90, 180 and 270 degrees.
         for (int i = 0; i < 4; i++)
         {

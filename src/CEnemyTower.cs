@@ -24,10 +24,13 @@ public class CEnemyTower : MonoBehaviour
 
     void Start()
     {
-        // With this option at zero the whole parent object is removed, so no other field is ever
-        // set and Update must not rely on them.
+        // With this option at zero the whole parent object is removed at the end of the frame, so
+        // no other field is ever set and state 0 keeps Update off them.
         if (CGameMain.Instance.Option[10] == 0)
+        {
+            iStat = 0;
             Destroy(transform.parent.gameObject);
+        }
         else
         {
             myT = transform;

@@ -26,7 +26,10 @@ public class CEnemyTower1 : MonoBehaviour
     void Start()
     {
         if (CGameMain.Instance.Option[10] == 0)
+        {
+            iStat = 0;
             Destroy(transform.parent.gameObject);
+        }
         else
         {
             myT = transform;

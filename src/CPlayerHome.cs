@@ -158,13 +158,15 @@ public class CPlayerHome : MonoBehaviour {
 		Instantiate(Objshield, transform.position, Quaternion.identity);
 		// on
 		m_shield= true;
-		StartCoroutine(DoShielding());
+		if(mShieldCount==1){
+			StartCoroutine(DoShielding());
+		}
 	}
 	IEnumerator DoShielding(){
 		yield return new WaitForSeconds(11f);
 		// A single shield lasts 16 s. A second shield within the first 11 s makes it last 27.5 s
-		// from the first. Each call starts its own coroutine, so an earlier one can still switch
-		// the shield off.
+		// from the first; only the first pickup of a run starts this coroutine, so a later one
+		// cannot switch the shield off early.
 		if(mShieldCount<2){
 			yield return new WaitForSeconds(5f);
 			// off

@@ -86,6 +86,10 @@ public class LevelWorldTests
 		Stage.Run(0.1f);
 		for (int i = 0; i < 4; i++) Assert.Single(Stage.All("Fx", "MineEx" + i + "(Clone)"));
 		Assert.Null(GameObject.Find("Mine(Clone)"));
+		for (int i = 0; i < 2; i++) Stage.Tagged(Stage.Box(new GameObject("Wall" + i), 0.5f, false), "BrickTag").transform.position = new Vector3(5, 2, 0);
+		Stage.Fire(Stage.Shell("Burst", "EnemyBulletTag", typeof(CEnemyBullet3)), 5, 2, 0, 0);
+		Stage.Run(0.1f);
+		for (int i = 0; i < 4; i++) Assert.Single(Stage.All("Fx", "BurstEx" + i + "(Clone)")); // one burst, though it met two walls at once
 		Assert.Empty(Host.Errors);
 	}
 
@@ -131,6 +135,52 @@ public class LevelWorldTests
 		Assert.Equal(400 + 300 + 1000 + 2 * 200, gm.Scroe);
 		Assert.Equal(new[] { 1, 1 }, new[] { gm.enemyId[24], gm.enemyId[25] });
 		Assert.Equal(new[] { 1, 1 }, new[] { gm.showId[24], gm.faceLevId[25] });
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void BossesTurnEveryWayAndPastATowersWreckAndOption10TakesTheTowersAway()
+	{
+		CGameMain gm = World(3, 4, -1, out GameObject player, out Rigidbody2D shot);
+		GameObject boss1 = Stage.Turret("Boss1", typeof(CBoss1), null, 0, 3, 1, 0, null);
+		boss1.AddComponent<Animator>();
+		CDrowPath path = new GameObject("Path").AddComponent<CDrowPath>();
+		path.m_Pathpt = new[] { Host.Child(path.transform, "P0", -1, 3).transform, Host.Child(path.transform, "P1", 1, 3).transform };
+		Stage.Set(boss1.GetComponent<CBoss1>(), "targetPath", path, "ShowId", 26); // turns its towers at each point
+		Rigidbody2D btShell = Stage.Shell("BTShell", "Untagged", typeof(CEnemyBullet));
+		GameObject[] parts = { Stage.Turret("BTower0", typeof(CBossTower), boss1.transform, -0.6f, 0, 1, 200, btShell), Stage.Turret("BTower1", typeof(CBossTower), boss1.transform, 0.6f, 0, 1, 200, btShell) };
+		Stage.Run(0.1f);
+		Stage.Fire(shot, parts[0].transform.position.x, parts[0].transform.position.y, 0, 0);
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(boss1.GetComponent<CBoss1>(), "path") == 1, 3f)); // at P0, the wreck's blast among its children
+		Assert.Equal(270, parts[1].GetComponent<CBossTower>().fireAngle);
+
+		GameObject boss0 = Stage.Turret("Boss0", typeof(CBoss0), null, -1, -4.3f, 30, 1000, Stage.Shell("B0Shell", "Untagged", typeof(CEnemyBullet)));
+		boss0.AddComponent<Rigidbody2D>(); boss0.AddComponent<Animator>();
+		Stage.Set(boss0.GetComponent<CBoss0>(), "RayRole", new[] { Host.Child(boss0.transform, "R0", 0, 0.5f).transform, Host.Child(boss0.transform, "R1", 0, 0.9f).transform });
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(boss0.GetComponent<CBoss0>(), "dir") == 3, 90f)); // right, too
+
+		gm.Option[10] = 0;
+		GameObject tower = Stage.Turret("Tower", typeof(CEnemyTower), null, -4, 0, 3, 300, null), shut = Stage.Turret("Tower1", typeof(CEnemyTower1), null, 4, 2, 3, 400, null);
+		Stage.Run(0.1f);
+		Assert.False(tower || shut);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ASecondBaseShieldWithinElevenSecondsHoldsTill27AndAHalfWithOneCrackAtTheEnd()
+	{
+		Stage.Level(1, false);
+		CPlayerHome home = Stage.Home(0, -4);
+		Stage.Set(home, "Objshield", Stage.Fx("HomeShield"));
+		home.SetShield();
+		Stage.Run(5f);
+		home.SetShield();
+		Stage.Run(20f);
+		Assert.True((bool)Stage.Get(home, "m_shield"));
+		Assert.Equal(1, home.transform.childCount); // the home brick alone
+		Stage.Run(3f);
+		Assert.False((bool)Stage.Get(home, "m_shield"));
+		Assert.Equal(2, home.transform.childCount);
 		Assert.Empty(Host.Errors);
 	}
 

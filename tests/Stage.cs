@@ -482,6 +482,7 @@ public static class Stage
 			home.transform.position = new Vector3(x, y, 0);
 			Set(home.AddComponent<CPlayerHome>(), "Expoled", fx);
 			GameObject brick = Tagged(Box(Host.Child(home.transform, "Brick_22", 1.5f, 0), 0.5f, false), "BrickTag");
+			brick.AddComponent<SpriteRenderer>();
 			Set(brick.AddComponent<CBrickCtrl>(), "Homebrick", true, "Expoled", Fx("BrickEx", 6));
 		});
 		return home.GetComponent<CPlayerHome>();
@@ -557,7 +558,7 @@ public static class Stage
 		GameObject go = Tagged(Obj("NetGameManage", false, typeof(AudioSource), typeof(PhotonView), typeof(CNetGameManage)), "CreatePtTag");
 		go.GetComponent<PhotonView>().viewID = 1;
 		CNetGameManage m = go.GetComponent<CNetGameManage>();
-		m.m_audio = new AudioClip[4];
+		m.m_audio = Clips(4);
 		m.ptobjs = pts.transform;
 		m.wintxt = new Transform[4];
 		string[] texts = { "WinTxt", "LoseTxt", "TimeOverTxt", "StopTxt" };
