@@ -51,7 +51,7 @@ public class CEndlessObjevt : MonoBehaviour {
 		//属性類をセット
 		go.GetComponent<CEnemyLife>().Imageid = type;
 		go.GetComponent<CTank0>().SetthisDir(dir);
-		go.transform.localPosition = transform.position;
+		go.transform.position = transform.position;
 		CGameMain.Instance.faceLevId[type] = 1;
 		if (CGameMain.Instance.showId [type] == 0) 
 		{

@@ -635,6 +635,8 @@ public class CPlayer : MonoBehaviour {
 	
 	void OnDisable()
 	{
+		EasyJoystick.On_JoystickMove -= new EasyJoystick.JoystickMoveHandler(OnJoystickMove);
+		EasyJoystick.On_JoystickMoveEnd -= new EasyJoystick.JoystickMoveEndHandler(OnJoystickMoveEnd);
 		EasyButton.On_ButtonDown -= new EasyButton.ButtonDownHandler(On_ButtonDown);
 		EasyButton.On_ButtonPress -= new EasyButton.ButtonPressHandler(On_ButtonPress);
 		EasyButton.On_ButtonUp -= new EasyButton.ButtonUpHandler(On_ButtonUp);

@@ -205,6 +205,8 @@ public class MenuEndlessTests
 		Stage.Run(2f);
 		Assert.Same(cam, Tank().parent);
 		Assert.NotNull(GameObject.Find("Shield(Clone)"));
+		System.Delegate stick = (System.Delegate)typeof(EasyJoystick).GetField("On_JoystickMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		Assert.Same(Tank().GetComponent<CEndlessplayer>(), Assert.Single(stick.GetInvocationList()).Target);	// the lost tank no longer listens
 
 		gm.Scroe = 10000;
 		Assert.True(Host.RunUntil(() => !first, 20f));	// gone 10 behind the camera
@@ -340,6 +342,7 @@ public class MenuEndlessTests
 			Host.Step();
 			int type = s.GetComponentInChildren<CEnemyLife>().Imageid;
 			Assert.InRange(type, low[i], high[i]);
+			Assert.Equal(i, s.GetComponentInChildren<CEnemyLife>().transform.position.x, 1);	// on its segment
 			Assert.Equal(1, gm.showId[type]);
 		}
 		Assert.Empty(Host.Errors);
