@@ -39,8 +39,8 @@ public class CNetGameManage : Photon.MonoBehaviour
 	void Start ()
 	{
         CGameMain.Instance.soundstop();
-        // Starts the clip for snid 0 on every machine; Setsoundid only changes which clip the loop
-        // restart uses.
+        // Starts the clip for snid 0 on every machine; Setsoundid changes which clip the loop
+        // restart plays.
         audio.clip = m_audio[snid];
         audio.Play();        
 
@@ -299,6 +299,7 @@ public class CNetGameManage : Photon.MonoBehaviour
                 soubg = 5.04f;  //开始播放音乐时间
                 break;
         }
+        audio.clip = m_audio[snid];
         audio.time = soubg;
         audio.Play();
     }

@@ -419,7 +419,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if (audio.isPlaying == false) {
 				audio.Play();
 			}
-			if(anim.GetInteger ("animstate") != 3){
+			if(anim.GetInteger ("animstate") != 3 || x_Dir != 3){
 				// Buffered, so clients that join later still get the current animation and facing.
 				photonView.RPC ("SetAnim", PhotonTargets.AllBuffered, 3);
 				photonView.RPC ("SetLocalSc", PhotonTargets.AllBuffered, -1);
@@ -436,7 +436,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			if (audio.isPlaying == false) {
 				audio.Play();
 			}
-			if(anim.GetInteger ("animstate") != 3){
+			if(anim.GetInteger ("animstate") != 3 || x_Dir != 2){
 				photonView.RPC ("SetAnim", PhotonTargets.AllBuffered, 3);
 				photonView.RPC ("SetLocalSc", PhotonTargets.AllBuffered, 1);
 			}
@@ -534,6 +534,8 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	
 	IEnumerator DoStopping () {
 		yield return new WaitForSeconds (8);
+		// A tank killed or hidden meanwhile stays as it is.
+		if (k_pMove != 2) yield break;
 		anim.speed = 1;
 		k_pMove = 1;
 		timedelay1 = 0;
@@ -608,6 +610,8 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	}
 	
 	void OnDisable () {
+		EasyJoystick.On_JoystickMove -= OnJoystickMove;
+		EasyJoystick.On_JoystickMoveEnd -= OnJoystickMoveEnd;
 		EasyButton.On_ButtonDown -= On_ButtonDown;
 		EasyButton.On_ButtonPress -= On_ButtonPress;
 		EasyButton.On_ButtonUp -= On_ButtonUp;

@@ -136,6 +136,7 @@ public class NetTests
 		bar.audio.Stop();
 		Host.Step();
 		Assert.Equal(5.038f, bar.audio.time);
+		Assert.Same(bar.GetComponent<CNetGameManage>().m_audio[2], bar.audio.clip);
 
 		PhotonServer.Leave(host);
 		Host.Step();
