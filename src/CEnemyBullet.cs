@@ -16,6 +16,7 @@ public class CEnemyBullet : MonoBehaviour {
 	
 	Transform thisTransform;
 	public bool IsDestroy = true;
+	bool bHit = false;
 	
 	// Use this for initialization
 	void Start () 
@@ -62,6 +63,9 @@ public class CEnemyBullet : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D c2d)
 	{
+		// Destroy waits for the end of the frame, so a second contact in the same step is ignored.
+		if (bHit)
+			return;
 		if (c2d.tag == "BuildTag")//hit build
 		{
 			// With IsDestroy false, the shot passes through buildings.
@@ -99,6 +103,7 @@ public class CEnemyBullet : MonoBehaviour {
 	
 	void DoHitEvt()
 	{		
+		bHit = true;
 		Instantiate(Expoled, thisTransform.position, Quaternion.identity);	
 		Destroy(gameObject);
 	}

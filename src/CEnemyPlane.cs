@@ -108,6 +108,7 @@ public class CEnemyPlane : MonoBehaviour {
                             playerpt = player.transform.position;
                             rigidbody2D.velocity = Vector2.zero;
                             GetPlayerAngle();
+                            turnTimer = 0f;
                             aiState = 3;
                         }
                     }

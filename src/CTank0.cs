@@ -242,8 +242,8 @@ public class CTank0 : MonoBehaviour {
             add = Quaternion.Euler(0, 0, (i * 90)) * myform.rotation;
             switch (i) {
                 case 0: pos = myform.TransformPoint(0, firePos, 0); break;
-                case 1: pos = myform.TransformPoint(0, -firePos, 0); break; 
-                case 2: pos = myform.TransformPoint(-firePos, 0, 0); break; 
+                case 1: pos = myform.TransformPoint(-firePos, 0, 0); break; 
+                case 2: pos = myform.TransformPoint(0, -firePos, 0); break; 
                 case 3: pos = myform.TransformPoint(firePos, 0, 0); break;
             } 
             bulletScript = Instantiate(m_Bullet, myform.position, add) as Rigidbody2D;
