@@ -54,7 +54,7 @@ public class CGameMain : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Screen.orientation=ScreenOrientation.LandscapeLeft;
 		// Ratio of screen width to the 800-pixel design width; an 1600-wide screen gives 2.0.
-		scale = (float)(Screen.width/designWidth);
+		scale = Screen.width/designWidth;
 		
 		// Reads 36 saved level flags, so openLev must hold at least 36 entries or this throws.
 		for (int i=0;i<36;i++)
@@ -74,11 +74,11 @@ public class CGameMain : MonoBehaviour
 		yield return check;
 		yield return new  WaitForSeconds(0.3f);
 		if (string.IsNullOrEmpty (check.error)) {
-			bmt.Get<CShareddate>("shardApp",bmbobjid,(CShareddate updateUser, cn.bmob.exception.BmobException e)=>{
+			bmt.Get<CShareddate>("shardApp",bmbobjid,(CShareddate shared, cn.bmob.exception.BmobException e)=>{
 				if(e != null){
 					return;
 				}
-				tdate=updateUser;
+				tdate=shared;
 			
 			});
 		}
@@ -192,8 +192,7 @@ public class CGameMain : MonoBehaviour
 			// Set before spawning the banner so a second coroutine cannot spawn it again.
 			Isover=true;
 			GameObject outtxt=Instantiate(Resources.Load("GameOvertxt", typeof(GameObject))) as GameObject;
-			Vector3 pt=GetScreenLpt();
-			outtxt.transform.position=new Vector3(0, pt.y, 0);  
+			outtxt.transform.position=new Vector3(0, GetScreenLpt().y, 0);  
 		}
 	}  
 	
@@ -281,8 +280,7 @@ public class CGameMain : MonoBehaviour
 			Camera.main.GetComponent<CEndCameraEvt>().setSp();
 			Isover=true;
 			GameObject outtxt=Instantiate(Resources.Load("EndlessOvertxt", typeof(GameObject))) as GameObject;
-			Vector3 pt=GetScreenLpt();
-			outtxt.transform.position=new Vector3(0, pt.y, 0);  
+			outtxt.transform.position=new Vector3(0, GetScreenLpt().y, 0);  
 		}	
 	}  
 	
@@ -317,10 +315,10 @@ public class CGameMain : MonoBehaviour
 		yield return new WaitForSeconds (1.9f);
 		// The spawn-point object carries the network manager in this mode and must exist, or both
 		// branches throw.
-		GameObject atank = GameObject.FindGameObjectWithTag("CreatePtTag") ;
+		GameObject spawnPt = GameObject.FindGameObjectWithTag("CreatePtTag") ;
 		if (PlayerNum>=0&&Isover==false)
 		{		
-			atank.GetComponent<CNetGameManage>().InitData();
+			spawnPt.GetComponent<CNetGameManage>().InitData();
 			
 			SetGuiText(0,PlayerNum);
 		}
@@ -328,7 +326,7 @@ public class CGameMain : MonoBehaviour
 		{
 			Isover=true;
 			
-			atank.GetComponent<CNetGameManage>().Checkwin();
+			spawnPt.GetComponent<CNetGameManage>().Checkwin();
 		}	
 	} 
 	

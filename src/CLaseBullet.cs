@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CLaseBullet : MonoBehaviour {
 	private float time=0;
-	private float x=0.1f;
+	private float scaleY=0.1f;
 	void Start () {
 
 	}	
@@ -10,11 +10,11 @@ public class CLaseBullet : MonoBehaviour {
 	void Update () 
 	{
 		time+=Time.deltaTime;
-		transform.localScale=new Vector3(1.0f,x,1.0f);
+		transform.localScale=new Vector3(1.0f,scaleY,1.0f);
 		// Lerp factor grows with time, so the beam widens fast and after 1.25 seconds snaps fully
 		// open.
-		x=Mathf.Lerp(x,1.0f,time*0.8f);
-		if(x>=0.95f)
+		scaleY=Mathf.Lerp(scaleY,1.0f,time*0.8f);
+		if(scaleY>=0.95f)
 		{
 			transform.Translate(Vector3.up* 5 * Time.deltaTime);
 		}

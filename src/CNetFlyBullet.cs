@@ -9,7 +9,7 @@ public class CNetFlyBullet : MonoBehaviour
 {
 	private GameObject[] objPlayer;
 	private Transform mThisTransform;
-	private bool bBulletState;
+	private bool bFollow;
 	// Use this for initialization
 	private void Start ()
 	{
@@ -23,13 +23,13 @@ public class CNetFlyBullet : MonoBehaviour
 	{
 		// Homing starts only after 0.2 s of straight flight.
 		yield return new WaitForSeconds(0.2f);
-		bBulletState = true;
+		bFollow = true;
 	}
 	// Update is called once per frame
 	private void Update ()
 	{
 		mThisTransform.Translate(Vector3.up *Time.deltaTime *4);
-		if (bBulletState) {
+		if (bFollow) {
 			FindEnemy ();
 		}
 	}
@@ -48,7 +48,7 @@ public class CNetFlyBullet : MonoBehaviour
 			if(Vector3.Distance(mThisTransform.position,tmpobj.transform.position) < 3.0f ){
 				// Angle in degrees from the x-axis, shifted by 90 to match the local up heading;
 				// the sign of dx picks which side.
-				float jiao = 57.29578f * Mathf.Atan((tmpobj.transform.position.y - mThisTransform.position.y)/(tmpobj.transform.position.x - mThisTransform.position.x));
+				float jiao = Mathf.Rad2Deg * Mathf.Atan((tmpobj.transform.position.y - mThisTransform.position.y)/(tmpobj.transform.position.x - mThisTransform.position.x));
 				if(tmpobj.transform.position.x - mThisTransform.position.x < 0.0f){
 					jiao+=90;
 				}else{

@@ -20,11 +20,11 @@ public class CNetGameManage : Photon.MonoBehaviour
 
     private int snid = 0; //背景音乐序号
 
-    private int inInSum = 0; //点击暂停次数 
+    private int stopPressCount = 0; //点击暂停次数 
 
-    private float yytime = 0;
+    private float stopPressTime = 0;
 
-    private bool isplayer = false;
+    private bool hostLost = false;
 
     /// <summary>
     /// Reused as two things: the shrink rate per second while playing and a timer in states 0, 2
@@ -82,9 +82,9 @@ public class CNetGameManage : Photon.MonoBehaviour
     }
 
     [RPC]
-    void Setsoundid(int bd) //将序号告诉从机
+    void Setsoundid(int id) //将序号告诉从机
     {
-        snid = bd;
+        snid = id;
     }
 
     void Initwintxt(int id) //产生赢家文字
@@ -148,18 +148,18 @@ public class CNetGameManage : Photon.MonoBehaviour
 
     void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
-        // Field order must match on both sides: scale first, then isplayer.
+        // Field order must match on both sides: scale first, then hostLost.
         if (stream.isWriting)
         {
             // 我们拥有这个对象 发送数据给其他人
             stream.SendNext(transform.localScale);
-            stream.SendNext(isplayer); 
+            stream.SendNext(hostLost); 
         }
         else
         {
             // 接受数据
             synmesc = (Vector3)stream.ReceiveNext();
-            isplayer = (bool)stream.ReceiveNext();
+            hostLost = (bool)stream.ReceiveNext();
 
         }
     }
@@ -199,10 +199,10 @@ public class CNetGameManage : Photon.MonoBehaviour
                         // Clamped at 0.01 rather than 0, so the scale never reaches zero on the x
                         // axis.
                         losc = 0.01f;
-                        // isplayer is streamed to the client, so both sides know the host lost on
+                        // hostLost is streamed to the client, so both sides know the host lost on
                         // time.
-                        isplayer = true;
-                        Findplayer(); // 取消碰撞体积
+                        hostLost = true;
+                        DisablePlayerColliders(); // 取消碰撞体积
                         Initwintxt(2); //产生失败者文字  
                         evt = 3;
                     }                    
@@ -214,12 +214,12 @@ public class CNetGameManage : Photon.MonoBehaviour
 
                 // A stop press opens a 1.2 second window; a second press inside it disconnects,
                 // otherwise the count resets.
-                if (inInSum > 0) // 请求结束中 疯狂点击强制结束
+                if (stopPressCount > 0) // 请求结束中 疯狂点击强制结束
                 {
-                    if ((yytime += Time.deltaTime) > 1.2f)
+                    if ((stopPressTime += Time.deltaTime) > 1.2f)
                     {
-                        yytime = 0;
-                        inInSum = 0;
+                        stopPressTime = 0;
+                        stopPressCount = 0;
                     }
                 }
 
@@ -249,7 +249,7 @@ public class CNetGameManage : Photon.MonoBehaviour
         }
 	}
 
-    void Findplayer() //取消玩家碰撞体积
+    void DisablePlayerColliders() //取消玩家碰撞体积
     {
         GameObject[] gb = GameObject.FindGameObjectsWithTag("Player");
 
@@ -316,9 +316,9 @@ public class CNetGameManage : Photon.MonoBehaviour
 
     void OnMasterClientSwitched(PhotonPlayer newMasterClient) //主机跳出房间
     {
-        // Here isplayer is true only if the host already lost on time, which decides between loser
+        // Here hostLost is true only if the host already lost on time, which decides between loser
         // and winner text.
-        if (isplayer) //自己是失败者
+        if (hostLost) //自己是失败者
         {
             Initwintxt(2); 
         }
@@ -331,7 +331,7 @@ public class CNetGameManage : Photon.MonoBehaviour
 
     void OnPhotonPlayerDisconnected(PhotonPlayer other) //从机通过跳出按钮断开
     {
-        if (isplayer)
+        if (hostLost)
         {
             Initwintxt(2); 
         }
@@ -378,8 +378,8 @@ public class CNetGameManage : Photon.MonoBehaviour
 
         if (evt > 0 && buttonName == "BtnStop")
         {
-            inInSum += 1;
-            if (inInSum >= 2) //两次点击
+            stopPressCount += 1;
+            if (stopPressCount >= 2) //两次点击
             {
                 PhotonNetwork.Disconnect();
                 evt = 100;

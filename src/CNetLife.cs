@@ -38,11 +38,9 @@ public class CNetLife : Photon.MonoBehaviour
         // broadcast.
         if (photonView.isMine && hit.tag == "PlayerBulletTag")
         {
-            int bdec = hit.GetComponent<CNetBullet>().GetViewId();
-
             // Skips bullets whose shooter view id is this view's, so a player's own shots do no
             // damage.
-            if(bdec != photonView.viewID )
+            if(hit.GetComponent<CNetBullet>().GetViewId() != photonView.viewID )
             {
                 DoCollision();
             }         
@@ -54,9 +52,7 @@ public class CNetLife : Photon.MonoBehaviour
         if (photonView.isMine && col.gameObject.tag == "PlayerBulletTag")
         {
 
-            int bdec = col.gameObject.GetComponent<CNetBullet>().GetViewId();
-
-            if (bdec != photonView.viewID)
+            if (col.gameObject.GetComponent<CNetBullet>().GetViewId() != photonView.viewID)
             {
                 DoCollision();
             }  
@@ -68,7 +64,7 @@ public class CNetLife : Photon.MonoBehaviour
     {
         CGameMain ums = CGameMain.Instance;
 
-        // Life goes down before the check, so a player with HpLife 0 still takes one hit and
+        // Life goes down before the check, so a player with HpLife 1 takes one hit and
         // explodes on the next.
         if ((ums.HpLife = ums.HpLife - 1) < 0) //失败 爆炸
         {

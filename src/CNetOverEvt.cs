@@ -3,7 +3,7 @@ using System.Collections;
 
 public class CNetOverEvt : MonoBehaviour {
 
-    private float rox = 0;
+    private float blinkTime = 0;
 
     void Start()
     {
@@ -29,10 +29,10 @@ public class CNetOverEvt : MonoBehaviour {
     void Update()
     {
         // Toggles the renderer every 0.3 seconds, so the text blinks with a 0.6 second period.
-        if ((rox += Time.deltaTime) > 0.3f)  //闪烁
+        if ((blinkTime += Time.deltaTime) > 0.3f)  //闪烁
         {                        
             gameObject.renderer.enabled = !gameObject.renderer.enabled;
-            rox = 0;
+            blinkTime = 0;
         }
     }
 

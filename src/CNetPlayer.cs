@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Player tank. k_pMove is its state: 0 driving in from the edge, 1 playable, 2 stopped, 3 hidden
+/// Player tank. playerState is its state: 0 driving in from the edge, 1 playable, 2 stopped, 3 hidden
 /// or dead. Only the owning client reads input, fires and moves; other clients follow the streamed
 /// pose.
 /// </summary>
@@ -13,7 +13,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	public Transform[] Eff;                   //玩家發射特效
 	public AudioClip[] m_audio;
 	private Transform thistf;                 //自身transform
-	private Transform ReloadTW;               //模塊transform
+	private Transform m_tower;                //模塊transform
 	private Transform m_arrow;                //指標transform
 	private Vector3 screenLpos;               //螢幕左下座標
 	private Vector3 screenRpos;               //螢幕右上座標
@@ -21,7 +21,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	private bool isFireing = false;           //發射按鈕狀態
 	private Vector3 realPosition = Vector3.zero;
 	private Quaternion realRotation = Quaternion.identity;
-	private int k_pMove = 0;                  //玩家狀況
+	private int playerState = 0;              //玩家狀況
 	private int x_Dir = 0;                    //玩家方向
 	private int fx_Dir = 0;                   //方向暫存
 	private int bulletState = 0;              //炮彈狀態
@@ -40,7 +40,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	{
 		anim = GetComponent<Animator> ();
 		thistf = transform;
-		ReloadTW = thistf.FindChild ("Tower");
+		m_tower = thistf.FindChild ("Tower");
 	}
 	
 	// Use this for initialization
@@ -52,7 +52,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			m_arrow = GameObject.Find ("SelectObj").transform;
 			ShowArrow();
 		} else {
-			ReloadTW.renderer.material.color = new Color(0.5f,0.5f,0.5f,0.8f);
+			m_tower.renderer.material.color = new Color(0.5f,0.5f,0.5f,0.8f);
 		}
 	}
 	
@@ -90,7 +90,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			thistf.position = Vector3.Lerp(thistf.position, realPosition, 10 * Time.deltaTime);
 			thistf.rotation = Quaternion.Lerp(thistf.rotation, realRotation, 10 * Time.deltaTime);
 		}
-		switch (k_pMove) {
+		switch (playerState) {
 		case 0:
 			DoStartMove();
 			break;
@@ -137,7 +137,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			thistf.Translate (Vector3.up * 2 * Time.deltaTime, Space.World);
 			if (thistf.localPosition.y > screenLpos.y+0.9f) {
 				gameObject.collider2D.enabled = true;
-				k_pMove = 1;
+				playerState = 1;
 			}
 			break;
 		case 1:
@@ -147,7 +147,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			thistf.Translate (Vector3.down *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.y < screenRpos.y-0.9f) {
 				gameObject.collider2D.enabled = true;
-				k_pMove = 1;
+				playerState = 1;
 			}
 			break;
 		case 2:
@@ -161,7 +161,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			thistf.Translate (Vector3.left *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.x > screenLpos.x+1.9f) {
 				gameObject.collider2D.enabled = true;
-				k_pMove = 1;
+				playerState = 1;
 			}
 			break;
 		case 3:
@@ -174,7 +174,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			thistf.Translate (Vector3.right *2* Time.deltaTime, Space.World);
 			if (thistf.localPosition.x < screenRpos.x-1.9f) {
 				gameObject.collider2D.enabled = true;
-				k_pMove = 1;
+				playerState = 1;
 			}
 			break;
 		default:
@@ -241,22 +241,22 @@ public class CNetPlayer : Photon.MonoBehaviour {
 		}
 	}
 	
-	void CheckDirImage(int itemp, int itemp2){
+	void CheckDirImage(int v0, int v1){
 		switch(x_Dir){
 		case 0:
 		case 1:
-			photonView.RPC("SettowerImage",PhotonTargets.All,itemp);
+			photonView.RPC("SettowerImage",PhotonTargets.All,v0);
 			break;
 		case 2:
 		case 3:
-			photonView.RPC("SettowerImage",PhotonTargets.All,itemp2);
+			photonView.RPC("SettowerImage",PhotonTargets.All,v1);
 			break;
 		}
 	}
 	
 	[RPC]
 	void SettowerImage(int index){
-		ReloadTW.GetComponent<CPlayerTowerCtrl> ().SetImage (index);
+		m_tower.GetComponent<CPlayerTowerCtrl> ().SetImage (index);
 	}
 	
 	/// <summary>
@@ -332,8 +332,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	void DoShoot(){
 		if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0){
 			AudioSource.PlayClipAtPoint(m_audio[0], thistf.position);
-			float shootDist = CGameMain.Instance.ShootDist;
-			photonView.RPC ("DoFire_r", PhotonTargets.All, shootDist, 0);
+			photonView.RPC ("DoFire_r", PhotonTargets.All, CGameMain.Instance.ShootDist, 0);
 			if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 				bulletnum = 0;
 				timedelay1 = 1.4f;
@@ -350,8 +349,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	bool DoSuperShoot(int type=0){
 		bool ret = false;
 		if (timedelay1<= 0 && bulletnum < CGameMain.Instance.PlayerAp && timedelay2 <= 0) {
-			float shootDist = CGameMain.Instance.ShootDist * 1.9f;
-			photonView.RPC ("DoFire_r", PhotonTargets.All, shootDist, type);
+			photonView.RPC ("DoFire_r", PhotonTargets.All, CGameMain.Instance.ShootDist * 1.9f, type);
 			ret = true;
 			if((bulletnum += 1) >= CGameMain.Instance.PlayerAp){
 				bulletnum = 0;
@@ -527,7 +525,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	/// </summary>
 	public void PlayerStop () {
 		anim.speed = 0;
-		k_pMove = 2;
+		playerState = 2;
 		timedelay1 = 0;
 		StartCoroutine (DoStopping());
 	}
@@ -535,22 +533,22 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	IEnumerator DoStopping () {
 		yield return new WaitForSeconds (8);
 		// A tank killed or hidden meanwhile stays as it is.
-		if (k_pMove != 2) yield break;
+		if (playerState != 2) yield break;
 		anim.speed = 1;
-		k_pMove = 1;
+		playerState = 1;
 		timedelay1 = 0;
 		renderer.enabled = true;
-		ReloadTW.renderer.enabled = true;
+		m_tower.renderer.enabled = true;
 	}
 	
 	public void SetThisstate () {
-		k_pMove = 3;
+		playerState = 3;
 		gameObject.renderer.enabled = false;
-		ReloadTW.renderer.enabled = false;
+		m_tower.renderer.enabled = false;
 	}
 	
 	public void SetDead () {
-		k_pMove = 3;
+		playerState = 3;
 		if (photonView.isMine == true) {
 			m_arrow.renderer.enabled = false;
 			gameObject.collider2D.enabled = false;
@@ -564,8 +562,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 			fx = Random.Range(-0.2f, 0.2f);
 			fy = Random.Range(-0.3f, 0.3f);
 			Transform thisOb;
-			Vector3 thispos = thistf.position;
-			effpos = new Vector3(thispos.x + fx, thistf.position.y + fy,0);
+			effpos = new Vector3(thistf.position.x + fx, thistf.position.y + fy,0);
 			thisOb = Instantiate (Eff [5], effpos, Quaternion.identity) as Transform;
 			thisOb.parent = thistf;
 		}
@@ -583,12 +580,11 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The Vector3 parameter shadows the fx_Dir field. Only realPosition is set, which is the pose
-	/// target remote copies ease toward.
+	/// pos goes to realPosition, the pose target remote copies ease toward.
 	/// </summary>
-	public void SetDir (int final, Vector3 fx_Dir) {
-		x_Dir = final;
-		realPosition = fx_Dir;
+	public void SetDir (int dir, Vector3 pos) {
+		x_Dir = dir;
+		realPosition = pos;
 	}
 	
 	void OnEnable () {
@@ -626,7 +622,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	void On_ButtonDown (string buttonName) {
 		// Button events reach every tank instance, so only a playable tank owned by this client
 		// changes shell type.
-		if (k_pMove == 1) {
+		if (playerState == 1) {
 			switch (buttonName) {
 			case "BtnChange":
 				if (photonView.isMine == true) {
@@ -642,7 +638,7 @@ public class CNetPlayer : Photon.MonoBehaviour {
 	}
 	
 	void On_ButtonPress (string buttonName) {
-		if (k_pMove == 1 && buttonName == "BtnFire") {
+		if (playerState == 1 && buttonName == "BtnFire") {
 			isFireing = true;
 		}
 	}

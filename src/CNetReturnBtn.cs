@@ -17,8 +17,7 @@ public class CNetReturnBtn : MonoBehaviour {
 		if(!clicked){
 			theAnimator.SetTrigger("Clicked");
 			StartCoroutine (LoadScene());
-			CNetWorkManage m_script = transform.parent.GetComponent<CNetWorkManage> ();
-			m_script.DoReturnbtn ();
+			transform.parent.GetComponent<CNetWorkManage> ().DoReturnbtn ();
 			clicked = true;
 		}
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 public class CNetSplashBullet : MonoBehaviour {
 	private float timeCount = 0;
 	private bool bBroken = false;
-	private float airtimeCount = 1;
+	private float scaleFactor = 1;
 
 	void Start () {
 		Destroy(this.gameObject, 0.35f);
@@ -14,8 +14,8 @@ public class CNetSplashBullet : MonoBehaviour {
 	
 	void Update () {
 		transform.Translate (Vector3.up * 5 * Time.deltaTime);
-		transform.localScale = new Vector3 (airtimeCount, airtimeCount, 1);
-		airtimeCount = Mathf.Lerp (airtimeCount, 0.05f, Time.deltaTime*3);
+		transform.localScale = new Vector3 (scaleFactor, scaleFactor, 1);
+		scaleFactor = Mathf.Lerp (scaleFactor, 0.05f, Time.deltaTime*3);
 		if (bBroken) {
 			timeCount += Time.deltaTime;
 			// The collider is re-enabled 0.2 s after a hit, so one overlap is not counted

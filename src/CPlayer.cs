@@ -10,7 +10,7 @@ public class CPlayer : MonoBehaviour {
 	public AudioClip[] m_audio;
 	Transform m_player;
 	Transform Ctrl;
-	Transform selfstate;
+	Transform m_arrow;
 	
 	Vector3 v3_LP;
 	Vector3 v3_RP;
@@ -29,8 +29,8 @@ public class CPlayer : MonoBehaviour {
 	float m_shoot_space=0;
 	float m_fBulletTimer=0;
 	float m_HelpTimer=0;
-	float bulletFireDelay = 4f;
-	float singlebulletFireDelay = -0.5f;
+	float bulletSpeed = 4f;
+	float y_arrow = -0.5f;
 	
 	// Use this for initialization
 	void Start () 
@@ -41,7 +41,7 @@ public class CPlayer : MonoBehaviour {
 		v3_LP = CGameMain.Instance.GetScreenLpt();
 		v3_RP = CGameMain.Instance.GetScreenRpt();
 		Ctrl = m_player.FindChild("Tower");
-		selfstate = GameObject.Find("SelectObj").transform;
+		m_arrow = GameObject.Find("SelectObj").transform;
 		ShowArrow();
 	}
 	
@@ -60,10 +60,9 @@ public class CPlayer : MonoBehaviour {
 		{
 		case 0:
 			m_player.Translate(Vector3.up * 2 * Time.deltaTime,Space.World);
-			Vector3 pos = m_player.localPosition;
 			// The collider turns on only once the tank has climbed 0.9 above the lower screen
 			// edge, so it cannot be hit while entering.
-			if(pos.y>v3_LP.y+0.9f)
+			if(m_player.localPosition.y>v3_LP.y+0.9f)
 			{
 				gameObject.collider2D.enabled = true;
 				playerstate = 1;
@@ -193,10 +192,10 @@ public class CPlayer : MonoBehaviour {
 		{
 			// The marker height steps with the weapon: id k sits at -0.5 + 0.5k, so id 1 is at 0
 			// and id 5 at 2. Passing 2 wraps to -0.5 when the id wraps to 0.
-			singlebulletFireDelay+=0.5f;
-			if(singlebulletFireDelay > 2)
+			y_arrow+=0.5f;
+			if(y_arrow > 2)
 			{
-				singlebulletFireDelay = -0.5f;	
+				y_arrow = -0.5f;	
 			}
 			// There are six weapon ids, 0 to 5, and each one owns two tower images.
 			m_BulletId = (m_BulletId+1)%6;
@@ -207,12 +206,12 @@ public class CPlayer : MonoBehaviour {
 			// The marker is hidden for the default gun, id 0.
 			if(m_BulletId>0)
 			{
-				selfstate.renderer.enabled = true;
-				selfstate.position = new Vector3(selfstate.position.x,singlebulletFireDelay,0);	
+				m_arrow.renderer.enabled = true;
+				m_arrow.position = new Vector3(m_arrow.position.x,y_arrow,0);	
 			}
 			else
 			{
-				selfstate.renderer.enabled = false;	
+				m_arrow.renderer.enabled = false;	
 			}
 		
 			AudioSource.PlayClipAtPoint(m_audio[7],Vector3.zero);	
@@ -410,21 +409,20 @@ public class CPlayer : MonoBehaviour {
 	
 	void DoFire(float dist,int type=0)
 	{
-		// bulletFireDelay is used here as the bullet speed along the facing direction.
 		Rigidbody2D tmp = Instantiate(m_Bullet[m_BulletId],m_player.position,m_player.rotation) as Rigidbody2D;
 		switch(pDir)
 		{
 		case 0:
-			tmp.velocity = new Vector2(0,bulletFireDelay);
+			tmp.velocity = new Vector2(0,bulletSpeed);
 			break;
 		case 1:
-			tmp.velocity = new Vector2(0,-bulletFireDelay);
+			tmp.velocity = new Vector2(0,-bulletSpeed);
 			break;
 		case 2:
-			tmp.velocity = new Vector2(-bulletFireDelay,0);
+			tmp.velocity = new Vector2(-bulletSpeed,0);
 			break;
 		case 3:
-			tmp.velocity = new Vector2(bulletFireDelay,0);
+			tmp.velocity = new Vector2(bulletSpeed,0);
 			break;
 		}
 		// The bullet is moved after its velocity is set, to a point 0.5 along the tank's local up,
@@ -544,23 +542,19 @@ public class CPlayer : MonoBehaviour {
 		Vector3 pos = m_player.localPosition;
 		if(pos.x < v3_LP.x+2.1f)
 		{
-			float x = v3_LP.x+2.1f;
-			m_player.localPosition = new Vector3(x,m_player.localPosition.y,m_player.localPosition.z);
+			m_player.localPosition = new Vector3(v3_LP.x+2.1f,m_player.localPosition.y,m_player.localPosition.z);
 		}
 		else if(pos.x > v3_RP.x-2.1f)
 		{	
-			float x = v3_RP.x-2.1f;
-			m_player.localPosition = new Vector3(x,m_player.localPosition.y,m_player.localPosition.z);
+			m_player.localPosition = new Vector3(v3_RP.x-2.1f,m_player.localPosition.y,m_player.localPosition.z);
 		}
 		if(pos.y < v3_LP.y+0.7f)
 		{
-			float y = v3_LP.y+0.7f;
-			m_player.localPosition = new Vector3(m_player.localPosition.x,y,m_player.localPosition.z);
+			m_player.localPosition = new Vector3(m_player.localPosition.x,v3_LP.y+0.7f,m_player.localPosition.z);
 		}
 		else if(pos.y > v3_RP.y-0.7f)
 		{	
-			float y = v3_RP.y-0.7f;
-			m_player.localPosition = new Vector3(m_player.localPosition.x,y,m_player.localPosition.z);
+			m_player.localPosition = new Vector3(m_player.localPosition.x,v3_RP.y-0.7f,m_player.localPosition.z);
 		}
 	}
 	

@@ -13,11 +13,11 @@ public class CPlayerTowerCtrl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// buff indexes sprites directly and must be within its length.
+	/// index picks from sprites directly and must be within its length.
 	/// </summary>
-	public void SetImage(int buff)
+	public void SetImage(int index)
 	{
-		mySprite.sprite=sprites[buff];
+		mySprite.sprite=sprites[index];
 		
 	}
 	
