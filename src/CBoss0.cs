@@ -20,7 +20,7 @@ public class CBoss0 : MonoBehaviour
 
     public Transform[] RayRole;
     private float TimeF;
-    private float delaydead = 0; 
+    private float shotGap = 0; 
     
     private float moveSp;   //移动速度
 
@@ -30,7 +30,7 @@ public class CBoss0 : MonoBehaviour
     /// </summary>
     private int tempaction = 0;    //1:运动中，2：停止中
     private int currframe = 0;
-    private float faretal = 0;
+    private float stateTimer = 0;
     private float stoptime;
     private bool m_LineOn;          //射线监测到有物体
     private bool bdead = false;
@@ -38,7 +38,7 @@ public class CBoss0 : MonoBehaviour
     private Vector3 m_screenrpt;
     private Animator mBoss0Ani;
     private CEnemyLife enemylife;
-    private float slowtest = 10;
+    private float smokeThreshold = 10;
 
     // Use this for initialization
     void Start()
@@ -68,7 +68,7 @@ public class CBoss0 : MonoBehaviour
         DoMove();
         // The first damage threshold is 80% of starting life; each crossing lowers it by another
         // 20%.
-        slowtest = enemylife.Life * 0.8f;
+        smokeThreshold = enemylife.Life * 0.8f;
     }
 
     void Update()
@@ -78,16 +78,16 @@ public class CBoss0 : MonoBehaviour
             case 0:     //绘制中
                 break;
             case 1:     //运动中
-                // TimeF counts down the wait between bursts, and delaydead the 0.3 s gap between
+                // TimeF counts down the wait between bursts, and shotGap the 0.3 s gap between
                 // shots.
                 if ((TimeF -= Time.deltaTime) <= 0)
                 {
                     TimeF = 0;
                 }
 
-                if ((delaydead -= Time.deltaTime) <= 0)
+                if ((shotGap -= Time.deltaTime) <= 0)
                 {
-                    delaydead = 0;
+                    shotGap = 0;
                 }
 
                 DoLinecast();
@@ -95,22 +95,22 @@ public class CBoss0 : MonoBehaviour
                 //攻击
                 DoShootEvt();
 
-                // After stoptime seconds of moving, the boss stops until faretal passes stoptime -
+                // After stoptime seconds of moving, the boss stops until stateTimer passes stoptime -
                 // 2.
-                if ((faretal += Time.deltaTime) > stoptime)
+                if ((stateTimer += Time.deltaTime) > stoptime)
                 {
                     DoStop(2);
                 }
                 break;
             case 2:         //停止中
-                // faretal is reset by DoStop, so the pause lasts stoptime - 2 seconds, which is
+                // stateTimer is reset by DoStop, so the pause lasts stoptime - 2 seconds, which is
                 // 1.1 to 8.5 s.
-                if ((faretal += Time.deltaTime) > stoptime - 2)
+                if ((stateTimer += Time.deltaTime) > stoptime - 2)
                 {
                     RunTurn();
                     stoptime = Random.Range(3.1f, 10.5f);
                     mBoss0Ani.speed = 1;
-                    faretal = 0;
+                    stateTimer = 0;
                     tempaction = 1;
                 }
 
@@ -119,9 +119,9 @@ public class CBoss0 : MonoBehaviour
                     TimeF = 0;
                 }
 
-                if ((delaydead -= Time.deltaTime) <= 0)
+                if ((shotGap -= Time.deltaTime) <= 0)
                 {
-                    delaydead = 0;
+                    shotGap = 0;
                 }
 
                 //攻击
@@ -132,8 +132,8 @@ public class CBoss0 : MonoBehaviour
                  
                 // Dying plays 16 blasts 0.3 s apart, about 4.8 s, before the score is added and
                 // the object removed.
-                if( (faretal += Time.deltaTime) >  0.3f){
-                    faretal = 0;
+                if( (stateTimer += Time.deltaTime) >  0.3f){
+                    stateTimer = 0;
                     
                     //制造随机爆炸物
                     DeadExpoled();
@@ -153,11 +153,11 @@ public class CBoss0 : MonoBehaviour
 
             case 4:
                 // State 4 ends on its own after 20 s, restarting movement and animation.
-                if ((faretal += Time.deltaTime) > 20)
+                if ((stateTimer += Time.deltaTime) > 20)
                 {
                     tempaction = 1;
                     mBoss0Ani.speed = 1;
-                    faretal = 0;
+                    stateTimer = 0;
                 }
                 break;
 
@@ -191,7 +191,7 @@ public class CBoss0 : MonoBehaviour
         switch (dir)
         {
             case 0:     //上
-                // The margins match those in CheckFrameBound, so the boss switches to moving only
+                // The margins match or exceed those in CheckFrameBound, so the boss switches to moving only
                 // once it is already inside the frame.
                 if (m_Transform.localPosition.y > m_screenlpt.y + 0.9f)
                 {
@@ -292,7 +292,7 @@ public class CBoss0 : MonoBehaviour
     void DoLinecast()
     {
         // Turns whenever the line between the two RayRole points crosses MapRoleLay.
-        m_LineOn = (bool)Physics2D.Linecast(RayRole[0].position, RayRole[1].position, 1 << LayerMask.NameToLayer("MapRoleLay"));
+        m_LineOn = Physics2D.Linecast(RayRole[0].position, RayRole[1].position, 1 << LayerMask.NameToLayer("MapRoleLay"));
 
         if (m_LineOn)
         {
@@ -304,7 +304,7 @@ public class CBoss0 : MonoBehaviour
     void DoShootEvt()
     {
         // Fires Ap shots 0.3 s apart, then waits IntervalMax before the next burst.
-        if (TimeF <= 0 && currframe < enemylife.Ap && delaydead <= 0)
+        if (TimeF <= 0 && currframe < enemylife.Ap && shotGap <= 0)
         {
 
             DoFire();
@@ -313,7 +313,7 @@ public class CBoss0 : MonoBehaviour
                 currframe = 0;
                 TimeF = enemylife.IntervalMax;
             }
-            delaydead = 0.3f;
+            shotGap = 0.3f;
         }
     }
 
@@ -409,10 +409,10 @@ public class CBoss0 : MonoBehaviour
             DoStop(3);
             currframe = 0;
         }
-        else if( enemylife.Life <= slowtest)
+        else if( enemylife.Life <= smokeThreshold)
         {
             // Example: with starting life 100, smoke bursts happen at 80, 64, 51.2 and so on.
-            slowtest *= 0.8f;
+            smokeThreshold *= 0.8f;
             enemylife.AttackColor();
             for (int i = 0; i < 2; i++)
             {
@@ -437,12 +437,12 @@ public class CBoss0 : MonoBehaviour
 
 
     //停止
-    public void DoStop(int count =2)
+    public void DoStop(int state =2)
     {
-        faretal = 0;
+        stateTimer = 0;
         mBoss0Ani.speed = 0;
-        // count chooses the next state: 2 is a pause and 3 is death.
-        tempaction = count;
+        // State 2 is a pause and 3 is death.
+        tempaction = state;
         rigidbody2D.velocity = Vector2.zero;
     }
 

@@ -195,11 +195,11 @@ public class CBoss1 : MonoBehaviour
     }
 
     //停止
-    public void DoStop(int count = 2)
+    public void DoStop(int state = 2)
     {
         delaydead = 0;
         tempani.speed = 0;
-        tempaction = count;
+        tempaction = state;
     }
 
     public void CheckDead()

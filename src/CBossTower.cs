@@ -102,7 +102,7 @@ public class CBossTower : MonoBehaviour
 	void SetAngle()
 	{
 		int point = Random.Range(0,10);
-		int idx = 0;
+		int targetAngle = 0;
 		if(point > 5)
 		{
 			if(rnded)
@@ -123,13 +123,13 @@ public class CBossTower : MonoBehaviour
 						break;
 				}
 			}
-			idx = fireAngle;
+			targetAngle = fireAngle;
 		}
 		else
 		{
-			idx = Random.Range(-150,150) + fireAngle;
+			targetAngle = Random.Range(-150,150) + fireAngle;
 		}
-		angle = Quaternion.Euler(0f,0f,idx);
+		angle = Quaternion.Euler(0f,0f,targetAngle);
 	}
 	
 	void DoShootEvt()
@@ -226,8 +226,7 @@ public class CBossTower : MonoBehaviour
 	IEnumerator DoDead()
 	{
 		yield return new WaitForSeconds(1.5f);
-		int idx = Random.Range(1,7);
-		AudioSource.PlayClipAtPoint(m_audio[idx],m_transform.position);
+		AudioSource.PlayClipAtPoint(m_audio[Random.Range(1,7)],m_transform.position);
 		Transform boom =  Instantiate(Eff[2],m_transform.position,Quaternion.identity) as Transform;
 		boom.parent = m_transform.parent;
 		CGameMain.Instance.Scroe += elife.score;
@@ -235,10 +234,10 @@ public class CBossTower : MonoBehaviour
 		Destroy(gameObject);
 	}
 	
-	public void DoStop(int i = 2)
+	public void DoStop(int state = 2)
 	{
 		timer = 0f;
-		doevt = i;
+		doevt = state;
 		transform.parent.GetComponent<CBoss1>().DoStop(4);
 	}
 }

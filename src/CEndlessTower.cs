@@ -17,7 +17,7 @@ public class CEndlessTower : MonoBehaviour
     private float y;
     private int status; //0准备;1射击中;2死亡
     private Quaternion qTarget = Quaternion.identity;
-    private int now;//当前弹药
+    private int shotsInBurst;//当前弹药
 
 
     private Transform trans;
@@ -84,12 +84,12 @@ public class CEndlessTower : MonoBehaviour
     {
         // Fires one bullet per 0.3 s until Ap shots are spent, then waits IntervalMax. With Ap = 3
         // and IntervalMax = 2, that gives three shots 0.3 s apart, then a 2 s pause.
-        if (dtShoot <= 0 && now < enelife.Ap && dtBullet <= 0)
+        if (dtShoot <= 0 && shotsInBurst < enelife.Ap && dtBullet <= 0)
         {
             DoFire();
-            if (++now >= enelife.Ap)
+            if (++shotsInBurst >= enelife.Ap)
             {
-                now = 0;
+                shotsInBurst = 0;
                 dtShoot = enelife.IntervalMax;
             }
             dtBullet = 0.3f;
@@ -109,9 +109,8 @@ public class CEndlessTower : MonoBehaviour
     {
         // Mathf.Atan covers only -90..90 degrees, so the x sign below picks the half-plane; the
         // ±90 shift turns the barrel's local up axis toward the player. Equal x divides by zero.
-        float f = 57.29578f * Mathf.Atan((target.transform.position.y - trans.position.y) / (target.transform.position.x - trans.position.x));
-        Vector3 _playerPst = target.transform.position;
-        if (_playerPst.x - trans.position.x < 0)
+        float f = Mathf.Rad2Deg * Mathf.Atan((target.transform.position.y - trans.position.y) / (target.transform.position.x - trans.position.x));
+        if (target.transform.position.x - trans.position.x < 0)
         {
             f += 90;
         }
@@ -129,9 +128,9 @@ public class CEndlessTower : MonoBehaviour
             DoHiitBullet();
         }
     }
-	void OnTriggerEnter2D(Collider2D target)
+	void OnTriggerEnter2D(Collider2D other)
 	{	
-		if(target.tag == "PlayerBulletTag" || target.tag == "HelpBTag")
+		if(other.tag == "PlayerBulletTag" || other.tag == "HelpBTag")
 		{
 			DoHiitBullet();
 		}

@@ -23,14 +23,14 @@ public class CEnemyPlane : MonoBehaviour {
     //人工智能;
     private int aiState = 0;
     private bool ishit = false;
-    private int turnMax = 50;
+    private int circleSpeed = 50;
     private int shootMax = 6;
     private int attackNum;
     private int selfdir;
 
     private Transform m_transform;
-    private Vector3 hv;
-    private Vector3 dv;
+    private Vector3 screenLpt;
+    private Vector3 screenRpt;
     private Vector3 playerpt = Vector3.zero;
     private Quaternion newRotator = Quaternion.identity;
     private GameObject player;
@@ -39,14 +39,13 @@ public class CEnemyPlane : MonoBehaviour {
     void Awake() {
         anim = GetComponent<Animator>();
         m_transform = transform;
-        hv = CGameMain.Instance.GetScreenLpt();
-        dv = CGameMain.Instance.GetScreenRpt();
+        screenLpt = CGameMain.Instance.GetScreenLpt();
+        screenRpt = CGameMain.Instance.GetScreenRpt();
         enemylife = GetComponent<CEnemyLife>();
     }
 
     void Start() {
-        // shootMax doubles as the upper bound for turn intervals and the circling period, not only
-        // a shot count.
+        // shootMax doubles as the upper bound for turn intervals and the circling period.
         turnInterval = Random.Range(0.2f, shootMax);
         if (Fllow)
         {
@@ -153,8 +152,8 @@ public class CEnemyPlane : MonoBehaviour {
                // random point at least 2 units inside the sides and 0.5 inside top and bottom.
                if ((turnTimer += Time.deltaTime) > enemylife.IntervalMax + shootMax + 3)
                {
-                   float temx = Random.Range(hv.x + 2, dv.x - 2);
-                   float temy = Random.Range(hv.y + 0.5f, dv.y - 0.5f);
+                   float temx = Random.Range(screenLpt.x + 2, screenRpt.x - 2);
+                   float temy = Random.Range(screenLpt.y + 0.5f, screenRpt.y - 0.5f);
                    playerpt = new Vector3(temx, temy, 0);
                    GetOldAngle();
                    m_transform.rotation = newRotator;
@@ -210,8 +209,8 @@ public class CEnemyPlane : MonoBehaviour {
     void DoRotoMove() {
         if (player)
         {
-            // turnMax is the circling speed in degrees per second; its sign sets the direction.
-            m_transform.RotateAround(playerpt, Vector3.forward, Time.deltaTime * turnMax);
+            // circleSpeed is the circling speed in degrees per second; its sign sets the direction.
+            m_transform.RotateAround(playerpt, Vector3.forward, Time.deltaTime * circleSpeed);
             GetPlayerAngle();
             m_transform.rotation = Quaternion.Slerp(m_transform.rotation, newRotator, Time.deltaTime * 5);
         }
@@ -225,7 +224,7 @@ public class CEnemyPlane : MonoBehaviour {
         {
             shootMax = Random.Range(1, 4);
             turnInterval = 0f;
-            turnMax *= -1;
+            circleSpeed *= -1;
         }
     
     }
@@ -244,8 +243,7 @@ public class CEnemyPlane : MonoBehaviour {
         // Atan gives -90..90 degrees; the +/-90 offset turns it into a Z rotation whose up axis
         // points at the player. Example: player straight right gives 0-90 = -90, facing +x.
         float f = Mathf.Rad2Deg * Mathf.Atan((player.transform.position.y - m_transform.position.y) / (player.transform.position.x - m_transform.position.x));
-        Vector3 pv = player.transform.position;
-        if ((pv.x - m_transform.position.x) < 0)
+        if ((player.transform.position.x - m_transform.position.x) < 0)
         {
             f = f + 90;
         }
@@ -332,27 +330,27 @@ public class CEnemyPlane : MonoBehaviour {
         switch (selfdir)
         {
             case 0:
-                // hv and dv are the screen corners from Awake; entry counts as done 0.9 units past
+                // screenLpt and screenRpt are the screen corners from Awake; entry counts as done 0.9 units past
                 // the edge vertically or 2.1 horizontally.
-                if (m_transform.localPosition.y > hv.y+0.9f)
+                if (m_transform.localPosition.y > screenLpt.y+0.9f)
                 {
                     aiState = 1;
                 }
                 break;
             case 1:
-                if (m_transform.localPosition.y < dv.y-0.9f)
+                if (m_transform.localPosition.y < screenRpt.y-0.9f)
                 {
                     aiState = 1;
                 }
                 break;
             case 2: 
-                  if(m_transform.localPosition.x<dv.x-2.1f)
+                  if(m_transform.localPosition.x<screenRpt.x-2.1f)
                   {
                       aiState = 1 ;
                   }
                 break;
             case 3:
-                  if(m_transform.localPosition.x>hv.x+2.1f)
+                  if(m_transform.localPosition.x>screenLpt.x+2.1f)
                   {
                       aiState = 1 ;
                   }
@@ -380,25 +378,25 @@ public class CEnemyPlane : MonoBehaviour {
     }
 
     void CheckFrameBound() {
-        if (m_transform.localPosition.x < hv.x + 2)
+        if (m_transform.localPosition.x < screenLpt.x + 2)
         {
             // Placed 0.1 inside the 2-unit margin so the next check does not fire again at once.
-            m_transform.localPosition = new Vector3(hv.x + 2.1f, m_transform.localPosition.y, m_transform.localPosition.z);
+            m_transform.localPosition = new Vector3(screenLpt.x + 2.1f, m_transform.localPosition.y, m_transform.localPosition.z);
             RunTurn();
         }
-        else if (m_transform.localPosition.x > dv.x - 2)
+        else if (m_transform.localPosition.x > screenRpt.x - 2)
         {
-            m_transform.localPosition = new Vector3(dv.x - 2.1f, m_transform.localPosition.y, m_transform.localPosition.z);
+            m_transform.localPosition = new Vector3(screenRpt.x - 2.1f, m_transform.localPosition.y, m_transform.localPosition.z);
             RunTurn();
         }
-        if (m_transform.localPosition.y < hv.y + 0.6f)
+        if (m_transform.localPosition.y < screenLpt.y + 0.6f)
         {
-            m_transform.localPosition = new Vector3(m_transform.localPosition.x, hv.y + 0.7f, m_transform.localPosition.z);
+            m_transform.localPosition = new Vector3(m_transform.localPosition.x, screenLpt.y + 0.7f, m_transform.localPosition.z);
             RunTurn();
         }
-        else if (m_transform.localPosition.y > dv.y - 0.6f)
+        else if (m_transform.localPosition.y > screenRpt.y - 0.6f)
         {
-            m_transform.localPosition = new Vector3(m_transform.localPosition.x, dv.y - 0.7f, m_transform.localPosition.z);
+            m_transform.localPosition = new Vector3(m_transform.localPosition.x, screenRpt.y - 0.7f, m_transform.localPosition.z);
             RunTurn();
         }
     
@@ -444,7 +442,7 @@ public class CEnemyPlane : MonoBehaviour {
         }
     }
 
-    void DoHiitBullet(bool showmsg = true) {
+    void DoHiitBullet(bool scorelike = true) {
         CEnemyLife m_enemylife = GetComponent<CEnemyLife>();
         // ishit is set only on the killing hit, so later hits during the 1.5 s death delay are
         // ignored and CurrentNum drops once.
@@ -457,7 +455,7 @@ public class CEnemyPlane : MonoBehaviour {
             DoStop(2);
             // Needs at least three clips: 0 death, 1 explosion, 2 non-lethal hit.
             AudioSource.PlayClipAtPoint(m_audio[0], Vector3.zero);
-            StartCoroutine(DoDead(showmsg));
+            StartCoroutine(DoDead(scorelike));
         }
         else
         {
@@ -466,12 +464,12 @@ public class CEnemyPlane : MonoBehaviour {
         }
     }
 
-    IEnumerator DoDead(bool istrue) {
+    IEnumerator DoDead(bool scorelike) {
         yield return new WaitForSeconds(1.5f);
         AudioSource.PlayClipAtPoint(m_audio[1], Vector3.zero);
         Instantiate(Expoled, m_transform.position, Quaternion.identity);
         Destroy(gameObject);
-        if (istrue)
+        if (scorelike)
         {
             // Imageid must be a valid index into enemyId.
             CGameMain.Instance.enemyId[enemylife.Imageid] += 1;
@@ -480,10 +478,10 @@ public class CEnemyPlane : MonoBehaviour {
     
     }
 
-    public void DoStop(int i=2) {
+    public void DoStop(int state=2) {
         turnTimer = 0f;
         anim.SetInteger("animstate", 1);
-        aiState = i;
+        aiState = state;
         rigidbody2D.velocity = Vector2.zero;
     }
 

@@ -102,9 +102,8 @@ public class CEnemyTower : MonoBehaviour
     {
         // Values 0 to 7 pick a cardinal heading (two values each); 8 to 14 aim at a random offset
         // within 150 degrees of the last cardinal heading and leave SAngle unchanged.
-        int d = Random.Range(0, 15);
         int e = 0;
-        switch (d)
+        switch (Random.Range(0, 15))
         {
             case 0://上
             case 1:
@@ -244,8 +243,7 @@ public class CEnemyTower : MonoBehaviour
 
         yield return new WaitForSeconds(1.5f);
         // Picks a death clip from indices 1 to 4; m_audio needs at least five entries.
-        int r = Random.Range(1, 5);
-        AudioSource.PlayClipAtPoint(m_audio[r], myT.position);
+        AudioSource.PlayClipAtPoint(m_audio[Random.Range(1, 5)], myT.position);
         Instantiate(Eff[2], myT.position, Quaternion.identity);
         CGameMain.Instance.Scroe += DI.score;
         Destroy(this.gameObject);

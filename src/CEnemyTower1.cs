@@ -134,8 +134,7 @@ public class CEnemyTower1 : MonoBehaviour
     void SetAngle()
     {
         // Each cardinal heading is picked by two of the eight values.
-        int d = Random.Range(0, 8);
-        switch (d)
+        switch (Random.Range(0, 8))
         {
             case 0://上
             case 1:
@@ -299,8 +298,7 @@ public class CEnemyTower1 : MonoBehaviour
 
 
         yield return new WaitForSeconds(1.5f);
-        int r = Random.Range(1, 5);
-        AudioSource.PlayClipAtPoint(m_audio[r], myT.position);
+        AudioSource.PlayClipAtPoint(m_audio[Random.Range(1, 5)], myT.position);
         Instantiate(Eff[2], myT.position, Quaternion.identity);
         CGameMain.Instance.Scroe += DI.score;
         Destroy(this.gameObject);

@@ -6,8 +6,8 @@ public class CPlayerFriend : MonoBehaviour {
 	public Transform[] RayRole;
 	public Transform RayPlayer;
 	public Transform Expoled, Smoke;
-	bool m_LeftRight;
-	bool m_Player, m_Roleobj, m_brickBarrier, m_Pot;
+	bool m_enemyHit1;
+	bool m_buildHit, m_playerHit, m_brickBarrier, m_enemyHit0;
 	bool bClearObj;
 	private Animator anim;
 	private Transform trans;
@@ -20,15 +20,15 @@ public class CPlayerFriend : MonoBehaviour {
 
 
 	/// <summary>
-	/// mConut is the state: 0 entering from the bottom, 1 roaming, 2 frozen by a skill, 3 stopped
-	/// to shoot, 4 long stop. RunSpeed holds hit points, not speed.
+	/// mState is the state: 0 entering from the bottom, 1 roaming, 2 frozen by a skill, 3 stopped
+	/// to shoot, 4 long stop.
 	/// </summary>
-	private int mConut, RunSpeed;
+	private int mState, mLife;
 	private int mDelayBullet;
 
 
 	Vector3 mLpt, mRpt;
-	private Color mays, mbays;
+	private Color mNormalColor, mHitColor;
 
 	// fire
 	float m_shootTimer;
@@ -55,10 +55,10 @@ public class CPlayerFriend : MonoBehaviour {
 
 	void Start(){
 		m_RandRuntime = Random.Range(0.6f,6.1f);
-		mays = GetComponent<SpriteRenderer>().color;
-		mbays = new Color(mays.r,0f, 0f, 0.5f);
+		mNormalColor = GetComponent<SpriteRenderer>().color;
+		mHitColor = new Color(mNormalColor.r,0f, 0f, 0.5f);
 		// Hit points and shots per burst come from CGameMain.
-		RunSpeed=CGameMain.Instance.HpLife; 
+		mLife=CGameMain.Instance.HpLife; 
 		mBulletCount = CGameMain.Instance.PlayerAp;
 			
 	}
@@ -96,7 +96,7 @@ public class CPlayerFriend : MonoBehaviour {
 	void Update () {
 		// Case 2 never returns to roaming by itself. Only calling DoStop with another state
 		// changes it.
-		switch (mConut) {
+		switch (mState) {
 		case 0:
 			break;
 		case 1:
@@ -129,7 +129,7 @@ public class CPlayerFriend : MonoBehaviour {
 			if((m_Timerun+=Time.deltaTime)>3f){
 				RunTurn();
 				// back to normal
-				mConut=1;
+				mState=1;
 				anim.speed =1f;
 				m_Timerun =0f;
 			}
@@ -138,7 +138,7 @@ public class CPlayerFriend : MonoBehaviour {
 			if((m_Timerun+=Time.deltaTime)>8f){
 				RunTurn();
 				// back to normal
-				mConut=1;
+				mState=1;
 				anim.speed =1f;
 				m_Timerun =0f;
 			}
@@ -148,13 +148,13 @@ public class CPlayerFriend : MonoBehaviour {
 
 	// physical
 	void FixedUpdate(){
-		switch (mConut) {
+		switch (mState) {
 		case 0:
 			// The collider turns on only once the tank is 0.9 above the bottom edge, so it can't
 			// be hit or block while entering.
 			if(trans.localPosition.y > mLpt.y+0.9f){
 				gameObject.collider2D.enabled = true;
-				mConut=1;
+				mState=1;
 			}
 			break;
 		case 1:
@@ -213,33 +213,33 @@ public class CPlayerFriend : MonoBehaviour {
 	// Linecast
 	// ----------------------------------------------------------
 	void DoLinecast(){
-		m_Player = (bool)Physics2D.Linecast(RayRole[0].position, 
-		                                    RayRole[1].position,
-		                                    1<<LayerMask.NameToLayer("BuildLayer"));
+		m_buildHit = Physics2D.Linecast(RayRole[0].position, 
+		                               RayRole[1].position,
+		                               1<<LayerMask.NameToLayer("BuildLayer"));
 		// sign 2
-		m_Roleobj = (bool)Physics2D.Linecast(RayRole[0].position, 
-		                                     RayRole[1].position,
-		                                     1<<LayerMask.NameToLayer("PlayerLay"));
+		m_playerHit = Physics2D.Linecast(RayRole[0].position, 
+		                                RayRole[1].position,
+		                                1<<LayerMask.NameToLayer("PlayerLay"));
 		
 		// stop others
-		if(m_Player || m_Roleobj){
+		if(m_buildHit || m_playerHit){
 			RunTurn();
 			return;
 		}
 		// sign 3
-		m_brickBarrier = (bool)Physics2D.Linecast(RayRole[0].position, 
-		                                          RayRole[1].position,
-		                                          1<<LayerMask.NameToLayer("BrickLay"));
+		m_brickBarrier = Physics2D.Linecast(RayRole[0].position, 
+		                                   RayRole[1].position,
+		                                   1<<LayerMask.NameToLayer("BrickLay"));
 		// sign 1
-		m_Pot = (bool)Physics2D.Linecast(RayRole[0].position, 
-		                                 RayPlayer.position,
-		                                 1<<LayerMask.NameToLayer("MapRoleLay"));
-		m_LeftRight = (bool)Physics2D.Linecast(RayRole[1].position, 
-		                                       RayPlayer.position,
-		                                       1<<LayerMask.NameToLayer("MapRoleLay"));
+		m_enemyHit0 = Physics2D.Linecast(RayRole[0].position, 
+		                                RayPlayer.position,
+		                                1<<LayerMask.NameToLayer("MapRoleLay"));
+		m_enemyHit1 = Physics2D.Linecast(RayRole[1].position, 
+		                                RayPlayer.position,
+		                                1<<LayerMask.NameToLayer("MapRoleLay"));
 		
 		// stop and shoot
-		if((m_Pot || m_LeftRight || m_brickBarrier)){
+		if((m_enemyHit0 || m_enemyHit1 || m_brickBarrier)){
 			DoStop(3);
 			return;
 		}
@@ -303,7 +303,7 @@ public class CPlayerFriend : MonoBehaviour {
 	}
 	// hit bullet
 	void DoHiitBullet(){
-		if((RunSpeed-=1)<=0){
+		if((mLife-=1)<=0){
 			// dead
 			int clipIndex = Random.Range(1,6);
 			AudioSource.PlayClipAtPoint(m_audio[clipIndex],trans.position);
@@ -312,14 +312,14 @@ public class CPlayerFriend : MonoBehaviour {
 			Destroy(gameObject);
 		}else{
 			// A 0.1 s red, half-transparent flash marks a hit that didn't kill.
-			renderer.material.color = mbays;
+			renderer.material.color = mHitColor;
 			StartCoroutine(DoColor());
 		}
 	}
 	// 受影响效果
 	IEnumerator DoColor(){
 		yield return new WaitForSeconds(0.1f);
-		renderer.material.color = mays;
+		renderer.material.color = mNormalColor;
 	}
 	// --------------------------------------------------------
 	// 技能效果
@@ -327,7 +327,7 @@ public class CPlayerFriend : MonoBehaviour {
 	public void DoStop(int state=2){
 		m_Timerun =0f;
 		anim.speed =0f;
-		mConut=state;
+		mState=state;
 		rigidbody2D.velocity = Vector2.zero;
 	}
 }

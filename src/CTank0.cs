@@ -37,7 +37,7 @@ public class CTank0 : MonoBehaviour {
     private int runstate=0;//运行状态
     private int lastDir=0;//上次方向
     private int TurnMax = 6;//转向最大次数
-    private int turnInd = 0;//转向次数
+    private int burstCount = 0;//连发次数
 
     private Animator anim;
     private Transform myform;
@@ -189,11 +189,11 @@ public class CTank0 : MonoBehaviour {
     //射击事件
     void DoShootEvt() {
         // A burst is Ap shots spaced 0.3 s apart; after the last shot of a burst, the longer
-        // IntervalMax cooldown starts and turnInd resets to 0.
-        if (IntervalTime <= 0 && turnInd < myEnemyLife.Ap && bulletIntevalTime <= 0) {
+        // IntervalMax cooldown starts and burstCount resets to 0.
+        if (IntervalTime <= 0 && burstCount < myEnemyLife.Ap && bulletIntevalTime <= 0) {
             FireShooting();
-            if (++turnInd >= myEnemyLife.Ap) {
-                turnInd = 0;
+            if (++burstCount >= myEnemyLife.Ap) {
+                burstCount = 0;
                 IntervalTime = myEnemyLife.IntervalMax;
             }
             bulletIntevalTime = 0.3f;
@@ -383,7 +383,7 @@ public class CTank0 : MonoBehaviour {
             turnTimeMax = Random.Range(0.2f, TurnMax);
             turnTime = 0;
             // Cycles the upper bound of the next random turn delay through 1..7: from the start
-            // value 6 it goes 6 -> 7 -> 2 -> 3 -> ... -> 7 -> 1 -> 2, so turn rhythm keeps
+            // value 6 it goes 6 -> 1 -> 3 -> 5 -> 7 -> 2 -> 4 -> 6, so turn rhythm keeps
             // changing.
             TurnMax = (TurnMax + 1) % 7 + 1;
         }
@@ -440,7 +440,7 @@ public class CTank0 : MonoBehaviour {
     }
 
     //死亡处理
-    IEnumerator DoDead(bool flag) {
+    IEnumerator DoDead(bool scorelike) {
         // The random delay of up to 0.3 s staggers tanks that die at the same moment.
         yield return new WaitForSeconds(Random.Range(0.01f, 0.3f));
         AudioSource.PlayClipAtPoint(m_audio[0],  Vector3.zero);
@@ -467,13 +467,12 @@ public class CTank0 : MonoBehaviour {
                 break;
         }
 
-        float posIndex = Random.Range(0.1f, 359.5f);
-        Transform effectTransform = Instantiate(HoldEx, myform.position, Quaternion.Euler(0, 0, posIndex)) as Transform;
+        Transform effectTransform = Instantiate(HoldEx, myform.position, Quaternion.Euler(0, 0, Random.Range(0.1f, 359.5f))) as Transform;
         effectTransform.localScale = new Vector3(scal, scal, 1);
 
         // Score, kill count and item drop are given only for deaths caused by player bullets; a
         // kill by a friendly bomb gives none of them.
-        if (flag) { 
+        if (scorelike) { 
             CGameMain.Instance.enemyId[myEnemyLife.Imageid]++;
             CGameMain.Instance.Scroe += myEnemyLife.score;
             CreatItem();
@@ -495,7 +494,7 @@ public class CTank0 : MonoBehaviour {
         
     }
 
-    void DoHiitBullet(bool flag=true) {
+    void DoHiitBullet(bool scorelike=true) {
         CEnemyLife myEnemyLife = GetComponent<CEnemyLife>();
         // CurrentNum goes down only once per tank, since IsDead blocks any further hits.
         if ((--myEnemyLife.Life) <= 0) { 
@@ -505,7 +504,7 @@ public class CTank0 : MonoBehaviour {
             // The default DoStop(2) puts the tank in a state that Update and FixedUpdate both
             // ignore, which freezes it while the death coroutine runs.
             DoStop();
-            StartCoroutine(DoDead(flag));
+            StartCoroutine(DoDead(scorelike));
         }
         else {
             myEnemyLife.AttackColor(); 
@@ -540,10 +539,10 @@ public class CTank0 : MonoBehaviour {
             AudioSource.PlayClipAtPoint(m_audio[2],  Vector3.zero);
         }
     }
-    public void DoStop(int num=2) {
+    public void DoStop(int state=2) {
         turnTime = 0;
         anim.speed = 0f;
-        runstate = num;
+        runstate = state;
         rigidbody2D.velocity = Vector2.zero;
     }
 }

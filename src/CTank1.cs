@@ -25,31 +25,31 @@ public class CTank1 : MonoBehaviour {
 	private float fire;                 //射击时间
 	private float timer;
 	private float timeLineturnState;
-	private float Sea;
+	private float atkDirTimer;
 	private bool m_bHit;                //是否被子弹打上
 	private bool m_btouchWall;            //是否碰到墙
 	private bool m_btouchCustom;
 	private bool istouchBrick;
 	private bool istouchBrickUp;
 	private int m_movestate;     //敌人移动状态。。 0--在地图外。1、在地图内。。2、停止。。 3了解坦克，追踪中
-	private int dididi;             //方向控制
+	private int m_dir;             //方向控制
 	private int fired = 0;                //射击个数
 	private Animator anim;
-	private Transform m_child;
+	private Transform m_transform;
 	private Vector3 ltPoint;            //左下角点
 	private Vector3 rtPoint;            //右上角点
 	CEnemyLife Life;
-	private Color oldlife;
-	private Color newLife;
-	private Color eatLife;
+	private Color oldColor;
+	private Color hitColor;
+	private Color eatFlashColor;
 	private int m_atkDirest = 4; //攻击器范围
 	Quaternion _targetqua = Quaternion.identity;
 
 	#region init
 	void Awake () {              //最先初始化
 
-		m_child = transform;
-		Child = m_child.FindChild ("Tank5");
+		m_transform = transform;
+		Child = m_transform.FindChild ("Tank5");
 		anim = Child.GetComponent<Animator> ();
 		ltPoint = CGameMain.Instance.GetScreenLpt ();
 		rtPoint = CGameMain.Instance.GetScreenRpt ();
@@ -58,24 +58,24 @@ public class CTank1 : MonoBehaviour {
 	}
 	void Start () {
 		timeLineturnState = Random.Range (0.6f, 6.1f);
-		tower = m_child.FindChild ("tower");
+		tower = m_transform.FindChild ("tower");
 		if (ob == null) {
 			ob = GameObject.FindGameObjectWithTag ("Player");
 		}
 		// The original sprite color is captured here, and both flash coroutines restore it.
-		oldlife = Child.GetComponent<SpriteRenderer> ().color;
+		oldColor = Child.GetComponent<SpriteRenderer> ().color;
 		// Hit flash keeps red and halves alpha. The eat flash also keeps green.
-		newLife = new Color (oldlife.r, 0f, 0f, 0.5f);
-		eatLife = new Color (oldlife.r, oldlife.g, 0f, 0.5f);
+		hitColor = new Color (oldColor.r, 0f, 0f, 0.5f);
+		eatFlashColor = new Color (oldColor.r, oldColor.g, 0f, 0.5f);
 	}
 
 	public void SetthisDir(int giveDir)
 	{
-		dididi = giveDir;
+		m_dir = giveDir;
 		switch (giveDir) {
 		case 0:           //上
 			{
-				m_child.rotation = Quaternion.identity;
+				m_transform.rotation = Quaternion.identity;
 			
 				GetComponent<Rigidbody2D>().velocity = new Vector2(0, Life.speed);
 				SetAnim (1);
@@ -83,7 +83,7 @@ public class CTank1 : MonoBehaviour {
 			}
 		case 1:      //下
 			{
-				m_child.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 180f));
+				m_transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 180f));
 			
 				GetComponent<Rigidbody2D>().velocity = new Vector2(0, -Life.speed);
 				SetAnim (1);
@@ -91,7 +91,7 @@ public class CTank1 : MonoBehaviour {
 			}
 		case 2:     //左
 			{
-				m_child.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 90f));
+				m_transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 90f));
 				// Left and right share one animation. The x scale mirrors the sprite for the right
 				// direction.
 				Child.localScale =new Vector3(1f, 1f, 1f);
@@ -100,7 +100,7 @@ public class CTank1 : MonoBehaviour {
 				break;
 			}
 		case 3: //右
-			m_child.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 270f));
+			m_transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 270f));
 
 			Child.localScale =new Vector3(-1f, 1f, 1f);
 
@@ -173,13 +173,13 @@ public class CTank1 : MonoBehaviour {
 					ob=GameObject.FindGameObjectWithTag("Player");
 				}
 			}
-			if((Sea+=Time.deltaTime)>10f)
+			if((atkDirTimer+=Time.deltaTime)>10f)
 			{
 				// Cycles the attack range through 1..4: 4 becomes 2, 2 becomes 4, 1 becomes 3, 3
 				// becomes 1. State 6 then realigns the tower before driving resumes.
 				m_atkDirest=(m_atkDirest+1)%4+1; //范围
 				m_movestate=6;//转
-				Sea=0;
+				atkDirTimer=0;
 			}
 			break;
 		case 4:
@@ -259,33 +259,29 @@ public class CTank1 : MonoBehaviour {
 
 	private void CheckthisOnMap()  //在地图外 检查
 	{
-		switch (dididi) {
+		switch (m_dir) {
 		case 0:      //上
-			Vector3 _localPosCheckUP=transform.localPosition;
 			// Entry margins match or exceed the CheckFrameBound limits (2.1 horizontal, 0.9
 			// against 0.6 vertical), so a tank entering state 1 is not clamped and turned at once.
-			if(_localPosCheckUP.y>ltPoint.y+0.9f)
+			if(transform.localPosition.y>ltPoint.y+0.9f)
 			{
 				m_movestate = 1;
 			}
 			break;
 		case 1:      //下
-			Vector3 _localPosCheckDown=transform.localPosition;
-			if(_localPosCheckDown.y<rtPoint.y-0.9f)
+			if(transform.localPosition.y<rtPoint.y-0.9f)
 			{
 				m_movestate = 1;
 			}
 			break;
 		case 2:      //左
-			Vector3 _localPosCheckLeft=transform.localPosition;
-			if(_localPosCheckLeft.x<rtPoint.x-2.1f)
+			if(transform.localPosition.x<rtPoint.x-2.1f)
 			{
 				m_movestate = 1;
 			}
 			break;
 		case 3:      //右
-			Vector3 _localPosCheckRight=transform.localPosition;
-			if(_localPosCheckRight.x>ltPoint.x+2.1f)
+			if(transform.localPosition.x>ltPoint.x+2.1f)
 			{
 				m_movestate = 1;
 			}
@@ -315,9 +311,9 @@ public class CTank1 : MonoBehaviour {
 					GetPlayerAngle();
 					DoStop (3);
 				} else {
-					if ((Sea += Time.deltaTime) > 20f) {
+					if ((atkDirTimer += Time.deltaTime) > 20f) {
 						m_atkDirest = (m_atkDirest+1)%4+1;
-						Sea = 0;
+						atkDirTimer = 0;
 					}
 				}
 			}else{
@@ -343,17 +339,17 @@ public class CTank1 : MonoBehaviour {
 	}
 	
 	private void GetPlayerAngle(){
-		// 57.29578 converts radians to degrees. Atan only covers -90..90, so ±90 is added by the
+		// Mathf.Rad2Deg converts radians to degrees. Atan only covers -90..90, so ±90 is added by the
 		// sign of dx to aim the tower's up axis, where bullets leave. Example: player straight to
 		// the right gives 0 - 90 = -90.
-		float _targetzfetAngle=57.29578f*Mathf.Atan((ob.transform.position.y-transform.position.y)/(ob.transform.position.x-transform.position.x));
+		float _targetAngle=Mathf.Rad2Deg*Mathf.Atan((ob.transform.position.y-transform.position.y)/(ob.transform.position.x-transform.position.x));
 		if(ob.transform.position.x-transform.position.x<0)
 		{
-			_targetzfetAngle+=90;
+			_targetAngle+=90;
 		}else{
-			_targetzfetAngle-=90;
+			_targetAngle-=90;
 		}
-		_targetqua=Quaternion.Euler(new Vector3(0f,0f,_targetzfetAngle));
+		_targetqua=Quaternion.Euler(new Vector3(0f,0f,_targetAngle));
 	}
 
 	private void DoTimeTurn()       //随机转向
@@ -368,35 +364,31 @@ public class CTank1 : MonoBehaviour {
 	
 	private void RunTurn()          //坦克转向
 	{
-		dididi = Random.Range (0, 4);
-		SetthisDir (dididi);
+		m_dir = Random.Range (0, 4);
+		SetthisDir (m_dir);
 	}
 	
 	private void CheckFrameBound()            //检查是否碰到边界，检查是否出界
 	{
 		//检查左右边界
-		Vector3 _localPosCheckLeft = transform.localPosition;
-		if (_localPosCheckLeft.x < ltPoint.x + 2f) {
+		if (transform.localPosition.x < ltPoint.x + 2f) {
 			// Pushed 0.1 further in than the 2f trigger so the same bound does not fire again on
 			// the next physics step.
 			transform.localPosition = new Vector3 (ltPoint.x + 2.1f, transform.localPosition.y, transform.localPosition.z);
 			RunTurn ();
 		} else {
-			Vector3 _localPosCheckRight = transform.localPosition;
-			if (_localPosCheckRight.x > rtPoint.x - 2f) {
+			if (transform.localPosition.x > rtPoint.x - 2f) {
 				transform.localPosition = new Vector3 (rtPoint.x - 2.1f, transform.localPosition.y, transform.localPosition.z);
 				RunTurn ();
 			}
 		}
 		//检查上下边界
-		Vector3 _localPosCheckUp = transform.localPosition;
-		if (_localPosCheckUp.y < ltPoint.y + 0.6f) {
+		if (transform.localPosition.y < ltPoint.y + 0.6f) {
 			transform.localPosition = new Vector3 (transform.localPosition.x, ltPoint.y + 0.7f, transform.localPosition.z);
 			RunTurn ();
 		} else {
-			Vector3 _localPosCheckDown=transform.localPosition;
 
-			if (_localPosCheckDown.y> rtPoint.y - 0.6f) {
+			if (transform.localPosition.y> rtPoint.y - 0.6f) {
 				transform.localPosition = new Vector3 (transform.localPosition.x, rtPoint.y - 0.7f, transform.localPosition.z);
 				RunTurn ();
 			}
@@ -418,22 +410,22 @@ public class CTank1 : MonoBehaviour {
 			}
 		}
 	}
-	private void OnCollisionEnter2D(Collision2D  ob)
+	private void OnCollisionEnter2D(Collision2D  other)
 	{
-		if(ob.gameObject.tag =="PlayerBulletTag"){			
+		if(other.gameObject.tag =="PlayerBulletTag"){			
 			if(m_bHit == false){
 				DoHiitBullet();
 			}
 		}
 	}
-	private void OnTriggerEnter2D(Collider2D ob)
+	private void OnTriggerEnter2D(Collider2D other)
 	{
 		
-		if(ob.tag == "PlayerBulletTag"){
+		if(other.tag == "PlayerBulletTag"){
 			if(m_bHit == false){
 				DoHiitBullet();
 			}
-		} else if(ob.tag == "HelpBTag"){
+		} else if(other.tag == "HelpBTag"){
 			if(m_bHit == false){
 				// HelpBTag kills pass false, so they add no score, no kill count and no drop.
 				DoHiitBullet(false);
@@ -455,8 +447,8 @@ public class CTank1 : MonoBehaviour {
 		} else {
 			AudioSource.PlayClipAtPoint (m_audio[3], Vector3.zero);
 
-			Child.renderer.material.color = newLife;
-			tower.renderer.material.color = newLife;
+			Child.renderer.material.color = hitColor;
+			tower.renderer.material.color = hitColor;
 			StartCoroutine(DoColor());
 		}
 	
@@ -465,17 +457,16 @@ public class CTank1 : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.1f);
 		
-		Child.renderer.material.color = oldlife;
-		tower.renderer.material.color = oldlife;
+		Child.renderer.material.color = oldColor;
+		tower.renderer.material.color = oldColor;
 		
 		
 	}
 
-	private IEnumerator DoDead(bool sgtr=true)   //爆炸 
+	private IEnumerator DoDead(bool scorelike=true)   //爆炸 
 	{
 		// A random 0.01 to 0.3 s delay staggers explosion sounds when several tanks die together.
-		float _timeer=Random.Range(0.01f,0.3f);
-		yield return new WaitForSeconds(_timeer);         //延时
+		yield return new WaitForSeconds(Random.Range(0.01f,0.3f));         //延时
 		AudioSource.PlayClipAtPoint (m_audio[0], Vector3.zero);                 //爆炸声 
 
 		yield return new WaitForSeconds(1.5f);         //延时
@@ -484,9 +475,8 @@ public class CTank1 : MonoBehaviour {
 		// Destroy takes effect after the current frame, so transform.position and Life are still
 		// readable below.
 		Destroy (gameObject);            //销毁自己
-		float m_orolls= Random.Range(0.1f,359.5f);     //随机角度
-		Instantiate(HoldEx, transform.position, Quaternion.Euler(new Vector3(0, 0, m_orolls)));
-		if (sgtr){
+		Instantiate(HoldEx, transform.position, Quaternion.Euler(new Vector3(0, 0, Random.Range(0.1f,359.5f))));     //随机角度
+		if (scorelike){
 			CGameMain.Instance.enemyId [Life.Imageid]++;
 			CGameMain.Instance.Scroe += Life.score;
 			CreatItem();   //掉落道具
@@ -504,16 +494,16 @@ public class CTank1 : MonoBehaviour {
 	public void EatColor()
 	{
 		
-		Child.renderer.material.color = eatLife;
-		tower.renderer.material.color = eatLife;
+		Child.renderer.material.color = eatFlashColor;
+		tower.renderer.material.color = eatFlashColor;
 		StartCoroutine(DoEatColor());
 	}
 	IEnumerator DoEatColor()
 	{
 		yield return new WaitForSeconds(0.15f);
 		
-		Child.renderer.material.color = oldlife;
-		tower.renderer.material.color = oldlife;
+		Child.renderer.material.color = oldColor;
+		tower.renderer.material.color = oldColor;
 		
 		
 	}

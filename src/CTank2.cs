@@ -30,7 +30,7 @@ public class CTank2 : MonoBehaviour
     private Transform tokenTrans;
     private Vector3 ptLeftPanel;
     private Vector3 ptRightPanel;
-    private CEnemyLife m_tankTiga;
+    private CEnemyLife m_enemyLife;
     // Use this for initialization
     void Awake()
     {
@@ -42,7 +42,7 @@ public class CTank2 : MonoBehaviour
         tokenTrans = this.transform;
         ptLeftPanel = CGameMain.Instance.GetScreenLpt();
         ptRightPanel = CGameMain.Instance.GetScreenRpt();
-        m_tankTiga = GetComponent<CEnemyLife>();
+        m_enemyLife = GetComponent<CEnemyLife>();
     }
     void Start()
     {
@@ -57,12 +57,12 @@ public class CTank2 : MonoBehaviour
         {
             case 0://上
                 tokenTrans.rotation = Quaternion.identity;
-                this.rigidbody2D.velocity = new Vector2(0, m_tankTiga.speed);
+                this.rigidbody2D.velocity = new Vector2(0, m_enemyLife.speed);
                 this.SetAnim(1);
                 break;
             case 1://下
                 tokenTrans.rotation = Quaternion.Euler(0, 0, 180);
-                this.rigidbody2D.velocity = new Vector2(0, -m_tankTiga.speed);
+                this.rigidbody2D.velocity = new Vector2(0, -m_enemyLife.speed);
                 this.SetAnim(1);
                 break;
             case 2://左
@@ -70,13 +70,13 @@ public class CTank2 : MonoBehaviour
                 // Left and right also flip the x scale so the side-view animation (state 0) faces
                 // the way of travel; up and down keep whatever scale was last set.
                 tokenTrans.localScale = new Vector3(1, 1 , 1);
-                this.rigidbody2D.velocity = new Vector2(-m_tankTiga.speed, 0);
+                this.rigidbody2D.velocity = new Vector2(-m_enemyLife.speed, 0);
                 this.SetAnim(0);
                 break;
             case 3: //右
                 tokenTrans.rotation = Quaternion.Euler(0, 0, 270);
                 tokenTrans.localScale = new Vector3(-1, 1, 1);
-                this.rigidbody2D.velocity = new Vector2(m_tankTiga.speed, 0);
+                this.rigidbody2D.velocity = new Vector2(m_enemyLife.speed, 0);
                 this.SetAnim(0);
                 break;
         }
@@ -136,9 +136,9 @@ public class CTank2 : MonoBehaviour
         }
     }
     //设置表演
-    private void SetAnim(int dir)
+    private void SetAnim(int state)
     {
-        m_Animator.SetInteger("animstate", dir);
+        m_Animator.SetInteger("animstate", state);
     }
     //行走射击
     void DoShootEvt()
@@ -146,7 +146,7 @@ public class CTank2 : MonoBehaviour
         // A burst fires Ap shots spaced 0.3 seconds apart by m_ChsTime, then waits IntervalMax
         // seconds. For example, with Ap 3 and IntervalMax 2 the shots come at 0, 0.3 and 0.6
         // seconds and the next burst starts about 2.6 seconds later.
-        if ((m_shootTime <= 0 && m_intShotFinish < m_tankTiga.Ap) && m_ChsTime <= 0)
+        if ((m_shootTime <= 0 && m_intShotFinish < m_enemyLife.Ap) && m_ChsTime <= 0)
         {           
             //播放声音
             AudioSource.PlayClipAtPoint(m_audio[4], Vector3.zero);
@@ -154,10 +154,10 @@ public class CTank2 : MonoBehaviour
             Instantiate(m_Bullet, tokenTrans.position, Quaternion.identity);
             // When the last shot of a burst has fired, the counter resets and the long cooldown
             // starts.
-            if((++m_intShotFinish) >= m_tankTiga.Ap)
+            if((++m_intShotFinish) >= m_enemyLife.Ap)
             {
                 m_intShotFinish = 0;
-                m_shootTime = m_tankTiga.IntervalMax;
+                m_shootTime = m_enemyLife.IntervalMax;
             }
             m_ChsTime = 0.3f;
         }
@@ -277,7 +277,7 @@ public class CTank2 : MonoBehaviour
             float fX = 0.0f;
             float fY = 0.0f;
             Vector3 vPosition = Vector3.zero;
-            Transform sinFly;
+            Transform smoke;
             // Two smoke puffs are parented to the tank, so they move with it and are destroyed
             // with it when the tank object goes.
             for (int i = 0; i < 2; i++)
@@ -285,8 +285,8 @@ public class CTank2 : MonoBehaviour
                 fX = Random.Range(-0.25f, 0.25f);
                 fY = Random.Range(-0.35f, 0.35f);
                 vPosition = new Vector3(this.tokenTrans.position.x + fX, this.tokenTrans.position.y + fY, 0);
-                sinFly = Instantiate(Deadsmoke, vPosition, Quaternion.identity) as Transform;
-                sinFly.parent = this.tokenTrans;
+                smoke = Instantiate(Deadsmoke, vPosition, Quaternion.identity) as Transform;
+                smoke.parent = this.tokenTrans;
             }
         }
     }
@@ -316,11 +316,11 @@ public class CTank2 : MonoBehaviour
     }
 
     //碰撞检测
-    void DoHiitBullet(bool bullectr = true)
+    void DoHiitBullet(bool scorelike = true)
     {
         CEnemyLife mt = GetComponent<CEnemyLife>();
         // Life is decremented on the CEnemyLife component, which is the same component cached in
-        // m_tankTiga.
+        // m_enemyLife.
         if ((--mt.Life) <= 0)
         {
             // CurrentNum drops at the moment of the killing hit, about 1.5 to 1.8 seconds before
@@ -331,16 +331,16 @@ public class CTank2 : MonoBehaviour
             // State 2 stops Update and FixedUpdate logic, so the dying tank neither moves nor
             // shoots.
             DoStop(2);
-            this.StartCoroutine(DoDead(bullectr));            
+            this.StartCoroutine(DoDead(scorelike));            
         }
         else
         {
             AudioSource.PlayClipAtPoint(m_audio[3], Vector3.zero);
-            m_tankTiga.AttackColor();
+            m_enemyLife.AttackColor();
         }
     }
     //碰撞检测Coroutine
-    IEnumerator DoDead(bool m_dr)
+    IEnumerator DoDead(bool scorelike)
     {
         yield return new WaitForSeconds(Random.Range(0.01f, 0.3f));
         AudioSource.PlayClipAtPoint(m_audio[0], Vector3.zero);
@@ -354,10 +354,10 @@ public class CTank2 : MonoBehaviour
         Destroy(gameObject);
         float angle = Random.Range(0.1f, 359.5f);
         Instantiate(Deadholdex, tokenTrans.position, Quaternion.Euler(0, 0, angle));
-        if (m_dr)
+        if (scorelike)
         {
-            CGameMain.Instance.enemyId[m_tankTiga.Imageid]++;
-            CGameMain.Instance.Scroe += m_tankTiga.score;
+            CGameMain.Instance.enemyId[m_enemyLife.Imageid]++;
+            CGameMain.Instance.Scroe += m_enemyLife.score;
             this.CreatItem();
         }
         yield return new WaitForSeconds(0);

@@ -15,7 +15,7 @@ public class CTank3 : MonoBehaviour
     public Transform HoldEx;
     public Transform[] Things;
     public AudioClip[] m_audio;
-    private float m_shootTime;
+    private float m_aimTime;
     private float m_ChsTime;
     private float m_ChstureTime;
     private bool m_Status;
@@ -32,7 +32,7 @@ public class CTank3 : MonoBehaviour
     private Transform HitTrans;
     private Vector3 ptLeftPanel;
     private Vector3 ptRightPanel;
-    private CEnemyLife m_tankTiga;
+    private CEnemyLife m_enemyLife;
     // Use this for initialization
     void Awake()
     {
@@ -41,7 +41,7 @@ public class CTank3 : MonoBehaviour
         tokenTrans = this.transform;
         ptLeftPanel = CGameMain.Instance.GetScreenLpt();
         ptRightPanel = CGameMain.Instance.GetScreenRpt();
-        m_tankTiga = GetComponent<CEnemyLife>();
+        m_enemyLife = GetComponent<CEnemyLife>();
     }
     void Start()
     {
@@ -57,24 +57,24 @@ public class CTank3 : MonoBehaviour
         {
             case 0://上
                 tokenTrans.rotation = Quaternion.identity;
-                this.rigidbody2D.velocity = new Vector2(0, m_tankTiga.speed);
+                this.rigidbody2D.velocity = new Vector2(0, m_enemyLife.speed);
                 this.SetAnim(1);
                 break;
             case 1://下
                 tokenTrans.rotation = Quaternion.Euler(0, 0, 180);
-                this.rigidbody2D.velocity = new Vector2(0, -m_tankTiga.speed);
+                this.rigidbody2D.velocity = new Vector2(0, -m_enemyLife.speed);
                 this.SetAnim(1);
                 break;
             case 2://左
                 tokenTrans.rotation = Quaternion.Euler(0, 0, 90);
                 tokenTrans.localScale = new Vector3(1, 1 , 1);
-                this.rigidbody2D.velocity = new Vector2(-m_tankTiga.speed, 0);
+                this.rigidbody2D.velocity = new Vector2(-m_enemyLife.speed, 0);
                 this.SetAnim(0);
                 break;
             case 3: //右
                 tokenTrans.rotation = Quaternion.Euler(0, 0, 270);
                 tokenTrans.localScale = new Vector3(-1, 1, 1);
-                this.rigidbody2D.velocity = new Vector2(m_tankTiga.speed, 0);
+                this.rigidbody2D.velocity = new Vector2(m_enemyLife.speed, 0);
                 this.SetAnim(0);
                 break;
         }
@@ -93,13 +93,13 @@ public class CTank3 : MonoBehaviour
             case 2://死亡
                 break;
             case 3://玩家准心
-                // m_shootTime is used here only as the aiming delay. It is reset to 0 on the
+                // m_aimTime is used here only as the aiming delay. It is reset to 0 on the
                 // change to the dash state.
-                if ((m_shootTime += Time.deltaTime) > 1.5f)
+                if ((m_aimTime += Time.deltaTime) > 1.5f)
                 {
                     AudioSource.PlayClipAtPoint(m_audio[4], Vector3.zero);
                     m_nodeId = 5;
-                    m_shootTime = 0;
+                    m_aimTime = 0;
                 }
                 break;
             case 4://真相待机
@@ -155,9 +155,9 @@ public class CTank3 : MonoBehaviour
         tokenTrans.Translate(Vector3.up * 5 * Time.deltaTime);
     }
     //设置表演
-    private void SetAnim(int dir)
+    private void SetAnim(int state)
     {
-        m_Animator.SetInteger("animstate", dir);
+        m_Animator.SetInteger("animstate", state);
     }
     //进入地图
     private void CheckthisOnMap()
@@ -271,15 +271,15 @@ public class CTank3 : MonoBehaviour
             float fX = 0.0f;
             float fY = 0.0f;
             Vector3 vPosition = Vector3.zero;
-            Transform sinFly;
+            Transform smoke;
             for (int i = 0; i < 2; i++)
             {
 
                 fX = Random.Range(-0.2f, 0.2f);
                 fY = Random.Range(-0.3f, 0.3f);
                 vPosition = new Vector3(this.transform.position.x + fX, this.tokenTrans.position.y + fY, 0);
-                sinFly = Instantiate(Smoke, vPosition, Quaternion.identity) as Transform;
-                sinFly.parent = this.tokenTrans;
+                smoke = Instantiate(Smoke, vPosition, Quaternion.identity) as Transform;
+                smoke.parent = this.tokenTrans;
             }
         }
     }
@@ -305,7 +305,7 @@ public class CTank3 : MonoBehaviour
     }
 
     //碰撞检测
-    void DoHiitBullet(bool bullectr = true)
+    void DoHiitBullet(bool scorelike = true)
     {
         CEnemyLife mt = GetComponent<CEnemyLife>();
         if ((--mt.Life) <= 0)
@@ -314,16 +314,16 @@ public class CTank3 : MonoBehaviour
             this.m_Status = true;
             InitExpoled();
             DoStop(2);
-            this.StartCoroutine(DoDead(bullectr));
+            this.StartCoroutine(DoDead(scorelike));
         }
         else
         {
             AudioSource.PlayClipAtPoint(m_audio[3], Vector3.zero);
-            m_tankTiga.AttackColor();
+            m_enemyLife.AttackColor();
         }
     }
     //碰撞检测Coroutine
-    IEnumerator DoDead(bool m_dr)
+    IEnumerator DoDead(bool scorelike)
     {
         yield return new WaitForSeconds(Random.Range(0.01f, 0.3f));
         AudioSource.PlayClipAtPoint(m_audio[0], Vector3.zero);
@@ -337,8 +337,7 @@ public class CTank3 : MonoBehaviour
         // Destroy has not yet taken effect, so the name is still readable. The name of the spawned
         // clone picks the scorch scale: 0.4 for small tanks, 0.7 for large ones, and 0.5 for the
         // rest.
-        string sN = gameObject.name;
-        switch (sN)
+        switch (gameObject.name)
         {
             case "Tank0(Clone)":
                 scal = 0.4f;
@@ -367,10 +366,10 @@ public class CTank3 : MonoBehaviour
         tra2 = Instantiate(HoldEx, tokenTrans.position, Quaternion.Euler(0, 0, angle)) as Transform;
         tra2.localScale = new Vector3(scal, scal, 1);
 
-        if (m_dr)
+        if (scorelike)
         {
-            CGameMain.Instance.enemyId[m_tankTiga.Imageid]++;
-            CGameMain.Instance.Scroe += m_tankTiga.score;
+            CGameMain.Instance.enemyId[m_enemyLife.Imageid]++;
+            CGameMain.Instance.Scroe += m_enemyLife.score;
             this.CreatItem();
         }
         yield return new WaitForSeconds(0);
