@@ -27,7 +27,7 @@ public class CAirPlaneBoom : MonoBehaviour {
         {
             float disRand = 0; 
             float disRand1 = 0;
-            int eftStyle = Random.Range(0, m_audio.Length);
+            int clipIndex = Random.Range(0, m_audio.Length);
             Vector3 lpt = Vector3.zero;
             for (int i = 0; i < 2; i++)
             {
@@ -42,7 +42,7 @@ public class CAirPlaneBoom : MonoBehaviour {
             //攻击身下的怪
             AttatckEnemy();
             //声音
-            AudioSource.PlayClipAtPoint(m_audio[eftStyle], Vector3.zero); 
+            AudioSource.PlayClipAtPoint(m_audio[clipIndex], Vector3.zero); 
         }
 
         // Removed once it is 2 units past the screen's upper bound.

@@ -123,8 +123,7 @@ public class CBrickCtrl : MonoBehaviour
 		int point = Random.Range(0,3);
 		Transform boom =  Instantiate(Expoled[point],transform.position,Quaternion.identity) as Transform;
 		boom.parent = transform;
-		Quaternion angle = Random.rotation;
-		Instantiate(Expoled[5],transform.position,angle);
+		Instantiate(Expoled[5],transform.position,Random.rotation);
 	}
 	
 	public void SetSheild(Color color)
@@ -133,15 +132,14 @@ public class CBrickCtrl : MonoBehaviour
 		renderer.material.color = color;
 	}
 	
-	public void DeleteRiftex(int i,Color color)
+	public void DeleteRiftex(int life,Color color)
 	{
 		renderer.material.color = color;
-		Hp = i;
+		Hp = life;
 		sheild = true;
 		foreach( Transform child in transform)
 		{
-			string id = child.name;
-			switch(id)
+			switch(child.name)
 			{
 				case "Riftexpoled(Clone)":
 					Destroy(child.gameObject);

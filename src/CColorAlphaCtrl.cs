@@ -21,8 +21,7 @@ public class CColorAlphaCtrl : MonoBehaviour {
 		// A zero Alphatime means no caller set it, so a random delay of 15.1 to 25.5 seconds is
 		// used; SetShield sets it before Start runs.
 		if (Alphatime == 0) {
-			float atime = Random.Range (15.1f, 25.5f); 
-			Alphatime = atime;
+			Alphatime = Random.Range (15.1f, 25.5f);
 		}
 		yield return new WaitForSeconds (Alphatime);
 		isalpha = true;

@@ -29,8 +29,7 @@ public class CDoor : MonoBehaviour {
 	/// bound.
 	/// </summary>
 	void CheckFrameBound() {
-		Vector3 mypos = thistran.localPosition;
-		if (mypos.y < startpt.y - 3.0f) {
+		if (thistran.localPosition.y < startpt.y - 3.0f) {
 			Destroy (gameObject);
 		} else if (thistran.localPosition.y > endpt.y + 3.0f) {
 			Destroy (gameObject);		

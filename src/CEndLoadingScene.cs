@@ -6,12 +6,12 @@ public class CEndLoadingScene : MonoBehaviour
 	float ctime;
 	float progress =0.08f;
 	float nextProgress =0.08f;
-	float otherProgress =0.002f;
+	float progressRate =0.002f;
 	AsyncOperation aync;
 	// Use this for initialization
 	void Start () {
 		CGameMain.Instance.soundstop ();
-		otherProgress = Random.Range (0.002f, 0.006f);
+		progressRate = Random.Range (0.002f, 0.006f);
 		StartCoroutine (Loaded ());
 	}
 
@@ -47,7 +47,7 @@ public class CEndLoadingScene : MonoBehaviour
 		transform.localScale = new Vector3 (progress, 1.0f, 1.0f);
 		// Because ctime keeps growing, the lerp factor rises and the bar speeds up as it nears its
 		// target.
-		progress = Mathf.Lerp (progress, nextProgress, ctime * otherProgress);
+		progress = Mathf.Lerp (progress, nextProgress, ctime * progressRate);
 
 		// Activation fires only after the bar is nearly full, which needs nextProgress to be 1.
 		if (progress >= 0.98f) {

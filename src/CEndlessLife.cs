@@ -6,7 +6,7 @@ public class CEndlessLife : MonoBehaviour {
 	bool isshield;
 	Color m_color;
 	Color chColor;
-	int limitsh;
+	int shieldCount;
 	public Transform Expoled;
 	public Transform ThingsShield;
 	// Use this for initialization
@@ -78,7 +78,7 @@ public class CEndlessLife : MonoBehaviour {
 
 	public void SetShield(float tprotect) {
 		// Counts overlapping shields so an earlier shield expiring does not clear a later one.
-		++limitsh;
+		++shieldCount;
 		Transform m_thing=(Transform )Instantiate(ThingsShield,transform.position,transform.rotation);
 		m_thing.GetComponent<CColorAlphaCtrl> ().Alphatime = tprotect;
 		m_thing.parent = transform;
@@ -89,9 +89,9 @@ public class CEndlessLife : MonoBehaviour {
 	IEnumerator DoShielding(float shVar) {
 		// The shield stays active one second past the fade delay given to the visual.
 		yield return new WaitForSeconds (shVar+1.0f);
-		if(--limitsh <= 0)
+		if(--shieldCount <= 0)
 		{
-			limitsh = 0;
+			shieldCount = 0;
 		isshield = false;
 		}
 	}

@@ -67,9 +67,8 @@ public class CEndlessObjevt : MonoBehaviour {
 	}
 
 	void DeleteObj() {
-		Vector3 tpos = transform.position;
 		// Destroys the segment once it is more than 10 units left of the camera.
-		if (tpos.x - cameratr.position.x < -10) {
+		if (transform.position.x - cameratr.position.x < -10) {
 			Destroy (gameObject);		
 		}
 	}

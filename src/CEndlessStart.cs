@@ -24,7 +24,6 @@ public class CEndlessStart : MonoBehaviour {
 		CMads.Setuser();
 		// The 0.7 second delay lets the Clicked animation play before the scene loads.
 		yield return new WaitForSeconds (0.7f);
-		AsyncOperation async = Application.LoadLevelAsync (t_Scene);
-		yield return async;
+		yield return Application.LoadLevelAsync (t_Scene);
 	}
 }

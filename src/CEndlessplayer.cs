@@ -345,9 +345,8 @@ public class CEndlessplayer : MonoBehaviour
 	/// </summary>
 	void CheckFrameBound()
 	{
-		Vector3 pos = thisTransform.localPosition;
 		
-		if (pos.x < -boundX)
+		if (thisTransform.localPosition.x < -boundX)
 		{
 			thisTransform.localPosition = new Vector3(-boundX,thisTransform.localPosition.y,thisTransform.localPosition.z);
 		}

@@ -38,11 +38,9 @@ public class CEnemyBullet : MonoBehaviour {
 	
 	void CheckFrameBound()
 	{
-		Vector3 pos = thisTransform.localPosition;
-		
 		// Shots are cut 1.5 units inside the left and right edges. screenLeft.y is the floor and
 		// screenRight.y the ceiling.
-		if (pos.x < screenLeft.x + 1.5f)
+		if (thisTransform.localPosition.x < screenLeft.x + 1.5f)
 		{
 			Destroy(gameObject);
 		}	

@@ -39,10 +39,8 @@ public class CEnemyBullet1 : MonoBehaviour {
 
 	void CheckFrameBound()
 	{
-		Vector3 pos = thisTransform.localPosition;
-		
 		// Same 1.5 unit side margins and vertical limits as CEnemyBullet.
-		if (pos.x < screenLeft.x + 1.5f)
+		if (thisTransform.localPosition.x < screenLeft.x + 1.5f)
 		{
 			Destroy(gameObject);
 		}	

@@ -5,7 +5,7 @@ public class CEnemyBullet2 : MonoBehaviour
 {
     private GameObject[] curenemy;
 
-    private Transform cure = null;
+    private Transform thisTransform = null;
 
     private float curptime = 0;
 
@@ -13,7 +13,7 @@ public class CEnemyBullet2 : MonoBehaviour
 
 	void Start () 
 	{
-       cure = this.transform;
+       thisTransform = this.transform;
        // Players are gathered once; later spawns are never tracked.
        curenemy = GameObject.FindGameObjectsWithTag("Player");
        StartCoroutine( DoFollowTime());
@@ -29,7 +29,7 @@ public class CEnemyBullet2 : MonoBehaviour
 	void Update () 
     {
 
-        cure.Translate(Vector3.up * Time.deltaTime*2);
+        thisTransform.Translate(Vector3.up * Time.deltaTime*2);
 
         curptime += Time.deltaTime;
         // Steers only in the first 0.6 s of each 2.5 s cycle, e.g. 0.2–0.6 and 2.5–3.1 s of life.
@@ -51,13 +51,13 @@ public class CEnemyBullet2 : MonoBehaviour
         {
             if (curenemy[i] == null) continue;
 
-            dis = Vector3.Distance(cure.position, curenemy[i].transform.position);
+            dis = Vector3.Distance(thisTransform.position, curenemy[i].transform.position);
             if (dis < 4.0f)
             {
                 // Radians to degrees; the ±90 restores the quadrant Atan drops, since the bullet
                 // flies along its up axis.
-                float angle = 57.29578f * Mathf.Atan((curenemy[i].transform.position.y - cure.position.y) / (curenemy[i].transform.position.x - cure.position.x));
-                if (curenemy[i].transform.position.x - cure.position.x < 0)
+                float angle = Mathf.Rad2Deg * Mathf.Atan((curenemy[i].transform.position.y - thisTransform.position.y) / (curenemy[i].transform.position.x - thisTransform.position.x));
+                if (curenemy[i].transform.position.x - thisTransform.position.x < 0)
                 {
                     //向左边 
                     angle += 90;
@@ -69,7 +69,7 @@ public class CEnemyBullet2 : MonoBehaviour
                 }
 
                 Quaternion targetRotation = Quaternion.Euler(new Vector3(0, 0,angle));
-                cure.rotation = Quaternion.Slerp(cure.rotation, targetRotation, Time.deltaTime *5);
+                thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, targetRotation, Time.deltaTime *5);
                 // Follows the first player in range by array order, not the nearest.
                 break;
             }

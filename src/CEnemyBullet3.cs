@@ -9,13 +9,13 @@ public class CEnemyBullet3 : MonoBehaviour
     private Vector3 scrlpt;
     private Vector3 scrrpt;
 
-    private Transform transpos = null;
+    private Transform thisTransform = null;
 
     private bool bHit = false;
 
 	void Start () 
 	{
-        transpos = this.transform;
+        thisTransform = this.transform;
 
         scrlpt = CGameMain.Instance.GetScreenLpt();
         scrrpt = CGameMain.Instance.GetScreenRpt();
@@ -38,20 +38,20 @@ public class CEnemyBullet3 : MonoBehaviour
     {
         // Horizontal edges keep a 1.5-unit margin; vertical ones use the screen points as they
         // are.
-        if (transpos.localPosition.x < scrlpt.x + 1.5f)
+        if (thisTransform.localPosition.x < scrlpt.x + 1.5f)
         {
             GameObject.Destroy(this.gameObject);
         }
-        else if (transpos.localPosition.x > scrrpt.x - 1.5f)
+        else if (thisTransform.localPosition.x > scrrpt.x - 1.5f)
         {
             GameObject.Destroy(this.gameObject);
         }
 
-        if (transpos.localPosition.y < scrlpt.y)
+        if (thisTransform.localPosition.y < scrlpt.y)
         {
             GameObject.Destroy(this.gameObject);
         }
-        else if (transpos.localPosition.y > scrrpt.y)
+        else if (thisTransform.localPosition.y > scrrpt.y)
         {
             GameObject.Destroy(this.gameObject);
         }

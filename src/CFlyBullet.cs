@@ -7,7 +7,7 @@ using System.Collections;
 public class CFlyBullet : MonoBehaviour {
     GameObject[] ef;
     Transform myT;
-    bool bColl;
+    bool bFollow;
 	// Use this for initialization
 	void Start () {
         myT = transform;
@@ -20,12 +20,12 @@ public class CFlyBullet : MonoBehaviour {
     {
 
         yield return new WaitForSeconds(0.2f);
-        bColl = true;
+        bFollow = true;
     }
 	// Update is called once per frame
 	void Update () {
         myT.Translate(Vector3.up * Time.deltaTime * 4.0f);
-        if (bColl)
+        if (bFollow)
             FindEnemy();
 	}
 

@@ -11,8 +11,7 @@ public class CGameOver : MonoBehaviour {
 		// Stops the level control as soon as the banner appears; a LevelControl object must be in
 		// the scene.
 		AudioSource.PlayClipAtPoint(m_audio, transform.position);
-		GameObject ctr=GameObject.Find ("LevelControl");
-		ctr.GetComponent<CLevelControl>().BsStop();
+		GameObject.Find ("LevelControl").GetComponent<CLevelControl>().BsStop();
 	}
 	
 	//每一帧执行一次.

@@ -21,13 +21,13 @@ public class CHiScore : MonoBehaviour {
 	SpriteRenderer cent6;
 	// Use this for initialization
 	void Start () {
-		StartCoroutine (LoadScene());
+		StartCoroutine (ShowScore());
 	}
 	/// <summary>
 	/// Shows the last score as seven digit sprites; the resource needs at least ten sprites, one
 	/// per digit.
 	/// </summary>
-	IEnumerator LoadScene(){
+	IEnumerator ShowScore(){
 		cent0 = transform.FindChild ("CoinNum0").gameObject.GetComponent<SpriteRenderer>();
 		cent1 = transform.FindChild ("CoinNum1").gameObject.GetComponent<SpriteRenderer>();
 		cent2 = transform.FindChild ("CoinNum2").gameObject.GetComponent<SpriteRenderer>();

@@ -55,8 +55,7 @@ public class CItemBox: MonoBehaviour {
 	}
 	void InitRift(){
 		sprite.sprite=image;
-		Quaternion generatedRotation = Random.rotation;
-		Instantiate(Expoled[1],transform.position, generatedRotation);
+		Instantiate(Expoled[1],transform.position, Random.rotation);
 	}
 	void CreateItem()
 	{

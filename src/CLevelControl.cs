@@ -116,8 +116,7 @@ public class CLevelControl : MonoBehaviour
 			// Needs both the live counter at zero and no object tagged EnemyTag, so an enemy still
 			// in the scene blocks the win.
 			if(CGameMain.Instance.CurrentNum<=0){
-				GameObject tmpobj = GameObject.FindGameObjectWithTag("EnemyTag");
-				if(tmpobj==null){
+				if(GameObject.FindGameObjectWithTag("EnemyTag")==null){
 					audio.Stop ();
 					CGameMain.Instance.LevelNum += 1;
 					mState = 3;

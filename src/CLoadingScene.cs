@@ -10,11 +10,11 @@ public class CLoadingScene : MonoBehaviour
 	/// Fills a bar while the next level loads in the background, then activates it.
 	/// </summary>
 	private int mLevel;
-	private float mSpeed = 0.08f;
+	private float mProgress = 0.08f;
 	private float mTime;
 	//需要异步跳转的目标场景 ,加载过程中为黑屏
 	private AsyncOperation mAsyncScene;
-	private float mSpeedV = 0.08f;
+	private float mTargetProgress = 0.08f;
 	private float mAddSpeed = 0.002f;
 	private void Start ()
 	{
@@ -44,22 +44,22 @@ public class CLoadingScene : MonoBehaviour
 		mAsyncScene.allowSceneActivation = false;
 		// After at least 3.5 seconds the bar target is forced to 1 so it can reach 0.98.
 		yield return new  WaitForSeconds (3.5f);
-		mSpeedV = 1.0f;
+		mTargetProgress = 1.0f;
 		yield return mAsyncScene;
 	}
 
 	private void Update ()
 	{
 		if (mAsyncScene != null) {
-			if (mSpeedV <= 0.9f) {
-				mSpeedV = mAsyncScene.progress;
+			if (mTargetProgress <= 0.9f) {
+				mTargetProgress = mAsyncScene.progress;
 			}
 		}
 		mTime += Time.deltaTime;
-		transform.localScale = new Vector3 (mSpeed, 1.0f, 1.0f);
-		mSpeed = Mathf.Lerp (mSpeed, mSpeedV, mTime * mAddSpeed);
+		transform.localScale = new Vector3 (mProgress, 1.0f, 1.0f);
+		mProgress = Mathf.Lerp (mProgress, mTargetProgress, mTime * mAddSpeed);
 		// The scene only switches once the bar reaches 0.98.
-		if (mSpeed >= 0.98f) {
+		if (mProgress >= 0.98f) {
 			
 			mAsyncScene.allowSceneActivation = true;
 		}

@@ -36,10 +36,10 @@ public class CMads
 			jo.Call ("onPress2",tParams);
 		}
 	}
-	public static void sharding(string test)
+	public static void sharding(string url)
 	{
 		if (Application.platform == RuntimePlatform.Android) {
-			jo.Call ("onPress",test);
+			jo.Call ("onPress",url);
 		}
 	}
 

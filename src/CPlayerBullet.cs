@@ -199,8 +199,7 @@ public class CPlayerBullet : MonoBehaviour {
 	void DoSplash(){
 		// Four copies turned 0, 90, 180 and 270 degrees give the cross-shaped blast.
 		for (int i = 0; i < 4; i++) {
-			Quaternion rota = Quaternion.Euler(0f,0f,i*90);
-			Instantiate(Expoled, trans.position, rota);
+			Instantiate(Expoled, trans.position, Quaternion.Euler(0f,0f,i*90));
 		}
 		
 		CollisionBulletEvt("Expoled");

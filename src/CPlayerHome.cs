@@ -119,8 +119,7 @@ public class CPlayerHome : MonoBehaviour {
 		// Cracks are parented to the base so DeleteRiftex can find them by name.
 		obj.parent = this.transform;
 
-		Quaternion qf = Random.rotation;
-		Instantiate(Expoled[3],transform.position,qf);
+		Instantiate(Expoled[3],transform.position,Random.rotation);
 	}
 
 	/// <summary>

@@ -83,8 +83,7 @@ public class CPlayerLife : MonoBehaviour {
 			if(!bShield)
 			{
 				
-				GameObject SelectObj=GameObject.Find("SelectObj");
-				SelectObj.renderer.enabled=false;
+				GameObject.Find("SelectObj").renderer.enabled=false;
 				
 				CGameMain.Instance.ReDate();
 				Instantiate (Expoled, transform.position, Quaternion.identity);

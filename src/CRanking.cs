@@ -11,8 +11,8 @@ public class CRanking : MonoBehaviour {
 	GameObject Broad;
 	
 	
-	bool bMouseDown=false ;
-	bool hasClicked=false;	
+	bool canDrag=false ;
+	bool canRetry=false;	
 	float newX;
 	float mouseX;
 	
@@ -48,7 +48,7 @@ public class CRanking : MonoBehaviour {
 	
 	void Update () {
 		
-		if(bMouseDown)
+		if(canDrag)
 		{
 			if(Application.platform==RuntimePlatform.Android){
 				this.MoveScreen();
@@ -143,7 +143,7 @@ public class CRanking : MonoBehaviour {
             {
                 transform.GetChild(i).guiText.text = (i + 1).ToString() + ".网络连接失败/Link to server failed...";
             }
-            hasClicked = true;
+            canRetry = true;
             Instantiate(info[1]);
         }
         else
@@ -151,7 +151,7 @@ public class CRanking : MonoBehaviour {
             Instantiate(info[0]);
 
             // Dragging is enabled only after a list has loaded.
-            bMouseDown = true;
+            canDrag = true;
             for (i = 0; i < transform.childCount; i++)
             {
                 transform.GetChild(i).guiText.text = (i + 1).ToString() + ".";
@@ -175,7 +175,7 @@ public class CRanking : MonoBehaviour {
 	{
 		// A retry is allowed only after a failed load, and it resets the flag so one click starts
 		// one reload.
-		if(hasClicked)
+		if(canRetry)
 		{
 			StartCoroutine(InitListText());
 			switch(CGameMain.Instance.modevelu)
@@ -194,7 +194,7 @@ public class CRanking : MonoBehaviour {
 					break;
 				
 			}
-			hasClicked=false;
+			canRetry=false;
 		}
 		
 	}

@@ -34,10 +34,8 @@ public class CRockEvt : MonoBehaviour {
 				CGameMain.Instance.ReSetData();
 				StartCoroutine(LoadScene());	
 			}else{
-				Vector3 posOffset;
 				var pos=transform.position;
-				posOffset= new Vector3(pos.x+2.1f,transform.position.y,0);
-				Instantiate(txtInfo,posOffset,Quaternion.identity);
+				Instantiate(txtInfo,new Vector3(pos.x+2.1f,transform.position.y,0),Quaternion.identity);
 				// Clicks are ignored for 2.2 seconds so the notice cannot be spawned repeatedly.
 				StartCoroutine(DclickedCoroutine())	;
 			}
@@ -60,8 +58,7 @@ public class CRockEvt : MonoBehaviour {
 	{
 		// The delay lets the Clicked animation play before the scene loads.
 		yield return new WaitForSeconds(0.7f);
-		var Loader=Application.LoadLevelAsync(t_Scene);
-		yield return Loader;
+		yield return Application.LoadLevelAsync(t_Scene);
 		
 	}
 }

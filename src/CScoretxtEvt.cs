@@ -26,16 +26,16 @@ public class CScoretxtEvt : MonoBehaviour {
 		SpriteRenderer t4;
 		SpriteRenderer t5;
 		SpriteRenderer t6;
-		int deadtmpScroe;
-		int livetmpScroe;
+		int oldTotalScore;
+		int newTotalScore;
 		int state;
 		//在开始时初始化分数数据
 		void Start () {
-		deadtmpScroe=CGameMain.Instance.oldScroe;
-		livetmpScroe=CGameMain.Instance.Scroe+deadtmpScroe;
+		oldTotalScore=CGameMain.Instance.oldScroe;
+		newTotalScore=CGameMain.Instance.Scroe+oldTotalScore;
 		// Capped so the top digit stays a single sprite index; seven digits hold at most 9999999.
-		if (livetmpScroe >= 9999900) {
-				livetmpScroe=9999900;
+		if (newTotalScore >= 9999900) {
+				newTotalScore=9999900;
 		}
 		t0= transform.FindChild ("CoinNum0").GetComponent<SpriteRenderer> ();
 		t1= transform.FindChild ("CoinNum1").GetComponent<SpriteRenderer> ();
@@ -46,7 +46,7 @@ public class CScoretxtEvt : MonoBehaviour {
 		t6 = transform.FindChild ("CoinNum6").GetComponent<SpriteRenderer> ();
 		m_Sprite = Resources.LoadAll<Sprite>(resourceName);
 		//辅助加载
-		donum (deadtmpScroe);
+		donum (oldTotalScore);
 		m_num[0]=tmplow;
 		m_num[1]=tmpten;
 		m_num[2]=tmphun;
@@ -63,9 +63,9 @@ public class CScoretxtEvt : MonoBehaviour {
 		t6.sprite = m_Sprite[tmpn];
 		// From here the tmp fields hold the target digits of the new total, which the roll-up
 		// states stop on.
-		donum (livetmpScroe);
+		donum (newTotalScore);
 		// The new total becomes the starting point for the next results screen.
-		CGameMain.Instance.oldScroe=livetmpScroe;
+		CGameMain.Instance.oldScroe=newTotalScore;
 		// Nothing was scored this round, so the counter is left as is and skips straight to state
 		// 8.
 		if (CGameMain.Instance.Scroe==0) {
@@ -80,7 +80,7 @@ public class CScoretxtEvt : MonoBehaviour {
 		{
 				ActiveOverObj(1,0.5f);
 				state=8;
-				donum (livetmpScroe);
+				donum (newTotalScore);
 				t0.sprite = m_Sprite[tmplow];
 				t1.sprite = m_Sprite[tmpten];
 				t2.sprite = m_Sprite[tmphun];
@@ -99,19 +99,19 @@ public class CScoretxtEvt : MonoBehaviour {
 						times += Time.deltaTime;
 						// If the total is 0, no branch matches and the state stays at 0.
 						if (times > 1) {
-								if (livetmpScroe>0 && livetmpScroe<=999) {
+								if (newTotalScore>0 && newTotalScore<=999) {
 										ActiveOverObj(1,1.5f);
 										state=5;
-								} else if (livetmpScroe>999 && livetmpScroe<=9999) {
+								} else if (newTotalScore>999 && newTotalScore<=9999) {
 										ActiveOverObj(1,1.8f);
 										state=4;
-								}else if (livetmpScroe>9999 && livetmpScroe<=99999) {
+								}else if (newTotalScore>9999 && newTotalScore<=99999) {
 										ActiveOverObj(1,2.5f);
 										state=3;
-								}else if (livetmpScroe>99999 && livetmpScroe<=999999) {
+								}else if (newTotalScore>99999 && newTotalScore<=999999) {
 										ActiveOverObj(1,3f);
 										state=2;
-								}else if (livetmpScroe>999999 && livetmpScroe<=9999999) {
+								}else if (newTotalScore>999999 && newTotalScore<=9999999) {
 										ActiveOverObj(1,4f);
 										state=1;
 								}
@@ -197,13 +197,13 @@ public class CScoretxtEvt : MonoBehaviour {
 		/// Steps one digit slot and returns true when it passes maxnum and resets to lownum, which
 		/// is the carry into the next slot.
 		/// </summary>
-		bool UpdateNum (int num,int maxnum,SpriteRenderer t,int lownum) {
+		bool UpdateNum (int slot,int maxnum,SpriteRenderer t,int lownum) {
 				bool back = false;
-				if (++m_num [num] > maxnum) {
-						m_num [num] = lownum;
+				if (++m_num [slot] > maxnum) {
+						m_num [slot] = lownum;
 						back = true;
 				}
-				t.sprite = m_Sprite [m_num [num]];
+				t.sprite = m_Sprite [m_num [slot]];
 				return back;
 		}
 
@@ -228,7 +228,6 @@ public class CScoretxtEvt : MonoBehaviour {
 		}
 		void ActiveOverObj(int state, float times) 
 		{
-				GameObject Overobj = GameObject.Find("OverSceneObj");
-				Overobj.GetComponent<COverScene> ().SetSt (state, times);
+				GameObject.Find("OverSceneObj").GetComponent<COverScene> ().SetSt (state, times);
 		}
 }

@@ -16,11 +16,9 @@ public class CSharing : MonoBehaviour {
 		CShareddate pdate = CGameMain.Instance.tdate;
 		if (pdate!=null) {
 			if (pdate.Sharedbtnok1.Get()) {
-				string ss = pdate.SharedAdd;
-				
 				// The stored address is kept escaped in the record and is unescaped before it is
 				// used.
-				loadurl = WWW.UnEscapeURL (ss);
+				loadurl = WWW.UnEscapeURL (pdate.SharedAdd);
 			} else {
 				gameObject.collider2D.enabled = false;
 				gameObject.renderer.enabled =false;
@@ -39,11 +37,11 @@ public class CSharing : MonoBehaviour {
 	/// </summary>
 	void OnMouseDown() {
 		if (!touched) {
-			StartCoroutine (LoadScene ());
+			StartCoroutine (Share ());
 			touched=true;			
 		}
 	}
-		IEnumerator LoadScene () {
+		IEnumerator Share () {
 			CMads.sharding (loadurl);
 			yield return new WaitForSeconds(0.8f);
 			touched=false;

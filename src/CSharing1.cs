@@ -14,9 +14,7 @@ public class CSharing1 : MonoBehaviour {
 		IEnumerator SharedUpdate () {
 				CShareddate pdate = CGameMain.Instance.tdate;
 				if (pdate!=null) {
-						string ss = pdate.SharedAdd;
-						
-						loadurl = WWW.UnEscapeURL (ss);
+						loadurl = WWW.UnEscapeURL (pdate.SharedAdd);
 				} else {
 						gameObject.collider2D.enabled = false;
 						gameObject.renderer.enabled =false;
@@ -30,11 +28,11 @@ public class CSharing1 : MonoBehaviour {
 		/// </summary>
 		void OnMouseDown() {
 				if (!touched) {
-						StartCoroutine (LoadScene ());
+						StartCoroutine (Share ());
 						touched=true;			
 				}
 		}
-		IEnumerator LoadScene () {
+		IEnumerator Share () {
 				CMads.sharding (loadurl);
 				yield return new WaitForSeconds(0.8f);
 				touched=false;

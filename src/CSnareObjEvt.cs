@@ -3,7 +3,7 @@ using UnityEngine;
 public class CSnareObjEvt : MonoBehaviour {
 		public bool MoveRun ;
 		public CDrowPath targetPath;
-		private int tmpenemyCount=0;
+		private int pathIndex=0;
 		private float MovSpeed=0.7f;
 		private Transform m_Tr;
 		public Transform eff;
@@ -24,12 +24,12 @@ public class CSnareObjEvt : MonoBehaviour {
 						initeff ();
 						// Moves toward the current path point; at a Length of 0 this index would
 						// throw.
-						m_Tr.position = Vector3.MoveTowards ( m_Tr.position, targetPath.m_Pathpt [tmpenemyCount].position, Time.deltaTime * MovSpeed);
+						m_Tr.position = Vector3.MoveTowards ( m_Tr.position, targetPath.m_Pathpt [pathIndex].position, Time.deltaTime * MovSpeed);
 						// The 0.1 limit is compared with the squared distance, so the actual
 						// radius is about 0.32 units.
-						if (CheckMinDist (0.1f, targetPath.m_Pathpt [tmpenemyCount])) {
+						if (CheckMinDist (0.1f, targetPath.m_Pathpt [pathIndex])) {
 								// Wraps back to the first point, so the path loops.
-								tmpenemyCount = (tmpenemyCount + 1) % (targetPath.m_Pathpt.Length);
+								pathIndex = (pathIndex + 1) % (targetPath.m_Pathpt.Length);
 								MovSpeed = Random.Range (0.7f, 2.2f);
 						} 
 				}

@@ -48,9 +48,9 @@ public class CSpineEvt : MonoBehaviour {
 		/// <summary>
 		/// Every transition picks a fresh random wait, so each trap's timing drifts.
 		/// </summary>
-		void SetAnim (int state,int a) {
-				m_anim.SetInteger ("animstate", state);
-				this.state = a;
+		void SetAnim (int animState,int nextState) {
+				m_anim.SetInteger ("animstate", animState);
+				this.state = nextState;
 				maketimes = Random.Range (1.1f, 4.1f);
 		}
 }

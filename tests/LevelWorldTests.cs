@@ -206,8 +206,8 @@ public class LevelWorldTests
 		Stage.Run(0.5f);
 		Assert.InRange(door.transform.position.y, 3.5f, 4.5f);
 		Assert.True(flash.transform.localScale.x < 1 && flash.renderer.material.color.a < 1);
-		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 1, 1f));
-		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "tmpenemyCount") == 0, 3.5f));
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "pathIndex") == 1, 1f));
+		Assert.True(Host.RunUntil(() => (int)Stage.Get(snare, "pathIndex") == 0, 3.5f));
 		Assert.True(Stage.All("Fx", "Trail0(Clone)").Length > 4);
 		Assert.False(door || flash);
 		Assert.True(Host.RunUntil(() => !fade, 2f));
