@@ -1,4 +1,4 @@
-// Level mode on the engine stand-in: waves and win, movement, fire, help, death and the HUD (jobs 7-11, 16),
+// Level mode on the engine stand-in: waves and win, movement, fire, help, death and the HUD,
 // then the rules they rest on.
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void Job7_WavesSpawnFromTheStartPointsAndAClearedLevelGoesToTheResults()
+	public void WavesSpawnFromTheStartPointsAndAClearedLevelGoesToTheResults()
 	{
 		UnityEngine.Random.seed = 7;
 		CGameMain gm = Stage.Level(1, true, "StartPtDown", "StartPtLeft", "StartPtRight", "StartPt");
@@ -51,7 +51,7 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void Job8_TheStickDrivesTurnsAndMirrorsTheTankInsideTheScreen()
+	public void TheStickDrivesTurnsAndMirrorsTheTankInsideTheScreen()
 	{
 		Stage.Level(1, true, "StartPt");
 		Stage.Run(0.5f);
@@ -97,7 +97,7 @@ public class LevelPlayTests
 	static GameObject[] Shots(int weapon) { return Stage.All("PlayerBulletTag", "Bullet" + weapon + "(Clone)"); }
 
 	[Fact]
-	public void Job9_BurstsOfPlayerApShotsAndEachSpecialWeaponSpendsItsAmmo()
+	public void BurstsOfPlayerApShotsAndEachSpecialWeaponSpendsItsAmmo()
 	{
 		CGameMain gm = Stage.Level(1, true, "StartPt");
 		Stage.Run(1f);
@@ -144,7 +144,7 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void Job10_AirStrikeSweepsTheEnemiesBelowItAndTheFriendComesInAndFires()
+	public void AirStrikeSweepsTheEnemiesBelowItAndTheFriendComesInAndFires()
 	{
 		UnityEngine.Random.seed = 10;
 		CGameMain gm = Stage.Level(1, true, "StartPt");
@@ -178,7 +178,7 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void Job11_ShellsWearThePlayerDownADeathSpendsALifeAndTheLastOneEndsTheGame()
+	public void ShellsWearThePlayerDownADeathSpendsALifeAndTheLastOneEndsTheGame()
 	{
 		CGameMain gm = Stage.Level(1, true, "StartPt");
 		gm.HpLife = 1;
@@ -229,7 +229,7 @@ public class LevelPlayTests
 	}
 
 	[Fact]
-	public void Job16_TheHudShowsEachCountAndStatAndFollowsPlay()
+	public void TheHudShowsEachCountAndStatAndFollowsPlay()
 	{
 		CGameMain gm = Stage.Level(12, true, "StartPt");
 		gm.MineNum = 3; gm.SplashNum = 4; gm.FlyNum = 5; gm.TurnNum = 6; gm.LaseNum = 7;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Level mode's world (jobs 12-15): the base, enemy tanks, towers and bosses, bricks, crates,
+// Level mode's world: the base, enemy tanks, towers and bosses, bricks, crates,
 // pickups and hazards, driven through physics contacts, Linecasts and time.
 public class LevelWorldTests
 {
@@ -16,7 +16,7 @@ public class LevelWorldTests
 	}
 
 	[Fact]
-	public void Job12_EnemyShellsCrackThenDestroyTheBaseAndTheGameOverBannerEndsTheLevel()
+	public void EnemyShellsCrackThenDestroyTheBaseAndTheGameOverBannerEndsTheLevel()
 	{
 		CGameMain gm = Stage.Level(1, false);
 		Stage.LevelControl();
@@ -45,7 +45,7 @@ public class LevelWorldTests
 	}
 
 	[Fact]
-	public void Job13_EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
+	public void EnemiesEnterSpotThePlayerFireAndPlayerShellsKillThemForScoreAndCount()
 	{
 		CGameMain gm = World(13, 0, -2, out GameObject player, out Rigidbody2D shot);
 		Transform item = Stage.Fx("Item")[0];
@@ -94,7 +94,7 @@ public class LevelWorldTests
 	}
 
 	[Fact]
-	public void Job14_TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
+	public void TowersAndBossesAimFireTakeHitsAndDieWithTheirRewards()
 	{
 		CGameMain gm = World(14, 4, -1, out GameObject player, out Rigidbody2D shot);
 		GameObject tower = Stage.Turret("Tower", typeof(CEnemyTower), null, -4, 0, 3, 300, Stage.Shell("TShell", "EnemyBulletTag", typeof(CEnemyBullet)));
@@ -185,7 +185,7 @@ public class LevelWorldTests
 	}
 
 	[Fact]
-	public void Job15_BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
+	public void BricksAndCratesBreakTheCrateDropsAPickupAndHazardsRunTheirCourse()
 	{
 		CGameMain gm = Stage.Level(1, false);
 		gm.Option[9] = 1;

@@ -7,7 +7,7 @@ public class MenuEndlessTests
 	static bool Reaches(string level, float seconds) { return Host.RunUntil(() => Application.loadedLevelName == level, seconds); }
 
 	[Fact]
-	public void Job3_ExitButtonPausesThenResumesOrClosesTheAdsAndQuits()
+	public void ExitButtonPausesThenResumesOrClosesTheAdsAndQuits()
 	{
 		Stage.Reset();
 		CGameMain gm = Stage.ToModeScene();
@@ -32,7 +32,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job4_LevelModeResetsTheRunAndTheLoadingBarSwitchesInTheLevelWhenFull()
+	public void LevelModeResetsTheRunAndTheLoadingBarSwitchesInTheLevelWhenFull()
 	{
 		Stage.Reset();
 		CGameMain gm = Stage.ToModeScene();
@@ -56,7 +56,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job5_EndlessModeStartsWithThirtyOfEachAmmoAndLoadsEndlessScene()
+	public void EndlessModeStartsWithThirtyOfEachAmmoAndLoadsEndlessScene()
 	{
 		Stage.Reset();
 		CGameMain gm = Stage.ToModeScene();
@@ -75,7 +75,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job6_ModeButtonLoadsOnceAndTheLockedButtonShowsItsNoticeUntilLevel7IsOpen()
+	public void ModeButtonLoadsOnceAndTheLockedButtonShowsItsNoticeUntilLevel7IsOpen()
 	{
 		Stage.Reset();
 		int loads = 0;
@@ -110,7 +110,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job17_BtnStopPausesIntoTheMainMenuWhichResumesOrLeaves()
+	public void BtnStopPausesIntoTheMainMenuWhichResumesOrLeaves()
 	{
 		Stage.Reset();
 		CGameMain gm = FirstScene.GameMain();
@@ -171,7 +171,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job18_EndlessPlayScrollsChainsSegmentsFightsRespawnsAndEndsInOverScene()
+	public void EndlessPlayScrollsChainsSegmentsFightsRespawnsAndEndsInOverScene()
 	{
 		CGameMain gm = ToEndless(4);
 		Transform cam = Camera.main.transform;
@@ -225,7 +225,7 @@ public class MenuEndlessTests
 	}
 
 	[Fact]
-	public void Job25_EncyclopediaShowsUnseenEnemiesAltPictureAndArrowsPageWithinRange()
+	public void EncyclopediaShowsUnseenEnemiesAltPictureAndArrowsPageWithinRange()
 	{
 		Stage.Reset();
 		CGameMain gm = FirstScene.GameMain();

@@ -30,7 +30,7 @@ public class NetTests
 	static void Over() { Stage.Run(3.6f); Assert.Equal("NetOverScene", Application.loadedLevelName); }
 
 	[Fact]
-	public void Job23_LobbyConnectsJoinsOrRetriesCreatesStartsAndReturns()
+	public void LobbyConnectsJoinsOrRetriesCreatesStartsAndReturns()
 	{
 		Stage.Net();
 		Application.LoadLevel("NetLobby");
@@ -76,7 +76,7 @@ public class NetTests
 	}
 
 	[Fact]
-	public void Job24_HostSpawnsSendsMusicMovesFiresDiesRespawnsAndLosesOutOfLives()
+	public void HostSpawnsSendsMusicMovesFiresDiesRespawnsAndLosesOutOfLives()
 	{
 		PhotonPlayer other = Stage.NetMatch(true);
 		Stage.Run(0.1f);
@@ -121,7 +121,7 @@ public class NetTests
 	}
 
 	[Fact]
-	public void Job24_GuestSpawnsHearsMusicFollowsTheBarAndWinsWhenTheHostLeaves()
+	public void GuestSpawnsHearsMusicFollowsTheBarAndWinsWhenTheHostLeaves()
 	{
 		PhotonPlayer host = Stage.NetMatch(false);
 		Stage.Run(0.1f);
@@ -147,7 +147,7 @@ public class NetTests
 	}
 
 	[Fact]
-	public void Job24_HostTimerRunsOutToTheTimeOverText()
+	public void HostTimerRunsOutToTheTimeOverText()
 	{
 		Stage.NetMatch(true);
 		Stage.Run(249f);

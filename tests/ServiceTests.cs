@@ -1,4 +1,4 @@
-// Jobs 2 and 19 to 22: cloud settings, results screen, leaderboard, sharing, the Android ad bridge.
+// Cloud settings, results screen, leaderboard, sharing, the Android ad bridge.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -21,7 +21,7 @@ public class ServiceTests
 	// --- One test a job ---
 
 	[Fact]
-	public void Job2_SettingsAreReadFromTheCloudTableOnceTheNetworkAnswers()
+	public void SettingsAreReadFromTheCloudTableOnceTheNetworkAnswers()
 	{
 		Stage.Reset();
 		Stage.SharedRow(true, false, true, "http%3A%2F%2Fexample.org%2F");
@@ -38,7 +38,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void Job19_ResultsScreenRollsUpAndStoresTheTotalThenShowsWhatFollows()
+	public void ResultsScreenRollsUpAndStoresTheTotalThenShowsWhatFollows()
 	{
 		Stage.Reset();
 		CGameMain gm = FirstScene.GameMain();
@@ -62,7 +62,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void Job20_RankingListsTheModesBoardBestFirstWithTheOwnRowYellow()
+	public void RankingListsTheModesBoardBestFirstWithTheOwnRowYellow()
 	{
 		Stage.Reset();
 		CGameMain gm = FirstScene.GameMain();
@@ -87,7 +87,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void Job21_ShareButtonHandsTheUnescapedAddressToTheBridge()
+	public void ShareButtonHandsTheUnescapedAddressToTheBridge()
 	{
 		Stage.Reset();
 		Stage.SharedRow(true, false, false, WWW.EscapeURL("http://example.org/get?id=7&x=a b"));
@@ -102,7 +102,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void Job22_BridgeQuitsOnAForeignPackageReachesTheActivityOnAndroidAndIsSkippedElsewhere()
+	public void BridgeQuitsOnAForeignPackageReachesTheActivityOnAndroidAndIsSkippedElsewhere()
 	{
 		Stage.Reset();
 		Application.platform = RuntimePlatform.Android;
@@ -196,7 +196,7 @@ public class ServiceTests
 	[Fact]
 	public void Ranking_EachModeReadsItsOwnBoardTitleAndName()
 	{
-		// Mode 1 is Job20's.
+		// Mode 1 is RankingListsTheModesBoardBestFirstWithTheOwnRowYellow's.
 		foreach (int mode in new[] { 0, 2 })
 		{
 			Stage.Reset();

@@ -306,7 +306,7 @@ public static class Stage
 		UnityEngine.Object.Instantiate(Segments()[0], new Vector3(4f, 0, 0), Quaternion.identity);
 	}
 
-	// --- The level scene (jobs 7-16): what the level scene and its prefabs hold ---
+	// --- The level scene: what the level scene and its prefabs hold ---
 
 	/// <summary>A fresh level scene after ReSetData: CGameMain at the level, the camera (screen x -8.3..8.3, y -5..5), the
 	/// NumTxtTag HUD, found (two digits "Num" + property on sheet "NumImg" for properties 0-9, one bar on "BarImg" for 10-13),
@@ -498,7 +498,7 @@ public static class Stage
 		return item;
 	}
 
-	// --- Network mode (jobs 23, 24) ---
+	// --- Network mode ---
 
 	/// <summary>A fresh engine with CGameMain, the scenes NetLobby, LevelNet_0..5 and NetOverScene, and the
 	/// NetPlayer prefab (shells, effects) under Resources.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void Job1_SavedNameGoesToModeSelectionAndNoNameToTheNameScreen()
+	public void SavedNameGoesToModeSelectionAndNoNameToTheNameScreen()
 	{
 		Stage.Reset();
 		PlayerPrefs.SetString("UGITANKNAME01", WWW.EscapeURL("坦克 one"));
